@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BackGround : MonoBehaviour {
+
+	public void Init()
+	{
+		name = "BackGround";
+
+	}
+			
+}

@@ -1,0 +1,4 @@
+class ClassListImporterUtil
+{
+    public static readonly string KEY_WORD = "メッセージ";
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ItemManager : Singleton<ItemManager>
+{
+	[SerializeField]
+	private GameObject m_ItemPrefab;
+
+	public GameObject MoveItemParent;
+
+	protected override void Init(){
+	}
+
+	public GameObject CreateItem(Vector3 createPosition){
+		GameObject createObject = Instantiate(m_ItemPrefab,createPosition,Quaternion.identity) as GameObject;
+		return createObject;
+	}
+
+	public void RemoveMoveItems(){
+		foreach (Transform item in MoveItemParent.transform){
+			Destroy(item.gameObject);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+public class Wall : MonoBehaviour
+{
+    public void Init()
+    {
+        this.name = "Wall";
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using ex2D;
+
+
+public class UIRanking : UIController
+{
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class GimmickType_12 : MoveGimmickTypeAbstract
+{
+    GameObject m_ChildObject;
+    private Vector3 m_ChildDefaultPosition;
+
+    private void Awake()
+    {
+        m_ChildObject = this.transform.Find("Bamboo").gameObject;
+        m_ChildDefaultPosition = m_ChildObject.transform.localPosition;
+
+        m_ItemPositions = new List<Vector3>(){
+           new Vector3(-1.7f,1.7f,0), new Vector3(-1.7f,-1.7f,0),
+           new Vector3(0,0,0),
+           new Vector3(0,1.5f,0), new Vector3(0,-1.5f,0)
+        };
+    }
+
+    public override void CreateGimmick(GameObject parent, GimmickReverse reverse)
+    {
+        m_ChildObject.transform.localPosition = m_ChildDefaultPosition;
+
+        SetParent(parent);
+
+        MoveStart(reverse);
+    }
+
+    private void MoveStart(GimmickReverse reverse)
+    {
+        if (reverse == GimmickReverse.Off)
+        {
+            BambooMoveTo(m_ChildObject, 2, false, -0.65f);
+        }
+        else
+        {
+            BambooMoveTo(m_ChildObject, -2, false, 0.65f);
+        }
+    }
+
+}

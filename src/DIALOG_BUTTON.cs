@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum DIALOG_BUTTON
+{
+	NONE,
+	OK,
+	YES,
+	NO,
+	MAX,
+};

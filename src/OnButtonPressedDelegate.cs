@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void OnButtonPressedDelegate( EX2D_Button btn );

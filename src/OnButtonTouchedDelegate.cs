@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void OnButtonTouchedDelegate( EX2D_Button btn );

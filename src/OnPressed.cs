@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public delegate void OnPressedOK();
+public delegate void OnPressedYesNo(DIALOG_BUTTON button);

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class AppStateRanking : State<ApplicationManager>
+{
+    public override void OnEnter()
+    {
+		//Ranking開く
+		App.UI.Ranking.Open();
+		App.GameControl.SendMessage("OnRequestCreateMyHighScore");
+    }
+
+    public override void OnExit()
+    {
+		//UI閉じる
+		App.UI.Ranking.Close();
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class DataClassBase : ScriptableObject {
+	public int DATA_VERSION = 0;
+}

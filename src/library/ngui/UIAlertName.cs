@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIAlertName : UIController
+{
+    public void OnPushNameAlertOKButton()
+    {
+       Close();
+    }  
+}

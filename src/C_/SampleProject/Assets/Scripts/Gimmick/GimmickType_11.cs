@@ -29,7 +29,7 @@ public class GimmickType_11 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             BambooMoveTo(m_ChildObject, 1, false, 0f);
         }

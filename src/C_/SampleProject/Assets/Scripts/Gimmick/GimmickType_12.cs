@@ -29,7 +29,7 @@ public class GimmickType_12 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             BambooMoveTo(m_ChildObject, 2, false, -0.65f);
         }

@@ -33,7 +33,7 @@ public class GimmickType_13 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             DiagonalMoveTo(m_ChildObject, -2, 2, true, 15, false, 0f);
 

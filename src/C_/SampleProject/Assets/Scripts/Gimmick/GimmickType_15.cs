@@ -34,7 +34,7 @@ public class GimmickType_15 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             BambooMoveTo(m_ChildObject1, 2, false, -1.1f, false);
             BambooMoveTo(m_ChildObject2, 2, false, -1.3f, false);

@@ -48,7 +48,7 @@ public class GimmickType_17 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             AccrossTo(m_ChildObject, 5, true, "PlayParticle", "EndPartile");
         }

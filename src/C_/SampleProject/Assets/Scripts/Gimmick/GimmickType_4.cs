@@ -30,7 +30,7 @@ public class GimmickType_4 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             DragonMoveTo(m_ChildObject, 1, false, 0f);
         }

@@ -52,7 +52,7 @@ public class GimmickType_5 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             // 位置がスレスレの為、少しずらして動作させる
             var moveVec = new Vector3(-1.7f, 0f, 0f);

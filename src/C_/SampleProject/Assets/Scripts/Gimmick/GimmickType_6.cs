@@ -38,7 +38,7 @@ public class GimmickType_6 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             // 位置がスレスレの為、少しずらして動作させる
             var moveVec = new Vector3(-0.85f, 0f, 0f); // 1/2のマス

@@ -39,7 +39,7 @@ public class GimmickType_7 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             MoveTo(m_ChildObject, 1, true);
         }

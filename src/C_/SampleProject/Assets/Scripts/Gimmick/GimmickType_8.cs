@@ -40,7 +40,7 @@ public class GimmickType_8 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             MoveTo(m_ChildObject, 2, true);
         }

@@ -34,7 +34,7 @@ public class GimmickType_9 : MoveGimmickTypeAbstract
 
     private void MoveStart(GimmickReverse reverse)
     {
-        if (reverse == GimmickReverse.Off)
+        if (reverse == GimmickReverse.N)
         {
             DiagonalMoveTo(m_ChildObject, -1, 1, true, 7, false, 0f);
         }

@@ -44,6 +44,7 @@ public class UIMenu : UIController
         m_PanelOffset		= Mathf.FloorToInt( m_MaxPanel / 2 );
         m_PanelOffsetWidth	= m_PanelWidth * m_PanelOffset;
         SetInitialPosition();
+        GetComponentInChildren<DraggablePanel>().OnRelease = OnRelease;
 
         // タイトル用のキャラ画像をセット
         m_TitleChara.spriteName = "Title_" + Singleton<NinjaManager>.I.NinjaInfoMap[GameController.I.CurrentNinjaType].ObjectName;
@@ -95,6 +96,7 @@ public class UIMenu : UIController
 		{
 			Native.applicationQuit ();
 		}
+		ForestallPanelUI();
 		m_PrevWorldIndex		= m_NextWorldIndex;
 		// UI を更新する処理
 		if ( Input.GetMouseButton( 0 ) == false )

@@ -82,6 +82,23 @@ public class UIPauseMenu : UIRetryMenuBase
         }
     }
 
+	void OnPushHowTo()
+	{
+		OnButtonPush( () =>
+		{
+			App.UI.DispFade( 0.7f );
+			App.UI.HowTo.Open ();
+			App.UI.HowTo.SetCloseButtonCallbackTarget( gameObject );
+		});
+	}
+
+	void OnPushCloseHowTo()
+	{
+		App.UI.DispFade( 0.0f );
+		App.UI.HowTo.Close ();
+		ButtonLock = false;
+	}
+
 	void OnEvent( string message ) {
 		if (message.Contains ("http")) {
 			Application.OpenURL (message);

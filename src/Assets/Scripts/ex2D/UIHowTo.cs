@@ -40,6 +40,7 @@ public class UIHowTo : UIController {
 				if (panel == null) {
 					continue;
 				}
+				m_HowToPanels[i].m_Panel = panel.GetComponent<UIPanel>();
 				Transform sprite = panel.transform.FindChild( "Sprite" );
 				sprite.gameObject.SetActive(true);
 				UISprite panelSprite = sprite.gameObject.GetComponent<UISprite>();
@@ -115,8 +116,12 @@ public class UIHowTo : UIController {
 	{
 		OnButtonPush(() => {
 			m_PanelIndex--;
+			if (m_PanelIndex < 0) {
+				m_PanelIndex += m_MaxPanelNum;
+			}
 			for (int i = 0; i < m_MaxPanelNum; i++) {
-				m_HowToPanels[i].m_Panel.gameObject.SetActive((i == m_PanelIndex));
+				m_HowToPanels[i].m_Panel.gameObject.SetActive((i == m_PanelIndex % m_MaxPanelNum));
+				m_PageIcons[i].SetNowPage(i == m_PanelIndex % m_MaxPanelNum);
 			}
 		});
 		ButtonLock = false;

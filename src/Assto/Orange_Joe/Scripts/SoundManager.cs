@@ -107,7 +107,7 @@ public class SoundManager : Singleton<SoundManager> {
 		
 		foreach(SoundList.InnerClass param in list.Param)
 		{
-			if(param.SoundType == SoundList.Type.BGM)
+			if(param.SoundType == SoundList.SOUND_TYPE.BGM)
 			{
 				LoadBGM(param.SoundKey, param.AssetPath, param.Volume);
 			} else

@@ -1,0 +1,57 @@
+// The example program: sets the host up, builds the scene, starts it and reads commands from standard input.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string save = "ninja.prefs";
+		int seed = 1;
+		string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
+		bool online = false;
+		for (int i = 0; i < args.Length; i++)
+		{
+			switch (args[i])
+			{
+				case "--save": save = args[++i]; break;
+				case "--seed": seed = int.Parse(args[++i]); break;
+				case "--resources": resources = args[++i]; break;
+				case "--online": online = true; break;
+				default:
+					Console.Error.WriteLine("usage: Example [--save FILE] [--seed N] [--resources DIR] [--online]");
+					return 2;
+			}
+		}
+
+		Host.Reset();
+		Host.ResourcesFolder = resources;
+		Host.PlayerPrefsFile = Path.GetFullPath(save);
+		Host.Seed(seed);
+		Native.NetworkConnected = online;
+		Scene.Build();
+		// A few frames: the scripts start and the menu opens.
+		for (int i = 0; i < 5; i++)
+		{
+			Host.Step();
+		}
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0)
+			{
+				continue;
+			}
+			Console.WriteLine("> " + line);
+			if (line == "quit")
+			{
+				break;
+			}
+			Commands.Run(line, Console.Out);
+		}
+		return 0;
+	}
+}

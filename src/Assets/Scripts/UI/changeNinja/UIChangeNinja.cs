@@ -1,0 +1,127 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// 忍者選択画面
+/// 想定する階層:
+///   UIChangeNinja
+///     └ スクロールビュー
+///         └ リストの親 (NinjaManager.m_ListObjectParent)
+///             └ 忍者ごとのリスト項目 (名前 = NinjaInfo.ObjectName, Animator, BoxCollider,
+///                 UIButtonMessage: target = この画面, functionName = "OnPushNinja")
+///                 └ 解放ボタン (UIUnlockNinja, UIButton -> UIUnlockNinja.UnlockNinja)
+/// </summary>
+public class UIChangeNinja : UIController
+{
+	[SerializeField]
+	private UILabel m_ItemCount;
+
+	public override void Open()
+	{
+		base.Open();
+		UpdateItemCount();
+		UpdateUnlockableEffect();
+	}
+
+	/// <summary> 所持アイテム数の表示 </summary>
+	public void UpdateItemCount()
+	{
+		if (m_ItemCount != null)
+		{
+			m_ItemCount.text = GameController.I.ItemCount.ToString();
+		}
+	}
+
+	/// <summary> アイテムで解放できる忍者に解放マークを出す </summary>
+	public void UpdateUnlockableEffect()
+	{
+		int itemCount = GameController.I.ItemCount;
+		foreach (NinjaInfo info in Singleton<NinjaManager>.I.NinjaInfoMap.Values)
+		{
+			if (info.ListObject == null)
+			{
+				continue;
+			}
+			bool canUnlock = !info.IsUnlocked && info.Type == UnlockType.ITEM && info.Target <= itemCount;
+			foreach (UIUnlockNinja unlock in info.ListObject.GetComponentsInChildren<UIUnlockNinja>(true))
+			{
+				if (canUnlock)
+				{
+					unlock.MoveUnlockableObjects();
+				}
+				else
+				{
+					unlock.ResetUnlockableObjects();
+				}
+			}
+		}
+	}
+
+	/// <summary> 忍者を選ぶ(解放済みのみ)。選んだらメニューへ戻る </summary>
+	private void OnPushNinja(GameObject button)
+	{
+		foreach (KeyValuePair<NinjaType, NinjaInfo> pair in Singleton<NinjaManager>.I.NinjaInfoMap)
+		{
+			if (!IsInListObject(button, pair.Value.ListObject))
+			{
+				continue;
+			}
+			if (!pair.Value.IsUnlocked)
+			{
+				return;
+			}
+			OnButtonPush(() =>
+			{
+				GameController.I.CurrentNinjaType = pair.Key;
+				UpdateMenuTitle(pair.Value);
+				App.State.Change(ApplicationManager.STATE.MENU);
+			});
+			return;
+		}
+	}
+
+	private void OnPushBack()
+	{
+		OnButtonPush(() =>
+		{
+			App.State.Change(ApplicationManager.STATE.MENU);
+		});
+	}
+
+	private static bool IsInListObject(GameObject button, GameObject listObject)
+	{
+		if (button == null || listObject == null)
+		{
+			return false;
+		}
+		for (Transform t = button.transform; t != null; t = t.parent)
+		{
+			if (t == listObject.transform)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	// メニューのタイトル画像("Title_" + 忍者名)を選んだ忍者にする
+	private static void UpdateMenuTitle(NinjaInfo selected)
+	{
+		UIMenu menu = App.UI.Menu;
+		if (menu == null)
+		{
+			return;
+		}
+		foreach (UISprite sprite in menu.GetComponentsInChildren<UISprite>(true))
+		{
+			foreach (NinjaInfo info in Singleton<NinjaManager>.I.NinjaInfoMap.Values)
+			{
+				if (sprite.spriteName == "Title_" + info.ObjectName)
+				{
+					sprite.spriteName = "Title_" + selected.ObjectName;
+					break;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,81 @@
+// The host's handle on the engine stand-in (what Unity's player would do): load the built scene, run frames, deliver input.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        public static float FrameTime = 1f / 60f;
+        public static int FrameCount => Time.frameCount;
+        public static string ResourcesFolder { get; set; } = "Resources";
+        public static string PlayerPrefsFile { get => PlayerPrefs.File; set => PlayerPrefs.Load(value); }
+        // Layer names for LayerMask.NameToLayer beyond Unity's built-in ones.
+        public static readonly Dictionary<string, int> LayerNames = new Dictionary<string, int>();
+        // Exceptions thrown by scripts are printed and counted (Unity logs them and goes on).
+        public static int ExceptionCount { get; private set; }
+        public static Exception LastException { get; private set; }
+
+        public static void Reset()
+        {
+            Engine.Reset();
+            Physics2D.Reset();
+            Time.Reset();
+            Input.Reset();
+            Random.Seed(0);
+            Screen.width = 640;
+            Screen.height = 1136;
+            Application.systemLanguage = SystemLanguage.Japanese;
+            Resources.ClearCache();
+            PlayerPrefs.Load(null);
+            ExceptionCount = 0;
+            LastException = null;
+        }
+
+        public static void Seed(int seed) => Random.Seed(seed);
+        public static void BeginLoad() => Engine.Loading = true;
+        public static void EndLoad() => Engine.EndLoad();
+
+        public static void MarkPrefab(GameObject go)
+        {
+            go.m_Prefab = true;
+            Engine.Sync(go);
+        }
+        public static bool IsPrefab(GameObject go) => go.IsPrefab;
+
+        public static void Step() => Engine.Step();
+        public static void Run(float seconds)
+        {
+            int frames = (int)Math.Round(seconds / FrameTime);
+            for (int i = 0; i < frames; i++) Step();
+        }
+
+        public static void SetMouse(bool held, Vector3 position) => Input.SetMouse(held, position);
+        public static void PressKey(KeyCode key) => Input.PressKey(key);
+        public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
+
+        // Live scene objects, roots and their children depth first.
+        public static IEnumerable<GameObject> SceneObjects
+        {
+            get
+            {
+                var list = new List<GameObject>();
+                foreach (GameObject go in Engine.Objects)
+                    if (!go.m_Destroyed && go.transform.parent == null && !go.IsPrefab) Add(go, list);
+                return list;
+            }
+        }
+        static void Add(GameObject go, List<GameObject> list)
+        {
+            list.Add(go);
+            foreach (Transform t in go.transform.ChildList) Add(t.gameObject, list);
+        }
+
+        internal static void ReportException(Exception e)
+        {
+            ExceptionCount++;
+            LastException = e;
+            Console.WriteLine("Exception: " + e);
+        }
+    }
+}

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -76,11 +75,10 @@ public static class Commands
 		return float.Parse(args[i], Inv);
 	}
 
-	/// <summary>Holds the mouse (the touch) at a screen point for one frame; NGUI's camera follows the touch too.</summary>
+	/// <summary>Holds the mouse (the touch) at a screen point for one frame.</summary>
 	static void Touch(float x, float y)
 	{
 		s_LastTouch = new Vector3(x, y, 0);
-		UICamera.lastTouchPosition = new Vector2(x, y);
 		Host.SetMouse(true, s_LastTouch);
 		Host.Step();
 	}
@@ -320,13 +318,14 @@ public static class Commands
 		}
 	}
 
-	/// <summary>A screen's active labels (name=text) and the names of its shown sprites.</summary>
+	/// <summary>A screen's labels (name=text) and sprite names that are shown: active, enabled, not transparent, and
+	/// on the screen (a carousel panel moved aside is not).</summary>
 	static string Shown(GameObject screen)
 	{
 		List<string> labels = new List<string>();
 		foreach (UILabel label in screen.GetComponentsInChildren<UILabel>(false))
 		{
-			if (label.enabled && label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text))
+			if (label.enabled && OnScreen(label) && !string.IsNullOrEmpty(label.text))
 			{
 				labels.Add(label.name + "=" + label.text);
 			}
@@ -334,11 +333,21 @@ public static class Commands
 		List<string> sprites = new List<string>();
 		foreach (UISprite sprite in screen.GetComponentsInChildren<UISprite>(false))
 		{
-			if (sprite.enabled && sprite.gameObject.activeInHierarchy && sprite.color.a > 0f && !string.IsNullOrEmpty(sprite.spriteName))
+			if (sprite.enabled && OnScreen(sprite) && sprite.color.a > 0f && !string.IsNullOrEmpty(sprite.spriteName))
 			{
 				sprites.Add(sprite.spriteName);
 			}
 		}
 		return "labels[" + string.Join(" ", labels) + "] sprites[" + string.Join(" ", sprites) + "]";
+	}
+
+	static bool OnScreen(UIWidget widget)
+	{
+		if (!widget.gameObject.activeInHierarchy)
+		{
+			return false;
+		}
+		Vector3 p = Scene.NGUICamera.WorldToScreenPoint(widget.transform.position);
+		return p.x >= 0f && p.x <= UnityEngine.Screen.width && p.y >= 0f && p.y <= UnityEngine.Screen.height;
 	}
 }

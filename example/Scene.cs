@@ -5,7 +5,8 @@ using UnityEngine;
 
 public static partial class Scene
 {
-	public const string UIRootPath = "Common/UI Root (2D) Portrait";
+	// The NGUI objects' layer: NGUI's event camera looks at it only (the in-game buttons are on "UI", 5).
+	public const int NGUILayer = 8;
 
 	public static GameObject AppObject;
 	public static GameObject SoundRoot;
@@ -70,14 +71,15 @@ public static partial class Scene
 	{
 		GameObject common = Child(null, "Common");
 		UIRootObject = Child(common, "UI Root (2D) Portrait", typeof(UIRoot));
+		UIRootObject.layer = NGUILayer;
 		UIRootObject.GetComponent<UIRoot>().manualHeight = 1136;
-		// As NGUI's UIRoot scales it: the screen's height is 2 world units, one local unit a pixel.
-		UIRootObject.transform.localScale = Vector3.one * (2f / 1136f);
 
-		GameObject cameraObject = Child(UIRootObject, "Camera", typeof(Camera), typeof(UICamera));
+		// NGUI's camera: it turns touches into OnPress/OnDrag/OnClick on the NGUI colliders under them.
+		GameObject cameraObject = Child(UIRootObject, "Camera", new Vector3(0, 0, -500), typeof(Camera), typeof(UICamera));
 		NGUICamera = cameraObject.GetComponent<Camera>();
 		NGUICamera.orthographic = true;
 		NGUICamera.orthographicSize = 1f;
+		cameraObject.GetComponent<UICamera>().eventReceiverMask = 1 << NGUILayer;
 
 		s_Menu = BuildMenu();
 		s_Setting = BuildSetting();
@@ -99,6 +101,10 @@ public static partial class Scene
 		s_Fade.spriteName = "black";
 		s_Fade.color = new Color(0f, 0f, 0f, 0f);
 		s_Fade.SetDimensions(640, 1136);
+
+		// As NGUI's UIRoot scales it: the screen's height is 2 world units, one local unit a pixel. Scaled once its
+		// children are in place (parenting keeps world scale, so children added under the scaled root would not be 1).
+		UIRootObject.transform.localScale = Vector3.one * (2f / 1136f);
 	}
 
 	/// <summary>The references between the parts, as the inspector holds them.</summary>
@@ -142,9 +148,6 @@ public static partial class Scene
 			animators.Add(new RuntimeAnimatorController { name = name });
 		}
 		Set(ninjas, "m_NinjaAnimatorList", animators);
-
-		// NGUI's event camera: the only UI camera here.
-		UICamera.currentCamera = NGUICamera;
 	}
 
 	//===================================================================================
@@ -212,10 +215,12 @@ public static partial class Scene
 		Set(menu, "m_PanelGroup", panels);
 
 		GameObject apps = Child(panels, "Panel Apps");
+		NguiSprite(apps, "Heading", "menu_apps");
 		Button(apps, "Button Recommend", go, "OnPushRecommend");
 		Button(apps, "Button Market", go, "OnPushMarket");
 
 		GameObject ranking = Child(panels, "Panel Ranking");
+		NguiSprite(ranking, "Heading", "menu_ranking");
 		Button(ranking, "Button Ranking", go, "OnPushRanking");
 		Button(ranking, "Button Achievement", go, "OnPushAchievement");
 
@@ -227,9 +232,11 @@ public static partial class Scene
 		UnlockMark(change, menu, "m_UnlockNinjaRootObject");
 
 		GameObject share = Child(panels, "Panel Share");
+		NguiSprite(share, "Heading", "menu_share");
 		Button(share, "Button SNS", go, "OnPushSNS");
 
 		GameObject help = Child(panels, "Panel Help");
+		NguiSprite(help, "Heading", "menu_help");
 		Button(help, "Button HowTo", go, "OnPushHowTo");
 		Button(help, "Button Setting", go, "OnPushSetting");
 
@@ -238,10 +245,10 @@ public static partial class Scene
 		Button(go, "Button Right", go, "OnPushMoveRightPanel");
 		Button(go, "Button Left", go, "OnPushMoveLeftPanel");
 
-		// The swipe: NGUI sends OnPress/OnDrag to the touched collider, which hands them to the panel.
+		// The swipe: NGUI sends OnPress/OnDrag to the touched collider (behind the buttons), which hands them to the panel.
 		DraggablePanel drag = go.AddComponent<DraggablePanel>();
 		Set(drag, "m_GridPanel", panels);
-		GameObject area = Child(go, "Swipe Area", typeof(DraggablePanelContents), typeof(BoxCollider));
+		GameObject area = Child(go, "Swipe Area", new Vector3(0, 0, 10), typeof(DraggablePanelContents), typeof(BoxCollider));
 		area.GetComponent<DraggablePanelContents>().m_DraggablePanel = drag;
 		area.GetComponent<BoxCollider>().size = new Vector3(640, 1136, 1);
 		return menu;
@@ -282,6 +289,7 @@ public static partial class Scene
 		Child(ads, "Sprite (BackGround)", typeof(UISprite)).transform.localScale = new Vector3(600, 160, 1);
 		Set(ads.GetComponent<UIResultAds>(), "m_IconSize", new Vector2(120, 120));
 		GameObject icon = new GameObject("AdsIcon");
+		icon.layer = NGUILayer;
 		icon.AddComponent<UITexture>();
 		icon.AddComponent<TweenScale>();
 		icon.AddComponent<BoxCollider>();
@@ -375,6 +383,7 @@ public static partial class Scene
 		atlas.spriteList.Add(new UISpriteData { name = "help_en" });
 
 		GameObject panel = new GameObject("HowToPanel");
+		panel.layer = NGUILayer;
 		panel.AddComponent<UIPanel>();
 		NguiSprite(panel, "Sprite", "").atlas = atlas;
 		// Its target is set by whoever opens the pages (UIHowTo.SetCloseButtonCallbackTarget).
@@ -382,8 +391,9 @@ public static partial class Scene
 		Set(howTo, "m_HowToPanel_Prefab_Landscape", Prefab(panel));
 
 		GameObject icon = new GameObject("PageIcon");
+		icon.layer = NGUILayer;
 		icon.AddComponent(typeof(UIHowTo).Assembly.GetType("PageIcon"));
-		NguiSprite(icon, "Sprite (icon_nowpage)", "icon_nowpage");
+		NguiSprite(icon, "Sprite (icon_nowpage)", "icon_nowpage").gameObject.SetActive(false);
 		NguiSprite(icon, "Sprite (icon_page)", "icon_page");
 		Set(howTo, "m_PageIcon_Prefab_Landscape", Prefab(icon));
 		return howTo;
@@ -455,7 +465,7 @@ public static partial class Scene
 
 	/// <summary>The ninja list: ChangeNinja/Scroll View/List/&lt;ninja&gt;/Button Unlock (UIUnlockNinja reaches the screen
 	/// as the button's 4th ancestor). Each ninja object (named as NinjaInfo.ObjectName) has an Animator, a collider, its
-	/// picture "NguiSprite(Chara)" and the unlock button; NinjaManager adds the "Lock" (from the lock prefab) to each.</summary>
+	/// picture "Sprite(Chara)" and the unlock button; NinjaManager adds the "Lock" (from the lock prefab) to each.</summary>
 	static UIChangeNinja BuildChangeNinja()
 	{
 		UIChangeNinja change = NewScreen<UIChangeNinja>("ChangeNinja");
@@ -464,15 +474,21 @@ public static partial class Scene
 		Button(go, "Button Back", go, "OnPushBack");
 
 		GameObject view = Child(go, "Scroll View", typeof(UIScrollView));
-		s_NinjaList = Child(view, "List", typeof(UIGrid), typeof(UISelectNinja), typeof(UIDragScrollView));
-		s_NinjaList.GetComponent<UIGrid>().cellWidth = 220;
+		s_NinjaList = Child(view, "List", new Vector3(0, 400, 0), typeof(UIGrid), typeof(UISelectNinja), typeof(UIDragScrollView));
+		s_NinjaList.GetComponent<UIGrid>().arrangement = UIGrid.Arrangement.Vertical;
+		s_NinjaList.GetComponent<UIGrid>().cellHeight = 160;
 		s_NinjaList.GetComponent<UIDragScrollView>().scrollView = view.GetComponent<UIScrollView>();
 		foreach (string name in NinjaNames)
 		{
 			GameObject ninja = Button(s_NinjaList, name, go, "OnPushNinja");
-			ninja.AddComponent<Animator>();
+			ninja.AddComponent<UnlockClip>();
+			ninja.AddComponent<Animator>().AddClipEvent("START", 1f, "OnUnlockClipEnd");
 			ninja.AddComponent<BoxCollider>().size = new Vector3(200, 300, 1);
-			NguiSprite(ninja, "NguiSprite(Chara)", "Chara_" + name);
+			NguiSprite(ninja, "Sprite(Chara)", "Chara_" + name);
+			if (name == "Ninja")
+			{
+				continue; // the first ninja is never locked: no unlock button
+			}
 
 			GameObject unlock = Child(ninja, "Button Unlock", new Vector3(0, -120, 0),
 				typeof(UIUnlockNinja), typeof(UIButton), typeof(UIPlaySound), typeof(UIButtonScale));
@@ -490,9 +506,25 @@ public static partial class Scene
 		}
 
 		GameObject lockObject = new GameObject("Lock");
+		lockObject.layer = NGUILayer;
 		lockObject.AddComponent<UISprite>().spriteName = "icon_lock";
 		NguiLabel(lockObject, "ScorePoint");
 		s_LockPrefab = Prefab(lockObject);
 		return change;
+	}
+}
+
+/// <summary>What the ninja list object's unlock clip (Animator trigger "START") animates, as the real clip's keys
+/// would: the lock goes away and the ninja's picture shows.</summary>
+public class UnlockClip : MonoBehaviour
+{
+	void OnUnlockClipEnd()
+	{
+		Transform lockObject = transform.Find("Lock");
+		if (lockObject != null)
+		{
+			lockObject.gameObject.SetActive(false);
+		}
+		transform.Find("Sprite(Chara)").gameObject.SetActive(true);
 	}
 }

@@ -237,12 +237,13 @@ public static partial class Scene
 		Syuriken(g, "Syuriken", 0f, 0f);
 		Add(GimmickType.TYPE_10, g);
 
-		// Bamboo thrust out of the left wall.
+		// Bamboo thrust out of the left wall, one lane; two lanes less 0.65 from the wall (with easeInOutBack's 10%
+		// overshoot it still misses the right lane).
 		g = NewGimmick(typeof(GimmickType_11));
-		Bamboo(g, "Bamboo", "BambooSplash", 0f);
+		Bamboo(g, "Bamboo", "BambooSplash", -Lane, 0f);
 		Add(GimmickType.TYPE_11, g);
 		g = NewGimmick(typeof(GimmickType_12));
-		Bamboo(g, "Bamboo", "BambooSplash", 0f);
+		Bamboo(g, "Bamboo", "BambooSplash", -2.3f, 0f);
 		Add(GimmickType.TYPE_12, g);
 
 		g = NewGimmick(typeof(GimmickType_13));
@@ -255,8 +256,8 @@ public static partial class Scene
 		Add(GimmickType.TYPE_14, g);
 
 		g = NewGimmick(typeof(GimmickType_15));
-		Bamboo(g, "Bamboo1", "BambooSplash1", 0.5f);
-		Bamboo(g, "Bamboo2", "BambooSplash2", -0.5f);
+		Bamboo(g, "Bamboo1", "BambooSplash1", -Lane, 0.5f);
+		Bamboo(g, "Bamboo2", "BambooSplash2", -Lane, -0.5f);
 		Add(GimmickType.TYPE_15, g);
 
 		// The fire-breathing dragon: its fire is the clip's art (no clip here turns it on), the dragon hurts.
@@ -286,11 +287,11 @@ public static partial class Scene
 	}
 
 	/// <summary>A gimmick prefab root (named after its script: the road and the stage look for "Gimmick" in the name)
-	/// with the passing line above its row: the ninja crossing it scores.</summary>
+	/// with the passing line just above its row (below the next road's row): the ninja crossing it scores.</summary>
 	static GameObject NewGimmick(Type script, Type extra = null, string name = null)
 	{
 		GameObject go = extra == null ? Child(null, name ?? script.Name, script) : Child(null, name ?? script.Name, extra, script);
-		GameObject passing = Child(go, "GimmickPassing", new Vector3(0f, 1.2f, 0f), typeof(BoxCollider2D), typeof(GimmickPassing));
+		GameObject passing = Child(go, "GimmickPassing", new Vector3(0f, 0.9f, 0f), typeof(BoxCollider2D), typeof(GimmickPassing));
 		BoxCollider2D line = passing.GetComponent<BoxCollider2D>();
 		line.size = new Vector2(RoadCommon.STAGE_WIDTH, 0.2f);
 		line.isTrigger = true;
@@ -317,11 +318,11 @@ public static partial class Scene
 		Box(dragon, 1.2f, 0.8f);
 	}
 
-	/// <summary>A bamboo pole at the left lane (0.9 wide: thrust two lanes less 0.65 it still misses the right lane)
-	/// and the splash where it leaves the wall (a body of its own, so that it meets the pole; the ninja ignores it).</summary>
-	static void Bamboo(GameObject parent, string name, string splashName, float y)
+	/// <summary>A bamboo pole (0.9 wide) and the splash where it leaves the wall (a body of its own, so that it meets
+	/// the pole; the ninja ignores it).</summary>
+	static void Bamboo(GameObject parent, string name, string splashName, float x, float y)
 	{
-		Box(SpriteChild(parent, name, new Vector3(-Lane, y, 0f), 0.9f, 0.4f).gameObject, 0.9f, 0.4f);
+		Box(SpriteChild(parent, name, new Vector3(x, y, 0f), 0.9f, 0.4f).gameObject, 0.9f, 0.4f);
 		GameObject splash = Child(parent, splashName, new Vector3(-2.55f, y, 0f), typeof(Rigidbody2D), typeof(Animator), typeof(BambooSplash));
 		splash.GetComponent<BambooSplash>().BambooSplashAnimator = splash.GetComponent<Animator>();
 		Box(splash, 0.9f, 0.5f);

@@ -6,12 +6,6 @@ public class AppStateGame : State<ApplicationManager>
 	{
 		GameController game = App.GameControl;
 
-		// 前のプレイが残っていれば終える(リザルトから直接など)
-		if (game.GetCurrentStateNo() != GameController.STATE.WAIT)
-		{
-			game.ExitGame();
-		}
-
 		// ゲーム画面表示
 		game.GameRootObject.SetActive(true);
 		if (game.GameCamera != null)
@@ -24,6 +18,16 @@ public class AppStateGame : State<ApplicationManager>
 			App.UI.FadeIn(null, 1f);
 		}
 
+		// リザルトからのリスタートなら既に開始演出中
+		if (game.GetCurrentStateNo() == GameController.STATE.TUTORIAL)
+		{
+			return;
+		}
+		// 前のプレイが残っていれば終える
+		if (game.GetCurrentStateNo() != GameController.STATE.WAIT)
+		{
+			game.ExitGame();
+		}
 		// プレイ開始(開始演出から)
 		game.ChangeState(GameController.STATE.TUTORIAL);
 	}

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Message;
 
@@ -17,9 +16,6 @@ public class GameController : GameControllerBase {
     PAUSE,
     RESULT,
   }
-
-  // 選択中の忍者を保存するキー
-  private const string NINJA_TYPE_KEY = "NINJA_TYPE";
 
   // Public Fields (ホストが設定) ---------------------------------
   public GameUI UICamera;
@@ -94,15 +90,8 @@ public class GameController : GameControllerBase {
     }
   }
 
-  // 選択中の忍者(保存される)
-  public NinjaType CurrentNinjaType {
-    get { return m_CurrentNinjaType; }
-    set {
-      m_CurrentNinjaType = value;
-      PlayerPrefs.SetInt(Property.SaveVersion() + NINJA_TYPE_KEY, (int)value);
-      PlayerPrefs.Save();
-    }
-  }
+  // 選択中の忍者
+  public NinjaType CurrentNinjaType { get { return m_CurrentNinjaType; } set { m_CurrentNinjaType = value; } }
 
   // Class Methods -----------------------------------------------
   private void Awake() {
@@ -112,10 +101,6 @@ public class GameController : GameControllerBase {
 
     CustomSaveData.Load();
     m_ItemCount = CustomSaveData.save_field.ItemCount;
-    int ninjaType = PlayerPrefs.GetInt(Property.SaveVersion() + NINJA_TYPE_KEY, 0);
-    if (Enum.IsDefined(typeof(NinjaType), ninjaType)) {
-      m_CurrentNinjaType = (NinjaType)ninjaType;
-    }
 
     m_StateManager = new StateManager<STATE, GameController>();
     m_StateManager.AddState(STATE.WAIT, typeof(Game_State_Wait), this);
@@ -144,6 +129,16 @@ public class GameController : GameControllerBase {
       IsGameOver = true;
     }
     m_StateManager.Change(state);
+    // リザルト画面からのリスタートはアプリもゲームへ戻す
+    if (state == STATE.TUTORIAL && App.State != null &&
+        App.State.CurrentStateNo == ApplicationManager.STATE.RESULT) {
+      App.State.Change(ApplicationManager.STATE.GAME);
+    }
+    // チュートリアル中に無効にしたポーズボタンと隠したスコアを戻す
+    if (state == STATE.GAME && UICamera != null && UICamera.PauseButtonCollider != null) {
+      UICamera.PauseButtonCollider.enabled = true;
+      InGameScore.I.gameObject.SetActive(true);
+    }
   }
 
   public STATE GetCurrentStateNo() {

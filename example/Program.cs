@@ -25,17 +25,7 @@ public static class Program
 			}
 		}
 
-		Host.Reset();
-		Host.ResourcesFolder = resources;
-		Host.PlayerPrefsFile = Path.GetFullPath(save);
-		Host.Seed(seed);
-		Native.NetworkConnected = online;
-		Scene.Build();
-		// A few frames: the scripts start and the menu opens.
-		for (int i = 0; i < 5; i++)
-		{
-			Host.Step();
-		}
+		Start(save, seed, resources, online);
 
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -53,5 +43,20 @@ public static class Program
 			Commands.Run(line, Console.Out);
 		}
 		return 0;
+	}
+
+	/// <summary>The program's start: the host, the scene, and a few frames so that the scripts start and the menu opens.</summary>
+	public static void Start(string save, int seed, string resources, bool online)
+	{
+		Host.Reset();
+		Host.ResourcesFolder = resources;
+		Host.PlayerPrefsFile = Path.GetFullPath(save);
+		Host.Seed(seed);
+		Native.NetworkConnected = online;
+		Scene.Build();
+		for (int i = 0; i < 5; i++)
+		{
+			Host.Step();
+		}
 	}
 }

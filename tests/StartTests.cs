@@ -1,0 +1,39 @@
+using Xunit;
+
+// Job 1: the start and the title menu.
+public class StartTests
+{
+	const string Menu = "Common/UI Root (2D) Portrait/Menu/";
+
+	[Fact]
+	public void MenuOpensWithTitleAndMusicAndMovesByArrowsSwipeAndQuitsOnBack()
+	{
+		World.Start();
+		string status = World.Do("status");
+		Assert.Contains("app=MENU", status);
+		Assert.Contains("Title_Ninja", status);
+		Assert.Contains("sound MENU", status);
+		Assert.DoesNotContain("icon_unlockable", status);
+
+		// the arrows move through the five panels and the carousel wraps back to the title
+		Assert.Contains("menu_share", World.Do("click " + Menu + "Button Right", "wait 1", "status"));
+		Assert.Contains("menu_help", World.Do("click " + Menu + "Button Right", "wait 1", "status"));
+		Assert.Contains("menu_apps", World.Do("click " + Menu + "Button Right", "wait 1", "status"));
+		Assert.Contains("menu_ranking", World.Do("click " + Menu + "Button Right", "wait 1", "status"));
+		Assert.Contains("Title_Ninja", World.Do("click " + Menu + "Button Right", "wait 1", "status"));
+
+		// a swipe to the right shows the panel on the left
+		Assert.Contains("menu_ranking", World.Do("touch 300 600", "touch 400 600", "touch 500 600", "release", "wait 1", "status"));
+		Assert.Contains("Native.applicationQuit()", World.Do("key Escape"));
+	}
+
+	[Fact]
+	public void UnlockMarkShowsWhenItemsCanUnlockANinja()
+	{
+		World.Start();
+		CustomSaveData.save_field.ItemCount = 30;
+		CustomSaveData.Save();
+		World.Start(keepSave: true);
+		Assert.Contains("icon_unlockable", World.Do("status"));
+	}
+}

@@ -42,5 +42,9 @@ public class AppStateMenu : State<ApplicationManager>
 		{
 			App.UI.Setting.Close();
 		}
+		if (App.UI.HowTo != null)
+		{
+			App.UI.HowTo.Close();
+		}
 	}
 }

@@ -282,6 +282,10 @@ public static class Commands
 		{
 			head.Append(" fade=").Append(fade.color.a.ToString("0.00", Inv));
 		}
+		if (player != null)
+		{
+			head.Append(" v=").Append(player.GetComponent<Rigidbody2D>().velocity.y.ToString("0.0", Inv));
+		}
 		output.WriteLine(head.ToString());
 
 		// The open screens: the active controllers directly under the UI root.
@@ -312,7 +316,14 @@ public static class Commands
 			{
 				if (playing != null && !playing.IsReady())
 				{
-					output.WriteLine("sound " + Scene.Get(playing, "m_Key") + " vol=" + playing.GetVolume().ToString("0.00", Inv));
+					// its state unless playing; while cross-fading (FADE2_OUT) the key is the next BGM's: the clip still heard
+					object state = Scene.Get(playing, "m_State");
+					string fading = state.ToString() == "PLAY" ? "" : " " + state;
+					if (state.ToString() == "FADE2_OUT")
+					{
+						fading += " " + ((AudioSource)Scene.Get(playing, "m_AudioSource")).clip.name;
+					}
+					output.WriteLine("sound " + Scene.Get(playing, "m_Key") + " vol=" + playing.GetVolume().ToString("0.00", Inv) + fading);
 				}
 			}
 		}

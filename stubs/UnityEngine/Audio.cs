@@ -19,9 +19,10 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool isPlaying => m_Playing;
+        // As Unity: the clip or a one-shot sounding (not paused).
+        public bool isPlaying => m_Playing || (!m_Paused && m_OneShots.Count > 0);
         // Host side: is anything sounding (the clip or a one-shot), and what.
-        public bool IsSounding => m_Playing || m_OneShots.Count > 0;
+        public bool IsSounding => isPlaying;
         public IEnumerable<AudioClip> OneShots { get { foreach (var o in m_OneShots) yield return o.clip; } }
 
         public void Play()
@@ -31,9 +32,10 @@ namespace UnityEngine
             m_Paused = false;
             m_Playing = true;
         }
+        // Pauses the clip and the one-shots; Play resumes them.
         public void Pause()
         {
-            if (!m_Playing) return;
+            if (!isPlaying) return;
             m_Playing = false;
             m_Paused = true;
         }
@@ -51,7 +53,7 @@ namespace UnityEngine
         internal override void EngineTick()
         {
             float dt = Time.deltaTime;
-            for (int i = 0; i < m_OneShots.Count; i++)
+            for (int i = 0; i < m_OneShots.Count && !m_Paused; i++)
             {
                 float left = m_OneShots[i].left - dt;
                 if (left <= 0f) m_OneShots.RemoveAt(i--);

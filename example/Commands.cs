@@ -96,6 +96,13 @@ public static class Commands
 		{
 			return;
 		}
+		// NGUI's camera does not hit a switched-off collider
+		BoxCollider box = go.GetComponent<BoxCollider>();
+		if (box != null && !box.enabled)
+		{
+			output.WriteLine("error: collider off " + path);
+			return;
+		}
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Host.Step();
 	}

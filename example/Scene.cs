@@ -464,8 +464,8 @@ public static partial class Scene
 	}
 
 	/// <summary>The ninja list: ChangeNinja/Scroll View/List/&lt;ninja&gt;/Button Unlock (UIUnlockNinja reaches the screen
-	/// as the button's 4th ancestor). Each ninja object (named as NinjaInfo.ObjectName) has an Animator, a collider, its
-	/// picture "Sprite(Chara)" and the unlock button; NinjaManager adds the "Lock" (from the lock prefab) to each.</summary>
+	/// as the button's 4th ancestor). Each ninja object (named as NinjaInfo.ObjectName) has an Animator, a collider, a
+	/// drag of the scroll view, UISelectNinja, its picture "Sprite(Chara)" and the unlock button; NinjaManager adds the "Lock" (from the lock prefab) to each.</summary>
 	static UIChangeNinja BuildChangeNinja()
 	{
 		UIChangeNinja change = NewScreen<UIChangeNinja>("ChangeNinja");
@@ -474,15 +474,20 @@ public static partial class Scene
 		Button(go, "Button Back", go, "OnPushBack");
 
 		GameObject view = Child(go, "Scroll View", typeof(UIScrollView));
-		s_NinjaList = Child(view, "List", new Vector3(0, 400, 0), typeof(UIGrid), typeof(UISelectNinja), typeof(UIDragScrollView));
+		s_NinjaList = Child(view, "List", new Vector3(0, 400, 0), typeof(UIGrid));
 		s_NinjaList.GetComponent<UIGrid>().arrangement = UIGrid.Arrangement.Vertical;
 		s_NinjaList.GetComponent<UIGrid>().cellHeight = 160;
-		s_NinjaList.GetComponent<UIDragScrollView>().scrollView = view.GetComponent<UIScrollView>();
 		foreach (string name in NinjaNames)
 		{
 			GameObject ninja = Button(s_NinjaList, name, go, "OnPushNinja");
 			ninja.AddComponent<UnlockClip>();
-			ninja.AddComponent<Animator>().AddClipEvent("START", 1f, "OnUnlockClipEnd");
+			ninja.AddComponent<UIDragScrollView>().scrollView = view.GetComponent<UIScrollView>();
+			ninja.AddComponent<UISelectNinja>();
+			// the unlock clip: the list's buttons and scrolling are off while it plays
+			Animator clip = ninja.AddComponent<Animator>();
+			clip.AddClipEvent("START", 0f, "DisableButton");
+			clip.AddClipEvent("START", 1f, "OnUnlockClipEnd");
+			clip.AddClipEvent("START", 1f, "EnableButton");
 			ninja.AddComponent<BoxCollider>().size = new Vector3(200, 300, 1);
 			NguiSprite(ninja, "Sprite(Chara)", "Chara_" + name);
 			if (name == "Ninja")

@@ -465,7 +465,8 @@ public static partial class Scene
 
 	/// <summary>The ninja list: ChangeNinja/Scroll View/List/&lt;ninja&gt;/Button Unlock (UIUnlockNinja reaches the screen
 	/// as the button's 4th ancestor). Each ninja object (named as NinjaInfo.ObjectName) has an Animator, a collider, a
-	/// drag of the scroll view, UISelectNinja, its picture "Sprite(Chara)" and the unlock button; NinjaManager adds the "Lock" (from the lock prefab) to each.</summary>
+	/// drag of the scroll view, UISelectNinja, its picture "Sprite(Chara)" and the unlock button; NinjaManager adds the
+	/// "Lock" (from the lock prefab) to each.</summary>
 	static UIChangeNinja BuildChangeNinja()
 	{
 		UIChangeNinja change = NewScreen<UIChangeNinja>("ChangeNinja");

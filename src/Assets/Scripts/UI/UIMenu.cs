@@ -45,9 +45,6 @@ public class UIMenu : UIController
         m_PanelOffsetWidth	= m_PanelWidth * m_PanelOffset;
         SetInitialPosition();
         GetComponentInChildren<DraggablePanel>().OnRelease = OnRelease;
-
-        // タイトル用のキャラ画像をセット
-        m_TitleChara.spriteName = "Title_" + Singleton<NinjaManager>.I.NinjaInfoMap[GameController.I.CurrentNinjaType].ObjectName;
     }
 
     void SetInitialPosition()
@@ -169,6 +166,9 @@ public class UIMenu : UIController
     {
 		m_OneLock		= false;
         base.Open();
+
+        // タイトル用のキャラ画像をセット
+        m_TitleChara.spriteName = "Title_" + Singleton<NinjaManager>.I.NinjaInfoMap[GameController.I.CurrentNinjaType].ObjectName;
 		CreateHeaderWebView();
 
         // 各ステータスの更新

@@ -45,6 +45,8 @@ public class UIChangeNinja : UIController
 			bool canUnlock = !info.IsUnlocked && info.Type == UnlockType.ITEM && info.Target <= itemCount;
 			foreach (UIUnlockNinja unlock in info.ListObject.GetComponentsInChildren<UIUnlockNinja>(true))
 			{
+				// 解放済みの忍者には解放ボタンを出さない
+				unlock.gameObject.SetActive(!info.IsUnlocked);
 				if (canUnlock)
 				{
 					unlock.MoveUnlockableObjects();
@@ -73,7 +75,6 @@ public class UIChangeNinja : UIController
 			OnButtonPush(() =>
 			{
 				GameController.I.CurrentNinjaType = pair.Key;
-				UpdateMenuTitle(pair.Value);
 				App.State.Change(ApplicationManager.STATE.MENU);
 			});
 			return;
@@ -102,26 +103,5 @@ public class UIChangeNinja : UIController
 			}
 		}
 		return false;
-	}
-
-	// メニューのタイトル画像("Title_" + 忍者名)を選んだ忍者にする
-	private static void UpdateMenuTitle(NinjaInfo selected)
-	{
-		UIMenu menu = App.UI.Menu;
-		if (menu == null)
-		{
-			return;
-		}
-		foreach (UISprite sprite in menu.GetComponentsInChildren<UISprite>(true))
-		{
-			foreach (NinjaInfo info in Singleton<NinjaManager>.I.NinjaInfoMap.Values)
-			{
-				if (sprite.spriteName == "Title_" + info.ObjectName)
-				{
-					sprite.spriteName = "Title_" + selected.ObjectName;
-					break;
-				}
-			}
-		}
 	}
 }

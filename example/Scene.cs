@@ -423,7 +423,6 @@ public static partial class Scene
 	static UIRanking BuildRanking()
 	{
 		UIRanking ranking = NewScreen<UIRanking>("Ranking");
-		// UIRanking has no receiver: the way back is the coordinator's join.
 		Button(ranking.gameObject, "Button Back", ranking.gameObject, "OnPushBack");
 		return ranking;
 	}

@@ -78,7 +78,7 @@ namespace UnityEngine
             switch (m_Wait)
             {
                 case WaitForSeconds _: return Time.time >= m_WaitUntil;
-                case WWW www: return www.isDone;
+                case WWW www: return www.DoneWithin(Host.FrameTime); // a frame lasts real time while a download is pending
                 case Coroutine co: return co.Done;
                 default: return true;
             }

@@ -43,6 +43,11 @@ namespace UnityEngine
 
         public void Dispose() { }
 
+        internal bool DoneWithin(float seconds)
+        {
+            try { return m_Task.Wait(TimeSpan.FromSeconds(seconds)); } catch (AggregateException) { return true; }
+        }
+
         // Unity blocks when a result is read before it is done.
         void Wait()
         {

@@ -6,6 +6,9 @@ public class AppStateRanking : State<ApplicationManager>
     {
 		//Ranking開く
 		App.UI.Ranking.Open();
+		App.UI.RegisterRanking.SetMode( true );
+		App.UI.RegisterRanking.Open();
+		App.UI.FadeIn( null );
 		App.GameControl.SendMessage("OnRequestCreateMyHighScore");
     }
 
@@ -13,5 +16,6 @@ public class AppStateRanking : State<ApplicationManager>
     {
 		//UI閉じる
 		App.UI.Ranking.Close();
+		App.UI.RegisterRanking.Close();
 	}
 }

@@ -37,7 +37,11 @@ public static class Commands
 					Release();
 					break;
 				case "tap":
-					Touch(Number(args, 0), Number(args, 1));
+					// A finger's tap lasts a few frames (the tutorial reads the touch in the fixed steps, 0.02 s apart).
+					for (int i = 0; i < 3; i++)
+					{
+						Touch(Number(args, 0), Number(args, 1));
+					}
 					Release();
 					break;
 				case "key":

@@ -291,7 +291,7 @@ public class Player : Singleton<Player>
 	}
 
 	public void UpdateCurrentLane(int targetLane){
-		if(GameController.I.BeforeLane != targetLane && !m_PlayingApperEffect){
+		if(GameController.I.CurrentLane != targetLane && !m_PlayingApperEffect){
 			GameController.I.BeforeLane = GameController.I.CurrentLane;
 			GameController.I.CurrentLane = targetLane;
 

@@ -60,7 +60,17 @@ public class GameController : GameControllerBase {
 
   public int Score { get { return m_Score; } set { m_Score = value; } }
   // 所持アイテム数(起動時にセーブデータから読む)
-  public int ItemCount { get { return m_ItemCount; } set { m_ItemCount = value; } }
+  public int ItemCount {
+    get { return m_ItemCount; }
+    set {
+      m_ItemCount = value;
+      // リザルトの保存後に届いたアイテム(飛んでいる途中で拾ったもの)もセーブする
+      if (GetCurrentStateNo() == STATE.RESULT && m_IsResultVisited) {
+        CustomSaveData.save_field.ItemCount = value;
+        CustomSaveData.Save();
+      }
+    }
+  }
   public int CurrentLane { get { return m_CurrentLane; } set { m_CurrentLane = value; } }
   public int BeforeLane { get { return m_BeforeLane; } set { m_BeforeLane = value; } }
   public int PlayerLife { get { return m_PlayerLife; } set { m_PlayerLife = value; } }

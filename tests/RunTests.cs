@@ -28,11 +28,10 @@ public class RunTests
 	}
 
 	/// <summary>Plays as one who goes for an item (they lie in random lanes): holds the side of the next item ahead
-	/// until one is caught.</summary>
+	/// until one is caught (it flies to the counter).</summary>
 	public static void CatchAnItem()
 	{
-		int items = GameController.I.ItemCount;
-		for (int i = 0; i < 300 && GameController.I.ItemCount == items; i++)
+		for (int i = 0; i < 300 && ItemManager.I.MoveItemParent.transform.childCount == 0; i++)
 		{
 			float y = Player.I.transform.position.y;
 			Item next = Object.FindObjectsOfType<Item>().Where(it => it.gameObject.activeInHierarchy && !it.IsGetItem && it.transform.position.y > y)

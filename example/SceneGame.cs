@@ -438,8 +438,9 @@ public static partial class Scene
 		bonus.GetComponent<UISprite>().spriteName = "BonusNotification";
 		GameObject ad = Child(ui, "Ad", new Vector3(0f, -5.18f, 10f), typeof(UITexture));
 
-		// Pause at the top right (~ (600, 1100) on screen).
+		// Pause at the top right (~ (600, 1100) on screen); off until a run is on (GameController switches it).
 		GameObject pause = GUIButton(ui, "PauseButton", new Vector3(2.8f, 5.32f, 10f), new Vector3(1f, 1f, 1f), "PressPause");
+		pause.GetComponent<BoxCollider>().enabled = false;
 
 		Set(GameUIComponent, "m_ItemCount", itemCount);
 		Set(GameUIComponent, "m_PlayerLifes", lifes);

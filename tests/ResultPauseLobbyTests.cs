@@ -98,7 +98,10 @@ public class ResultPauseLobbyTests
 		Assert.Contains("screen PauseMenu", status);
 		// offline, the recommended apps give the network alert
 		Assert.Contains("Native.ShowMessage(", World.Do("click " + Buttons + "RecommendApplication"));
-		Assert.Contains("app=MENU game=WAIT", World.Do("click " + Buttons + "Button Title", "status"));
+		// Title; on the menu the pause button is off
+		status = World.Do("click " + Buttons + "Button Title", "wait 1", "tap 600 1100", "status");
+		Assert.Contains("app=MENU game=WAIT", status);
+		Assert.DoesNotContain("sound OK", status);
 	}
 
 	[Fact]

@@ -227,6 +227,8 @@ public class GameController : GameControllerBase {
     Time.timeScale = 1f;
     IsPause = false;
     ClosePauseMenu();
+    // ポーズボタンはプレイ中だけ
+    UICamera.PauseButtonCollider.enabled = false;
     // プレイヤーを止めてステージを片付ける
     Player.I.PauseClose();
     Player.I.GetComponent<Rigidbody2D>().velocity = Vector2.zero;

@@ -171,22 +171,28 @@ public class RunTests
 	{
 		World.Start();
 		ToGame();
-		GameController.I.IsUltimate = true; // no hits: only the ink ends the run
-		int level = 0;
-		while (GameController.I.GetCurrentStateNo() == GameController.STATE.GAME)
+		GameController.I.IsUltimate = true; // no hits: only the ink can end the run
+		int pushedAtMaximum = 0;
+		for (int frame = 0; pushedAtMaximum < 2 && frame < 60 * 180; frame++)
 		{
+			bool recovering = Singleton<Ink>.I.IsRecoverEffect;
 			Host.Step();
-			if (GameController.I.PlayerSpeedIndex > level)
+			Assert.Equal(GameController.STATE.GAME, GameController.I.GetCurrentStateNo());
+			if (!recovering && Singleton<Ink>.I.IsRecoverEffect && GameController.I.IsMaxSpeed)
 			{
-				level++;
-				Assert.True(Singleton<Ink>.I.IsRecoverEffect);
+				pushedAtMaximum++;
 			}
 		}
-		// NORMAL: 6.3 and 0.5 a level passes its maximum 9.3 at level 7, which then stays
-		Assert.Equal(7, level);
-		Assert.True(GameController.I.GimmickSetCount > 8);
+		// NORMAL: 6.3 and 0.5 a level passes its maximum 9.3 at level 7, which then stays; each clear line still
+		// pushes the ink back
+		Assert.Equal(2, pushedAtMaximum);
+		Assert.Equal(7, GameController.I.PlayerSpeedIndex);
 		Assert.Equal(9.3f, Player.I.GetComponent<Rigidbody2D>().velocity.y, 3);
-		string status = World.Do("status");
+
+		// twenty seconds without a clear line: the ink catches up and ends the run
+		Singleton<Ink>.I.IsRecoverEffect = false;
+		Singleton<Ink>.I.VirticalMoveStartTime = Time.time - 20f;
+		string status = World.Do("wait 0.1", "status");
 		Assert.Contains("app=RESULT", status);
 		Assert.Contains("lives=3", status);
 	}

@@ -148,6 +148,11 @@ public class GimmickType_Clear : GimmickTypeAbstract
 
         Singleton<Player>.I.StopSpeedUpEffect();
         Singleton<Player>.I.PlaySpeedUpEffect();
+        // インクを押し戻す(戻りきるとスピードアップ演出が止まる).
+        Singleton<Ink>.I.SetRecoverStartDiffPositionY();
+        Singleton<Ink>.I.IsRecoverEffect = true;
+        Singleton<Ink>.I.VirticalMoveStartTime = Time.time;
+        Singleton<Player>.I.DisableWarning();
     }
 
     /// <summary>

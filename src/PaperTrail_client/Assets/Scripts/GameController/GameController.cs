@@ -89,16 +89,7 @@ public class GameController : GameControllerBase {
   public float RealDeltaTime { get { return Time.unscaledDeltaTime; } }
 
   // スピードレベル(クリアラインを切ると上がる)
-  public int PlayerSpeedIndex {
-    get { return m_PlayerSpeedIndex; }
-    set {
-      bool isRise = value > m_PlayerSpeedIndex;
-      m_PlayerSpeedIndex = value;
-      if (isRise && GetCurrentStateNo() == STATE.GAME) {
-        StartInkRecover();
-      }
-    }
-  }
+  public int PlayerSpeedIndex { get { return m_PlayerSpeedIndex; } set { m_PlayerSpeedIndex = value; } }
 
   // 選択中の忍者
   public NinjaType CurrentNinjaType { get { return m_CurrentNinjaType; } set { m_CurrentNinjaType = value; } }
@@ -255,17 +246,6 @@ public class GameController : GameControllerBase {
     if (pauseMenu != null && pauseMenu.gameObject.activeSelf) {
       pauseMenu.Close();
     }
-  }
-
-  // クリアラインでインクを押し戻す
-  private void StartInkRecover() {
-    Ink ink = Singleton<Ink>.I;
-    if (ink != null) {
-      ink.SetRecoverStartDiffPositionY();
-      ink.IsRecoverEffect = true;
-      ink.VirticalMoveStartTime = Time.time;
-    }
-    Player.I.DisableWarning();
   }
 
   // UI Messages -------------------------------------------------

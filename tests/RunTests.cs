@@ -11,13 +11,13 @@ public class RunTests
 	const string P = "Common/UI Root (2D) Portrait/";
 
 	/// <summary>Start on the menu, the tutorial's Skip on a first run, the start tap: the run is on.</summary>
-	public static void ToGame(bool skip = true)
+	internal static void ToGame(bool skip = true)
 	{
 		World.Do("click " + P + "Menu/Panels/Panel Title/Button Start", "wait 3", skip ? "tap 320 100" : "wait 0", "tap 320 600");
 	}
 
 	/// <summary>Waits (a second at a time) until the run has ended; the statuses seen.</summary>
-	public static List<string> ToResult()
+	internal static List<string> ToResult()
 	{
 		List<string> seen = new List<string>();
 		for (int i = 0; i < 90 && (i == 0 || !seen[i - 1].Contains("app=RESULT")); i++)
@@ -29,7 +29,7 @@ public class RunTests
 
 	/// <summary>Plays as one who goes for an item (they lie in random lanes): holds the side of the next item ahead
 	/// until one is caught (it flies to the counter).</summary>
-	public static void CatchAnItem()
+	internal static void CatchAnItem()
 	{
 		for (int i = 0; i < 300 && ItemManager.I.MoveItemParent.transform.childCount == 0; i++)
 		{
@@ -42,7 +42,7 @@ public class RunTests
 		World.Do("release");
 	}
 
-	public static int Value(string status, string key)
+	internal static int Value(string status, string key)
 	{
 		return int.Parse(Regex.Match(status, " " + key + "=(\\d+)").Groups[1].Value);
 	}

@@ -11,6 +11,7 @@ public static class Program
 		int seed = 1;
 		string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
 		bool online = false;
+		string[] installed = new string[0];
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -19,13 +20,14 @@ public static class Program
 				case "--seed": seed = int.Parse(args[++i]); break;
 				case "--resources": resources = args[++i]; break;
 				case "--online": online = true; break;
+				case "--installed": installed = args[++i].Split(','); break;
 				default:
-					Console.Error.WriteLine("usage: Example [--save FILE] [--seed N] [--resources DIR] [--online]");
+					Console.Error.WriteLine("usage: Example [--save FILE] [--seed N] [--resources DIR] [--online] [--installed PKG,PKG]");
 					return 2;
 			}
 		}
 
-		Start(save, seed, resources, online);
+		Start(save, seed, resources, online, installed);
 
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -46,13 +48,14 @@ public static class Program
 	}
 
 	/// <summary>The program's start: the host, the scene, and a few frames so that the scripts start and the menu opens.</summary>
-	public static void Start(string save, int seed, string resources, bool online)
+	public static void Start(string save, int seed, string resources, bool online, string[] installed)
 	{
 		Host.Reset();
 		Host.ResourcesFolder = resources;
 		Host.PlayerPrefsFile = Path.GetFullPath(save);
 		Host.Seed(seed);
 		Native.NetworkConnected = online;
+		Native.InstalledPackages = installed;
 		Scene.Build();
 		for (int i = 0; i < 5; i++)
 		{

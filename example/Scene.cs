@@ -61,7 +61,9 @@ public static partial class Scene
 		}
 
 		AppObject = Child(null, "App", typeof(ApplicationManager), typeof(UIManager), typeof(RankingController),
-			typeof(NinjaUtil), typeof(SoundPlayer), typeof(RewardManager), typeof(NinjaManager), typeof(GooglePlayGameService));
+			typeof(NinjaUtil), typeof(SoundPlayer), typeof(RewardManager), typeof(NinjaManager));
+		// The Google Play games plug-in answers this object by its name.
+		Child(null, "GooglePlayGameService", typeof(GooglePlayGameService));
 
 		GameControllerObject = Child(null, "GameController", typeof(GameController));
 	}

@@ -37,11 +37,18 @@ public class MenuPanelsTests
 		CustomSaveData.Save();
 		World.Start(keepSave: true);
 		World.Do("click " + M + "Panel Share/Button SNS");
+		// nothing installed: LINE and WhatsApp are hidden
+		Assert.Contains("error: inactive", World.Do("click " + P + "SNS/Buttons/Button Line"));
+		World.Start(true, false, "jp.naver.line.android", "com.whatsapp");
+		World.Do("click " + M + "Panel Share/Button SNS");
 		Assert.Contains("Native.postTwitter(忍者ランナーのベストスコアは42点", World.Do("click " + P + "SNS/Buttons/Button Twitter"));
 		Assert.Matches(@"Native.postFacebook\(market://\S+, 忍者ランナー, 忍者ランナーのベストスコアは42点", World.Do("click " + P + "SNS/Buttons/Button Facebook"));
-		// no LINE or WhatsApp installed here: their buttons are hidden; Google+ is not connected: it asks for sign-in
-		Assert.Contains("error: inactive", World.Do("click " + P + "SNS/Buttons/Button Line"));
-		Assert.Contains("error: inactive", World.Do("click " + P + "SNS/Buttons/Button WhatsApp"));
+		Assert.Contains("Native.postLine(忍者ランナーのベストスコアは42点", World.Do("click " + P + "SNS/Buttons/Button Line"));
+		Assert.Contains("Native.postWhatsApp(忍者ランナーのベストスコアは42点", World.Do("click " + P + "SNS/Buttons/Button WhatsApp"));
+		// Google+ signs in, then its panel opens; sign out closes it and the next tap signs in again
+		Assert.Contains("screen GooglePlus", World.Do("click " + P + "SNS/Buttons/Button GooglePlus", "wait 0.1", "status"));
+		Assert.Contains("Native.postGooglePlus(忍者ランナーのベストスコアは42点", World.Do("click " + P + "GooglePlus/Button Share"));
+		Assert.DoesNotContain("screen GooglePlus", World.Do("click " + P + "GooglePlus/Button SignOut", "wait 0.1", "status"));
 		Assert.Contains("Native.signInGooglePlus()", World.Do("click " + P + "SNS/Buttons/Button GooglePlus"));
 		World.Start(keepSave: true);
 		Assert.Equal(DateTime.Today, SaveData.SystemSaveData.SNSPostDate.Date);
@@ -81,12 +88,16 @@ public class MenuPanelsTests
 	}
 
 	[Fact]
-	public void AchievementsAskForSignInThenGoThroughTheSignInStandIn()
+	public void AchievementsSignInOnceThenShowTheView()
 	{
 		World.Start(online: true);
 		string output = World.Do("click " + M + "Panel Ranking/Button Achievement", "wait 2.5");
 		Assert.Contains("Native.ShowMessage(実績", output);
-		Assert.Contains("GooglePlusNative.isSignedIn", output);
 		Assert.Contains("GooglePlusNative.login", output);
+		Assert.Contains("achievements view is shown", output);
+		Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt(Property.SaveVersion() + "GP_LOGINED", 0));
+		output = World.Do("click " + M + "Panel Ranking/Button Achievement", "wait 0.1");
+		Assert.DoesNotContain("Native.ShowMessage(実績", output);
+		Assert.Contains("achievements view is shown", output);
 	}
 }

@@ -112,6 +112,8 @@ public class RunTests
 		}
 		Assert.Contains(sets, s => s.Contains("18"));
 		Assert.True(moved);
+		// passing types 14 to 17 now and then shows the ninja's comment
+		Assert.NotNull(GameObject.Find("PlayerComment/Comment").GetComponent<SpriteRenderer>().sprite);
 	}
 
 	// The set lines of a GimmickSet file without the empty roads (0).

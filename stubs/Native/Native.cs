@@ -1,10 +1,15 @@
 // Stand-in for the phone's native bridge (ads, analytics, SNS apps, alerts, Google+ sign-in, network state): prints each call.
 using System;
+using UnityEngine;
 
 public static class Native
 {
     // Set by the host: offline unless told.
     public static bool NetworkConnected = false;
+    // Set by the host: the packages installed on the phone (none unless told).
+    public static string[] InstalledPackages = new string[0];
+    // Signed in to Google+ (no account: nothing leaves the machine); a new start is signed out.
+    internal static bool GooglePlusConnected;
 
     static void Print(string name, params object[] args)
     {
@@ -22,23 +27,24 @@ public static class Native
         return NetworkConnected;
     }
 
-    // No app is installed here.
     public static bool checkInstallPackage(string package)
     {
         Print("checkInstallPackage", package);
-        return false;
+        return Array.IndexOf(InstalledPackages, package) >= 0;
     }
 
-    // Google+ is never connected.
-    public static bool isConnectedGooglePlus()
+    // Not printed: the Google+ panel asks each frame.
+    public static bool isConnectedGooglePlus() => GooglePlusConnected;
+
+    // Signs in and answers as the plug-in does: to the share panel's object, at the next frame.
+    public static void signInGooglePlus()
     {
-        Print("isConnectedGooglePlus");
-        return false;
+        Print("signInGooglePlus");
+        GooglePlusConnected = true;
+        Engine.UnitySendMessage("SNS", "OnSuccessSigninGooglePlus");
     }
-
-    public static void signInGooglePlus() { Print("signInGooglePlus"); }
-    public static void signOutGooglePlus() { Print("signOutGooglePlus"); }
-    public static void disconnectedGooglePlus() { Print("disconnectedGooglePlus"); }
+    public static void signOutGooglePlus() { Print("signOutGooglePlus"); GooglePlusConnected = false; }
+    public static void disconnectedGooglePlus() { Print("disconnectedGooglePlus"); GooglePlusConnected = false; }
 
     public static void postFacebook(string url, string name, string description, string pictureUrl) { Print("postFacebook", url, name, description, pictureUrl); }
     public static void postTwitter(string message) { Print("postTwitter", message); }

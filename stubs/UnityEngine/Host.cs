@@ -28,6 +28,8 @@ namespace UnityEngine
             Application.systemLanguage = SystemLanguage.Japanese;
             Resources.ClearCache();
             PlayerPrefs.Load(null);
+            Native.GooglePlusConnected = false;
+            AndroidJavaClass.GooglePlayGamesSignedIn = false;
             ExceptionCount = 0;
             LastException = null;
         }

@@ -14,6 +14,10 @@ namespace UnityEngine
         static readonly List<Object> s_PendingDestroy = new List<Object>();
         static readonly List<(Object obj, float due)> s_TimedDestroy = new List<(Object, float)>();
         static double s_FixedAccumulator;
+        // Messages from native plug-ins (UnitySendMessage): sent to the named object at the start of the next frame.
+        static readonly List<(string obj, string method)> s_PluginMessages = new List<(string, string)>();
+
+        internal static void UnitySendMessage(string objectName, string methodName) => s_PluginMessages.Add((objectName, methodName));
 
         // ---- components and lifecycle ----
 
@@ -341,6 +345,9 @@ namespace UnityEngine
         {
             Time.BeginFrame(Host.FrameTime);
             Input.BeginFrame();
+            var messages = s_PluginMessages.ToArray();
+            s_PluginMessages.Clear();
+            foreach (var (obj, method) in messages) GameObject.Find(obj)?.SendMessage(method, SendMessageOptions.DontRequireReceiver);
             ForEachBehaviour(null);
             s_FixedAccumulator += Time.deltaTime;
             float fdt = Time.fixedDeltaTime;
@@ -391,6 +398,7 @@ namespace UnityEngine
             Components.Clear();
             s_PendingDestroy.Clear();
             s_TimedDestroy.Clear();
+            s_PluginMessages.Clear();
             Coroutine.All.Clear();
             s_FixedAccumulator = 0;
             Loading = false;

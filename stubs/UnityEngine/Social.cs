@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Social, the Game Center / Google Play sign-in and AndroidJavaClass: no service and no Android here, sign-in always fails.
+// Stand-in for UnityEngine.Social, the Game Center sign-in and AndroidJavaClass: no service and no Android here, Game Center sign-in
+// always fails; only Google Play games (GooglePlusNative) signs in, with no account.
 using System;
 
 namespace UnityEngine.SocialPlatforms
@@ -62,14 +63,34 @@ namespace UnityEngine
 
     public class AndroidJavaClass : IDisposable
     {
+        const string GooglePlayGames = "jp.brarovik.services.social.GooglePlusNative";
+        // Signed in to Google Play games (no account: nothing leaves the machine); a new start is signed out.
+        internal static bool GooglePlayGamesSignedIn;
         readonly string m_Name;
         public AndroidJavaClass(string className) { m_Name = className; }
-        public void CallStatic(string methodName, params object[] args) =>
-            Console.WriteLine("AndroidJavaClass " + m_Name + "." + methodName + " (no Android)");
+        public void CallStatic(string methodName, params object[] args)
+        {
+            if (m_Name != GooglePlayGames)
+            {
+                Console.WriteLine("AndroidJavaClass " + m_Name + "." + methodName + " (no Android)");
+                return;
+            }
+            Console.WriteLine("AndroidJavaClass " + m_Name + "." + methodName);
+            if (methodName == "login")
+            {
+                // signs in and answers as the plug-in does, at the next frame
+                GooglePlayGamesSignedIn = true;
+                Engine.UnitySendMessage("GooglePlayGameService", "OnSignInSucceeded");
+            }
+            else if (methodName == "showAchievements")
+            {
+                Console.WriteLine("Google Play games: the achievements view is shown");
+            }
+        }
         public T CallStatic<T>(string methodName, params object[] args)
         {
             CallStatic(methodName, args);
-            return default;
+            return m_Name == GooglePlayGames && methodName == "isSignedIn" ? (T)(object)GooglePlayGamesSignedIn : default;
         }
         public void Dispose() { }
     }

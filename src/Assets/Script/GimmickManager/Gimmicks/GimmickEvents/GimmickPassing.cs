@@ -43,6 +43,7 @@ public class GimmickPassing : MonoBehaviour
                 AnimatorInit();
             }
             GameController.I.Score++;
+            PlayerComment.I.PlayComment( transform.parent.name );
         }
     }
 

@@ -58,47 +58,18 @@ public class UIButton : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-    public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+    public enum Trigger { OnClick }
 
     public GameObject target;
     public string functionName;
     public Trigger trigger = Trigger.OnClick;
-    public bool includeChildren = false;
 
-    void OnHover(bool isOver)
-    {
-        if (enabled && ((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut))) Send();
-    }
-
-    void OnPress(bool isPressed)
-    {
-        if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
-    }
-
+    // On a click, sends functionName with this button's object as argument to the target (this object when none).
     void OnClick()
     {
-        if (enabled && trigger == Trigger.OnClick) Send();
-    }
-
-    void OnDoubleClick()
-    {
-        if (enabled && trigger == Trigger.OnDoubleClick) Send();
-    }
-
-    // Sends functionName with this button's object as argument to the target (this object when none).
-    void Send()
-    {
-        if (string.IsNullOrEmpty(functionName)) return;
+        if (!enabled || trigger != Trigger.OnClick || string.IsNullOrEmpty(functionName)) return;
         GameObject to = target != null ? target : gameObject;
-        if (includeChildren)
-        {
-            foreach (Transform t in to.GetComponentsInChildren<Transform>())
-                t.gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-        }
-        else
-        {
-            to.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-        }
+        to.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }
 

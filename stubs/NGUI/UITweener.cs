@@ -9,8 +9,6 @@ public abstract class UITweener : MonoBehaviour
     float mFactor;
     float mDirection = 1f;
 
-    public float tweenFactor { get { return mFactor; } }
-
     public void Play(bool forward)
     {
         mDirection = forward ? 1f : -1f;

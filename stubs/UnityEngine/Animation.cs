@@ -20,19 +20,15 @@ namespace UnityEngine
 
         public AnimatorUpdateMode updateMode { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public IReadOnlyCollection<string> Triggers => m_Triggers;
-        public string LastTrigger { get; private set; }
 
         public void SetTrigger(string name)
         {
             m_Triggers.Add(name);
-            LastTrigger = name;
             foreach (var e in m_ClipEvents)
                 if (e.trigger == name) m_Pending.Add((e.seconds, e.method));
         }
         public void ResetTrigger(string name) => m_Triggers.Remove(name);
         public void SetInteger(string name, int value) => m_Ints[name] = value;
-        public int GetInteger(string name) => m_Ints.TryGetValue(name, out int v) ? v : 0;
 
         // Host side: after SetTrigger(trigger), once that many seconds have passed, SendMessage(method) to this object, as the clip would.
         public void AddClipEvent(string trigger, float seconds, string method) => m_ClipEvents.Add((trigger, seconds, method));

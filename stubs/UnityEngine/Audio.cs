@@ -21,9 +21,6 @@ namespace UnityEngine
         public bool loop { get; set; }
         // As Unity: the clip or a one-shot sounding (not paused).
         public bool isPlaying => m_Playing || (!m_Paused && m_OneShots.Count > 0);
-        // Host side: is anything sounding (the clip or a one-shot), and what.
-        public bool IsSounding => isPlaying;
-        public IEnumerable<AudioClip> OneShots { get { foreach (var o in m_OneShots) yield return o.clip; } }
 
         public void Play()
         {

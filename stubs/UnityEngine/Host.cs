@@ -7,7 +7,6 @@ namespace UnityEngine
     public static class Host
     {
         public static float FrameTime = 1f / 60f;
-        public static int FrameCount => Time.frameCount;
         public static string ResourcesFolder { get; set; } = "Resources";
         public static string PlayerPrefsFile { get => PlayerPrefs.File; set => PlayerPrefs.Load(value); }
         // Layer names for LayerMask.NameToLayer beyond Unity's built-in ones.
@@ -54,7 +53,6 @@ namespace UnityEngine
 
         public static void SetMouse(bool held, Vector3 position) => Input.SetMouse(held, position);
         public static void PressKey(KeyCode key) => Input.PressKey(key);
-        public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 
         // Live scene objects, roots and their children depth first.
         public static IEnumerable<GameObject> SceneObjects

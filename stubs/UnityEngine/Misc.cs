@@ -40,9 +40,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -130,6 +128,5 @@ namespace UnityEngine
         public static string loadedLevelName => "Main";
         public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
         public static void LoadLevelAdditive(string name) => Console.WriteLine("LoadLevelAdditive " + name);
-        public static void Quit() => Console.WriteLine("Application.Quit");
     }
 }

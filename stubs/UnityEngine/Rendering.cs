@@ -9,7 +9,6 @@ namespace UnityEngine
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-        public int cullingMask { get; set; } = -1;
         public float aspect => Screen.width * rect.width / (Screen.height * rect.height);
 
         public static Camera main

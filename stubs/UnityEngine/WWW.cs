@@ -22,7 +22,6 @@ namespace UnityEngine
         }
 
         public string url { get; }
-        public bool isDone => m_Task.IsCompleted;
         public string error { get { Wait(); return m_Error; } }
         public byte[] bytes { get { Wait(); return m_Bytes ?? new byte[0]; } }
         public string text { get { Wait(); return m_Bytes == null ? "" : Encoding.UTF8.GetString(m_Bytes); } }

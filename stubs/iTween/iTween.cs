@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInOutQuart, easeOutExpo, easeInOutBack }
+    public enum EaseType { linear, easeInOutQuart, easeOutExpo, easeInOutBack }
     public enum LoopType { none, loop, pingPong }
 
     string type;                      // "move", "scale" or "color" (FadeTo), as iTween names its tween types
@@ -17,7 +17,7 @@ public class iTween : MonoBehaviour
     bool islocal, ignoreTimeScale, running, started, reverse, stopped;
 
     Vector3[] points;                 // move: the path (two points for x/y/z); scale: from and to
-    float fromAlpha, toAlpha;         // color
+    float toAlpha;                    // color
     List<SpriteRenderer> sprites;
     List<UIWidget> widgets;
     List<float> spriteAlphas, widgetAlphas;
@@ -196,9 +196,6 @@ public class iTween : MonoBehaviour
     {
         switch (ease)
         {
-            case EaseType.easeInQuad: return p * p;
-            case EaseType.easeOutQuad: return 1f - (1f - p) * (1f - p);
-            case EaseType.easeInOutQuad: return p < 0.5f ? 2f * p * p : 1f - 2f * (1f - p) * (1f - p);
             case EaseType.easeInOutQuart: return p < 0.5f ? 8f * p * p * p * p : 1f - 8f * Mathf.Pow(1f - p, 4f);
             case EaseType.easeOutExpo: return 1f - Mathf.Pow(2f, -10f * p);
             case EaseType.easeInOutBack:

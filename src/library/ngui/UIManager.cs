@@ -7,22 +7,37 @@ using UnityEngine;
 /// </summary>
 public class UIManager : MonoBehaviour
 {
-	[SerializeField] private UIMenu m_Menu;
-	[SerializeField] private UIRanking m_Ranking;
-	[SerializeField] private UIRegisterRanking m_RegisterRanking;
-	[SerializeField] private UISNS m_SNSMenu;
-	[SerializeField] private UIHowTo m_HowTo;
-	[SerializeField] private UISetting m_Setting;
-	[SerializeField] private UIResult m_Result;
-	[SerializeField] private UIRobby m_Robby;
-	[SerializeField] private UIRecommendApp m_RecommendApp;
-	[SerializeField] private UIAlertName m_NameAlert;
-	[SerializeField] private UIGooglePlus m_GooglePlus;
-	[SerializeField] private UIFortuneTelling m_FortuneTelling;
-	[SerializeField] private UIPauseMenu m_PauseMenu;
-	[SerializeField] private UIChangeNinja m_ChangeNinja;
+	[SerializeField]
+	private UIMenu m_Menu;
+	[SerializeField]
+	private UIRanking m_Ranking;
+	[SerializeField]
+	private UIRegisterRanking m_RegisterRanking;
+	[SerializeField]
+	private UISNS m_SNSMenu;
+	[SerializeField]
+	private UIHowTo m_HowTo;
+	[SerializeField]
+	private UISetting m_Setting;
+	[SerializeField]
+	private UIResult m_Result;
+	[SerializeField]
+	private UIRobby m_Robby;
+	[SerializeField]
+	private UIRecommendApp m_RecommendApp;
+	[SerializeField]
+	private UIAlertName m_NameAlert;
+	[SerializeField]
+	private UIGooglePlus m_GooglePlus;
+	[SerializeField]
+	private UIFortuneTelling m_FortuneTelling;
+	[SerializeField]
+	private UIPauseMenu m_PauseMenu;
+	[SerializeField]
+	private UIChangeNinja m_ChangeNinja;
 	/// <summary> 画面全体を覆う黒スプライト(アルファがフェード量) </summary>
-	[SerializeField] private UISprite m_Fade;
+	[SerializeField]
+	private UISprite m_Fade;
 
 	private MessageData m_CommonMessage;
 	private MessageData m_GameMessage;

@@ -44,6 +44,7 @@ public class UIMenu : UIController
         m_PanelOffset		= Mathf.FloorToInt( m_MaxPanel / 2 );
         m_PanelOffsetWidth	= m_PanelWidth * m_PanelOffset;
         SetInitialPosition();
+
         GetComponentInChildren<DraggablePanel>().OnRelease = OnRelease;
     }
 

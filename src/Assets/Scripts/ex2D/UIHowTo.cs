@@ -115,13 +115,10 @@ public class UIHowTo : UIController {
 	void OnPushPrevHowTo()
 	{
 		OnButtonPush(() => {
-			m_PanelIndex--;
-			if (m_PanelIndex < 0) {
-				m_PanelIndex += m_MaxPanelNum;
-			}
+			m_PanelIndex = (m_PanelIndex + m_MaxPanelNum - 1) % m_MaxPanelNum;
 			for (int i = 0; i < m_MaxPanelNum; i++) {
-				m_HowToPanels[i].m_Panel.gameObject.SetActive((i == m_PanelIndex % m_MaxPanelNum));
-				m_PageIcons[i].SetNowPage(i == m_PanelIndex % m_MaxPanelNum);
+				m_HowToPanels[i].m_Panel.gameObject.SetActive((i == m_PanelIndex));
+				m_PageIcons[i].SetNowPage(i == m_PanelIndex);
 			}
 		});
 		ButtonLock = false;

@@ -6,12 +6,6 @@ public class AppStateGame : State<ApplicationManager>
 	{
 		GameController game = App.GameControl;
 
-		// ゲーム画面表示
-		game.GameRootObject.SetActive(true);
-		if (game.GameCamera != null)
-		{
-			game.GameCamera.enabled = true;
-		}
 		// 黒フェード中なら明ける
 		if (App.UI.Fade != null && App.UI.Fade.color.a > 0f)
 		{
@@ -23,23 +17,7 @@ public class AppStateGame : State<ApplicationManager>
 		{
 			return;
 		}
-		// 前のプレイが残っていれば終える
-		if (game.GetCurrentStateNo() != GameController.STATE.WAIT)
-		{
-			game.ExitGame();
-		}
-		// プレイ開始(開始演出から)
+		// プレイ開始(開始演出から)。ゲームから出る側がプレイを終えている(ExitGame)
 		game.ChangeState(GameController.STATE.TUTORIAL);
-	}
-
-	public override void OnExit()
-	{
-		// リザルトへ行くときはプレイを残す
-		if (App.GameControl.GetCurrentStateNo() == GameController.STATE.RESULT)
-		{
-			return;
-		}
-		// メニューやロビーへ出るときはプレイを終える
-		App.GameControl.ExitGame();
 	}
 }

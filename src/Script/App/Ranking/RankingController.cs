@@ -11,14 +11,9 @@ public class RankingController : MonoBehaviour
 	/// <summary> ユーザー名と最新のランキングスコアを送信 </summary>
 	public void sendData()
 	{
-		string userName = SaveData.SystemSaveData.UserName;
-		int score = SaveData.SystemSaveData.CurrentRankingPoint;
-		if (string.IsNullOrEmpty(userName) || score == ERROR_SCORE)
-		{
-			return;
-		}
 		string url = Property.ApiUrl + "ranking/send?app=" + Property.BundleIdentifier
-			+ "&name=" + Uri.EscapeDataString(userName) + "&score=" + score;
+			+ "&name=" + Uri.EscapeDataString(SaveData.SystemSaveData.UserName)
+			+ "&score=" + SaveData.SystemSaveData.CurrentRankingPoint;
 		StartCoroutine(Send(url));
 	}
 

@@ -134,6 +134,7 @@ public class UIResult : UIRetryMenuBase
         Singleton<Player>.I.ResetLoseSprites();
 
         GameController.I.ChangeState(GameController.STATE.TUTORIAL);
+        App.State.Change(ApplicationManager.STATE.GAME);
 
     }
 

@@ -13,95 +13,79 @@ using System.Collections.Generic;
 /// </summary>
 public class UIChangeNinja : UIController
 {
-	[SerializeField]
-	private UILabel m_ItemCount;
+    [SerializeField]
+    private UILabel m_ItemCount;
 
-	public override void Open()
-	{
-		base.Open();
-		UpdateItemCount();
-		UpdateUnlockableEffect();
-	}
+    public override void Open()
+    {
+        base.Open();
+        UpdateItemCount();
+        UpdateUnlockableEffect();
+    }
 
-	/// <summary> 所持アイテム数の表示 </summary>
-	public void UpdateItemCount()
-	{
-		if (m_ItemCount != null)
-		{
-			m_ItemCount.text = GameController.I.ItemCount.ToString();
-		}
-	}
+    /// <summary> 所持アイテム数の表示 </summary>
+    public void UpdateItemCount()
+    {
+        if (m_ItemCount != null)
+        {
+            m_ItemCount.text = GameController.I.ItemCount.ToString();
+        }
+    }
 
-	/// <summary> アイテムで解放できる忍者に解放マークを出す </summary>
-	public void UpdateUnlockableEffect()
-	{
-		int itemCount = GameController.I.ItemCount;
-		foreach (NinjaInfo info in Singleton<NinjaManager>.I.NinjaInfoMap.Values)
-		{
-			if (info.ListObject == null)
-			{
-				continue;
-			}
-			bool canUnlock = !info.IsUnlocked && info.Type == UnlockType.ITEM && info.Target <= itemCount;
-			foreach (UIUnlockNinja unlock in info.ListObject.GetComponentsInChildren<UIUnlockNinja>(true))
-			{
-				// 解放済みの忍者には解放ボタンを出さない
-				unlock.gameObject.SetActive(!info.IsUnlocked);
-				if (canUnlock)
-				{
-					unlock.MoveUnlockableObjects();
-				}
-				else
-				{
-					unlock.ResetUnlockableObjects();
-				}
-			}
-		}
-	}
+    /// <summary> アイテムで解放できる忍者に解放マークを出す </summary>
+    public void UpdateUnlockableEffect()
+    {
+        int itemCount = GameController.I.ItemCount;
+        foreach (NinjaInfo info in Singleton<NinjaManager>.I.NinjaInfoMap.Values)
+        {
+            if (info.ListObject == null)
+            {
+                continue;
+            }
+            bool canUnlock = !info.IsUnlocked && info.Type == UnlockType.ITEM && info.Target <= itemCount;
+            foreach (UIUnlockNinja unlock in info.ListObject.GetComponentsInChildren<UIUnlockNinja>(true))
+            {
+                // 解放済みの忍者には解放ボタンを出さない
+                unlock.gameObject.SetActive(!info.IsUnlocked);
+                if (canUnlock)
+                {
+                    unlock.MoveUnlockableObjects();
+                }
+                else
+                {
+                    unlock.ResetUnlockableObjects();
+                }
+            }
+        }
+    }
 
-	/// <summary> 忍者を選ぶ(解放済みのみ)。選んだらメニューへ戻る </summary>
-	private void OnPushNinja(GameObject button)
-	{
-		foreach (KeyValuePair<NinjaType, NinjaInfo> pair in Singleton<NinjaManager>.I.NinjaInfoMap)
-		{
-			if (!IsInListObject(button, pair.Value.ListObject))
-			{
-				continue;
-			}
-			if (!pair.Value.IsUnlocked)
-			{
-				return;
-			}
-			OnButtonPush(() =>
-			{
-				GameController.I.CurrentNinjaType = pair.Key;
-				App.State.Change(ApplicationManager.STATE.MENU);
-			});
-			return;
-		}
-	}
+    /// <summary> 忍者を選ぶ(解放済みのみ)。選んだらメニューへ戻る </summary>
+    private void OnPushNinja(GameObject button)
+    {
+        foreach (KeyValuePair<NinjaType, NinjaInfo> pair in Singleton<NinjaManager>.I.NinjaInfoMap)
+        {
+            if (pair.Value.ListObject != button)
+            {
+                continue;
+            }
+            if (!pair.Value.IsUnlocked)
+            {
+                return;
+            }
+            OnButtonPush(() =>
+            {
+                GameController.I.CurrentNinjaType = pair.Key;
+                App.State.Change(ApplicationManager.STATE.MENU);
+            });
+            return;
+        }
+    }
 
-	private void OnPushBack()
-	{
-		OnButtonPush(() =>
-		{
-			App.State.Change(ApplicationManager.STATE.MENU);
-		});
-	}
-
-	private static bool IsInListObject(GameObject button, GameObject listObject)
-	{
-		if (button == null || listObject == null)
-		{
-			return false;
-		}
-		for (Transform t = button.transform; t != null; t = t.parent)
-		{
-			if (t == listObject.transform)
-			{
-				return true;
-			}
-		}
-		return false;
-	}
+    private void OnPushBack()
+    {
+        OnButtonPush(() =>
+        {
+            App.State.Change(ApplicationManager.STATE.MENU);
+        });
+    }
 }

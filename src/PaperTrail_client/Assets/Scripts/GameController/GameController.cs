@@ -130,16 +130,6 @@ public class GameController : GameControllerBase {
       IsGameOver = true;
     }
     m_StateManager.Change(state);
-    // リザルト画面からのリスタートはアプリもゲームへ戻す
-    if (state == STATE.TUTORIAL && App.State != null &&
-        App.State.CurrentStateNo == ApplicationManager.STATE.RESULT) {
-      App.State.Change(ApplicationManager.STATE.GAME);
-    }
-    // チュートリアル中に無効にしたポーズボタンと隠したスコアを戻す
-    if (state == STATE.GAME && UICamera != null && UICamera.PauseButtonCollider != null) {
-      UICamera.PauseButtonCollider.enabled = true;
-      InGameScore.I.gameObject.SetActive(true);
-    }
   }
 
   public STATE GetCurrentStateNo() {
@@ -261,7 +251,7 @@ public class GameController : GameControllerBase {
 
   // フェード中はゲームを止めておく
   private void OnRequestTitleFadeStart() {
-    ExitGame();
+    IsPause = true;
   }
 
   private void OnCompleteTitleFadeOut() {

@@ -15,6 +15,9 @@ public class Game_State_Game : State<GameController> {
     if (m_ui != null) {
       // UI表示
       m_ui.GetCamera().enabled = true;
+      // チュートリアル中に無効にしたポーズボタンと隠したスコアを戻す
+      m_ui.PauseButtonCollider.enabled = true;
+      InGameScore.I.gameObject.SetActive(true);
     }
   }
 

@@ -62,8 +62,7 @@ public class ApplicationManager : Singleton<ApplicationManager>
 
 		NowPlayCount = 0;
 
-		// セーブデータ読み込み
-		SaveData.Load();
+		// セーブデータ読み込み(システムセーブデータも読まれる)
 		CustomSaveData.Load();
 
 		m_State = new StateManager<STATE, ApplicationManager>();

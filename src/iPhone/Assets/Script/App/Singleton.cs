@@ -2,12 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// シングルトン基底クラス
-/// Awakeでインスタンスを登録し、一度だけInit()を呼ぶ
+/// Awakeでインスタンスを登録し、Init()を呼ぶ
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
 	private static T s_Instance;
-	private bool m_Inited;
 
 	public static T I
 	{
@@ -27,14 +26,10 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	private void Awake()
 	{
 		s_Instance = this as T;
-		if (!m_Inited)
-		{
-			m_Inited = true;
-			Init();
-		}
+		Init();
 	}
 
-	/// <summary> 初期化(一度だけ呼ばれる) </summary>
+	/// <summary> 初期化(Awakeで呼ばれる) </summary>
 	protected virtual void Init()
 	{
 	}

@@ -5,11 +5,7 @@ namespace UnityEngine
 {
     public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
 
-    public class RuntimeAnimatorController : Object
-    {
-        public RuntimeAnimatorController() { }
-        public RuntimeAnimatorController(string name) { this.name = name; }
-    }
+    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
@@ -45,16 +41,6 @@ namespace UnityEngine
                 else m_Pending[i] = (left, m_Pending[i].method);
             }
             foreach (string m in due) gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
-        }
-
-        internal override void CopyStateFrom(Component source)
-        {
-            base.CopyStateFrom(source);
-            var s = (Animator)source;
-            m_Ints = new Dictionary<string, int>(s.m_Ints);
-            m_Triggers = new HashSet<string>(s.m_Triggers);
-            m_ClipEvents = new List<(string, float, string)>(s.m_ClipEvents);
-            m_Pending = new List<(float, string)>(s.m_Pending);
         }
     }
 }

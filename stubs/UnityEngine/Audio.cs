@@ -41,7 +41,6 @@ namespace UnityEngine
             m_Playing = m_Paused = false;
             m_Position = 0f;
         }
-        public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
         public void PlayOneShot(AudioClip c, float volumeScale)
         {
             if (c != null) m_OneShots.Add((c, c.length));
@@ -64,12 +63,6 @@ namespace UnityEngine
                 if (loop && clip.length > 0f) m_Position %= clip.length;
                 else Stop();
             }
-        }
-
-        internal override void CopyStateFrom(Component source)
-        {
-            base.CopyStateFrom(source);
-            m_OneShots = new List<(AudioClip, float)>(((AudioSource)source).m_OneShots);
         }
     }
 }

@@ -19,20 +19,13 @@ namespace UnityEngine
         public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
         internal virtual bool IsEnabled => true;
 
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public Component GetComponentInChildren(Type type) => m_GameObject.GetComponentInChildren(type);
         public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_GameObject.GetComponentsInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>(false);
 
         public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessage(methodName, value, options);
-        public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, options);
 
         // Unity 4 shortcuts the scripts still use.
         public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
@@ -73,7 +66,6 @@ namespace UnityEngine
             Engine.CallMethod(o, "OnEnable", null, false, out _);
             return o;
         }
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -82,9 +74,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t, Type t2) { m_Type0 = t; m_Type1 = t2; }
-        public RequireComponent(Type t, Type t2, Type t3) { m_Type0 = t; m_Type1 = t2; m_Type2 = t3; }
     }
 }

@@ -21,12 +21,11 @@ namespace UnityEngine
         object m_Wait;
         float m_WaitUntil;
         int m_YieldFrame;
-        internal IEnumerator Root;
         internal bool Done;
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { m_Owner = owner, Root = routine };
+            var co = new Coroutine { m_Owner = owner };
             if (routine == null) { co.Done = true; return co; }
             if (owner.m_Destroyed || !owner.gameObject.activeInHierarchy)
             {

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool m_Active = true;
         Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -78,7 +77,6 @@ namespace UnityEngine
             foreach (Transform child in m_Transform.ChildList) child.gameObject.CollectInChildren(type, includeInactive, list);
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c);
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
         public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);

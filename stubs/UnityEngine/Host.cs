@@ -9,11 +9,6 @@ namespace UnityEngine
         public static float FrameTime = 1f / 60f;
         public static string ResourcesFolder { get; set; } = "Resources";
         public static string PlayerPrefsFile { get => PlayerPrefs.File; set => PlayerPrefs.Load(value); }
-        // Layer names for LayerMask.NameToLayer beyond Unity's built-in ones.
-        public static readonly Dictionary<string, int> LayerNames = new Dictionary<string, int>();
-        // Exceptions thrown by scripts are printed and counted (Unity logs them and goes on).
-        public static int ExceptionCount { get; private set; }
-        public static Exception LastException { get; private set; }
 
         public static void Reset()
         {
@@ -29,8 +24,6 @@ namespace UnityEngine
             PlayerPrefs.Load(null);
             Native.GooglePlusConnected = false;
             AndroidJavaClass.GooglePlayGamesSignedIn = false;
-            ExceptionCount = 0;
-            LastException = null;
         }
 
         public static void Seed(int seed) => Random.Seed(seed);
@@ -42,7 +35,6 @@ namespace UnityEngine
             go.m_Prefab = true;
             Engine.Sync(go);
         }
-        public static bool IsPrefab(GameObject go) => go.IsPrefab;
 
         public static void Step() => Engine.Step();
         public static void Run(float seconds)
@@ -61,20 +53,14 @@ namespace UnityEngine
             {
                 var list = new List<GameObject>();
                 foreach (GameObject go in Engine.Objects)
-                    if (!go.m_Destroyed && go.transform.parent == null && !go.IsPrefab) Add(go, list);
+                    if (!go.m_Destroyed && go.transform.parent == null && !go.IsPrefab) Engine.Collect(go, list);
                 return list;
             }
         }
-        static void Add(GameObject go, List<GameObject> list)
-        {
-            list.Add(go);
-            foreach (Transform t in go.transform.ChildList) Add(t.gameObject, list);
-        }
 
+        // Exceptions thrown by scripts are printed (Unity logs them and goes on).
         internal static void ReportException(Exception e)
         {
-            ExceptionCount++;
-            LastException = e;
             Console.WriteLine("Exception: " + e);
         }
     }

@@ -12,7 +12,6 @@ namespace UnityEngine
         internal static readonly List<Component> Components = new List<Component>();
         internal static bool Loading;
         static readonly List<Object> s_PendingDestroy = new List<Object>();
-        static readonly List<(Object obj, float due)> s_TimedDestroy = new List<(Object, float)>();
         static double s_FixedAccumulator;
         // Messages from native plug-ins (UnitySendMessage): sent to the named object at the start of the next frame.
         static readonly List<(string obj, string method)> s_PluginMessages = new List<(string, string)>();
@@ -39,8 +38,7 @@ namespace UnityEngine
         internal static Component AddComponent(GameObject go, Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
+                if (r.m_Type0 != null && go.GetComponent(r.m_Type0) == null) AddComponent(go, r.m_Type0);
             Component c = Attach(go, type);
             if (c is MonoBehaviour) FillSerializedDefaults(c);
             SyncComponent(c);
@@ -56,7 +54,8 @@ namespace UnityEngine
                 foreach (Component c in g.m_Components.ToArray()) SyncComponent(c);
         }
 
-        static void Collect(GameObject go, List<GameObject> list)
+        // go, then its children depth first.
+        internal static void Collect(GameObject go, List<GameObject> list)
         {
             list.Add(go);
             foreach (Transform t in go.transform.ChildList) Collect(t.gameObject, list);
@@ -97,8 +96,6 @@ namespace UnityEngine
             s_Methods[(type, name)] = found;
             return found;
         }
-
-        internal static bool Has(Component c, string name) => FindMethods(c.GetType(), name).Length > 0;
 
         internal static void Call(Component c, string name) => CallMethod(c, name, null, false, out _);
 
@@ -142,17 +139,14 @@ namespace UnityEngine
 
         // ---- Destroy ----
 
-        internal static void Destroy(Object obj, float delay)
+        internal static void Destroy(Object obj)
         {
             if ((object)obj == null || obj.m_Destroyed) return;
-            if (delay > 0f) s_TimedDestroy.Add((obj, Time.time + delay));
-            else if (!s_PendingDestroy.Contains(obj)) s_PendingDestroy.Add(obj);
+            if (!s_PendingDestroy.Contains(obj)) s_PendingDestroy.Add(obj);
         }
 
         static void ProcessDestroys()
         {
-            for (int i = 0; i < s_TimedDestroy.Count; i++)
-                if (Time.time >= s_TimedDestroy[i].due) { Destroy(s_TimedDestroy[i].obj, 0f); s_TimedDestroy.RemoveAt(i--); }
             if (s_PendingDestroy.Count == 0) return;
             while (s_PendingDestroy.Count > 0)
             {
@@ -331,12 +325,19 @@ namespace UnityEngine
             }
         }
 
-        // Engine components: every field below Component, as it is.
+        // Engine components: every field below Component, as it is; a List, HashSet or Dictionary is copied (not shared).
         internal static void CopyAllFields(object src, object dst)
         {
             for (Type t = src.GetType(); t != null && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Declared))
-                    if (!f.IsInitOnly) f.SetValue(dst, f.GetValue(src));
+                    if (!f.IsInitOnly) f.SetValue(dst, CopyCollection(f.GetValue(src), f.FieldType));
+        }
+
+        static object CopyCollection(object v, Type type)
+        {
+            if (v == null || !type.IsGenericType) return v;
+            Type g = type.GetGenericTypeDefinition();
+            return g == typeof(List<>) || g == typeof(HashSet<>) || g == typeof(Dictionary<,>) ? Activator.CreateInstance(type, v) : v;
         }
 
         // ---- the frame ----
@@ -383,7 +384,7 @@ namespace UnityEngine
                     Call(c, "Start");
                     if (!c.m_OnEnabled || c.m_Destroyed || !c.m_GameObject.IsLive) continue;
                 }
-                if (phase != null && Has(c, phase)) Call(c, phase);
+                if (phase != null) Call(c, phase);
             }
         }
 
@@ -397,7 +398,6 @@ namespace UnityEngine
             Objects.Clear();
             Components.Clear();
             s_PendingDestroy.Clear();
-            s_TimedDestroy.Clear();
             s_PluginMessages.Clear();
             Coroutine.All.Clear();
             s_FixedAccumulator = 0;

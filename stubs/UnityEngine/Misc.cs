@@ -104,7 +104,6 @@ namespace UnityEngine
         internal static void Seed(int seed) => s_Random = new System.Random(seed);
         public static int Range(int min, int max) => max <= min ? min : s_Random.Next(min, max);
         public static float Range(float min, float max) => min + (float)s_Random.NextDouble() * (max - min);
-        public static float value => (float)s_Random.NextDouble();
     }
 
     public static class Debug

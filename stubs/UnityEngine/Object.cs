@@ -26,19 +26,16 @@ namespace UnityEngine
         public override int GetHashCode() => m_Id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Engine.Instantiate(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, null);
 
-        public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
+        public static void Destroy(Object obj) => Engine.Destroy(obj);
 
         public static Object FindObjectOfType(Type type)
         {
-            foreach (Component c in Engine.Components)
-                if (type.IsInstanceOfType(c) && !c.m_Destroyed && c.gameObject.InScene) return c;
-            return null;
+            Object[] all = FindObjectsOfType(type);
+            return all.Length > 0 ? all[0] : null;
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object[] FindObjectsOfType(Type type)

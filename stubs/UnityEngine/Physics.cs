@@ -12,15 +12,11 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = Vector3.one;
-        public Vector3 center { get; set; }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
@@ -28,7 +24,6 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~(1 << 2);
 
         public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray, out hit, maxDistance, DefaultRaycastLayers);
 
         // Nearest enabled BoxCollider of an active object on a layer in the mask, as an axis-aligned box.
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
@@ -40,12 +35,12 @@ namespace UnityEngine
                 if (!(c is BoxCollider box) || !box.enabled || !box.m_OnEnabled || box.m_Destroyed) continue;
                 if ((layerMask & (1 << box.gameObject.layer)) == 0) continue;
                 Vector3 s = Vector3.Scale(box.size, box.transform.lossyScale);
-                Vector3 center = box.transform.TransformPoint(box.center);
+                Vector3 center = box.transform.position;
                 Vector3 half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) * 0.5f;
                 if (Slab(ray, center - half, center + half, out float d) && d <= maxDistance && d < best)
                 {
                     best = d;
-                    hit = new RaycastHit { collider = box, distance = d, point = ray.GetPoint(d) };
+                    hit = new RaycastHit { collider = box };
                 }
             }
             return hit.collider != null;

@@ -22,7 +22,7 @@ namespace UnityEngine
                 JsonElement v = p.Value;
                 string type = v.GetProperty("t").GetString();
                 JsonElement val = v.GetProperty("v");
-                s_Values[p.Name] = type == "i" ? val.GetInt32() : type == "f" ? (object)val.GetSingle() : val.GetString();
+                s_Values[p.Name] = type == "i" ? (object)val.GetInt32() : val.GetString();
             }
         }
 
@@ -31,7 +31,7 @@ namespace UnityEngine
             if (File == null) return;
             var data = new Dictionary<string, object>();
             foreach (var kv in s_Values)
-                data[kv.Key] = new Dictionary<string, object> { ["t"] = kv.Value is int ? "i" : kv.Value is float ? "f" : "s", ["v"] = kv.Value };
+                data[kv.Key] = new Dictionary<string, object> { ["t"] = kv.Value is int ? "i" : "s", ["v"] = kv.Value };
             string dir = Path.GetDirectoryName(Path.GetFullPath(File));
             Directory.CreateDirectory(dir);
             string tmp = File + ".tmp";

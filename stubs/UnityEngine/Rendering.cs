@@ -15,8 +15,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Component c in Engine.Components)
-                    if (c is Camera cam && cam.enabled && !cam.m_Destroyed && cam.gameObject.InScene && cam.gameObject.tag == "MainCamera") return cam;
+                foreach (Camera cam in FindObjectsOfType<Camera>())
+                    if (cam.enabled && cam.gameObject.tag == "MainCamera") return cam;
                 return null;
             }
         }
@@ -83,7 +83,6 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Vector2 size { get; private set; }
-        public Bounds bounds => new Bounds(Vector3.zero, size);
         public static Sprite Create(string name, float width, float height) =>
             new Sprite { name = name, size = new Vector2(width, height) };
     }
@@ -95,11 +94,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
-        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; }
-        public Shader shader { get; set; }
+        public Material(Shader shader) { name = shader?.name ?? ""; }
         public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class Texture : Object
@@ -153,7 +149,6 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void Label(Rect position, string text) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
     }
 }

@@ -11,11 +11,8 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset(string text) { this.text = text; bytes = Encoding.UTF8.GetBytes(text); }
-        internal TextAsset(byte[] data) { bytes = data; text = Encoding.UTF8.GetString(data); }
+        internal TextAsset(byte[] data) { text = Encoding.UTF8.GetString(data); }
         public string text { get; }
-        public byte[] bytes { get; }
-        public override string ToString() => text;
     }
 
     public static class Resources

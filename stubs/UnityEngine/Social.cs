@@ -6,15 +6,14 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface IAchievement
     {
-        string id { get; set; }
-        double percentCompleted { get; set; }
+        string id { get; }
+        double percentCompleted { get; }
         bool completed { get; }
     }
 
     public interface ILocalUser
     {
         bool authenticated { get; }
-        string userName { get; }
         void Authenticate(Action<bool> callback);
     }
 }
@@ -42,7 +41,6 @@ namespace UnityEngine
         sealed class LocalUser : ILocalUser
         {
             public bool authenticated => false;
-            public string userName => "";
             public void Authenticate(Action<bool> callback)
             {
                 Console.WriteLine("Social.localUser.Authenticate: sign-in failed (no service here)");
@@ -61,7 +59,7 @@ namespace UnityEngine
         public static void LoadAchievements(Action<IAchievement[]> callback) => callback?.Invoke(new IAchievement[0]);
     }
 
-    public class AndroidJavaClass : IDisposable
+    public class AndroidJavaClass
     {
         const string GooglePlayGames = "jp.brarovik.services.social.GooglePlusNative";
         // Signed in to Google Play games (no account: nothing leaves the machine); a new start is signed out.
@@ -92,6 +90,5 @@ namespace UnityEngine
             CallStatic(methodName, args);
             return m_Name == GooglePlayGames && methodName == "isSignedIn" ? (T)(object)GooglePlayGamesSignedIn : default;
         }
-        public void Dispose() { }
     }
 }

@@ -13,12 +13,10 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
-        public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount => ChildList.Count;
         public Transform GetChild(int index) => ChildList[index];
         public IEnumerator GetEnumerator() => ChildList.ToArray().GetEnumerator();
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if ((object)p == m_Parent) return;
@@ -55,7 +53,7 @@ namespace UnityEngine
             get => m_Parent == null ? localRotation : m_Parent.rotation * localRotation;
             set => localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 lossyScale => m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale);
 
         public Vector3 TransformPoint(Vector3 p)

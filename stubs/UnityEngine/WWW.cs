@@ -23,7 +23,6 @@ namespace UnityEngine
 
         public string url { get; }
         public string error { get { Wait(); return m_Error; } }
-        public byte[] bytes { get { Wait(); return m_Bytes ?? new byte[0]; } }
         public string text { get { Wait(); return m_Bytes == null ? "" : Encoding.UTF8.GetString(m_Bytes); } }
 
         // Size from a PNG's IHDR; any other content gives Unity's 8 x 8 placeholder.
@@ -32,7 +31,8 @@ namespace UnityEngine
             get
             {
                 if (m_Texture != null) return m_Texture;
-                byte[] b = bytes;
+                Wait();
+                byte[] b = m_Bytes ?? new byte[0];
                 bool png = b.Length >= 24 && b[0] == 0x89 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G' && Encoding.ASCII.GetString(b, 12, 4) == "IHDR";
                 m_Texture = png ? new Texture2D(BigEndian(b, 16), BigEndian(b, 20)) : new Texture2D(8, 8);
                 m_Texture.name = url;

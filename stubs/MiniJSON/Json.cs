@@ -1,4 +1,4 @@
-// Stand-in for MiniJSON: Json.Deserialize, handed on to System.Text.Json.
+// Replacement of MiniJSON: Json.Deserialize, handed on to System.Text.Json.
 using System.Collections.Generic;
 using System.Text.Json;
 

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's NGUITools (only the helpers the scripts call).
+// Replacement of NGUI's NGUITools (only the helpers the scripts call).
 using UnityEngine;
 
 public static class NGUITools

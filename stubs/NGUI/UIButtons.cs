@@ -1,7 +1,5 @@
-// Stand-in for NGUI's UIButton, EventDelegate, UIButtonMessage, UIPlaySound and UIButtonScale. A click is NGUI's OnClick message.
-using System;
+// Replacement of NGUI's UIButton, EventDelegate, UIButtonMessage, UIPlaySound and UIButtonScale. A click is NGUI's OnClick message.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public class EventDelegate
@@ -15,23 +13,11 @@ public class EventDelegate
         mMethodName = methodName;
     }
 
-    public MonoBehaviour target { get { return mTarget; } }
-    public string methodName { get { return mMethodName; } }
-
-    // Calls the parameterless method by name (private and inherited ones too); false if there is none.
-    public bool Execute()
+    // Calls the parameterless method by name (private and inherited ones too), as the engine calls script messages.
+    public void Execute()
     {
-        if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
-        for (Type t = mTarget.GetType(); t != null; t = t.BaseType)
-        {
-            MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-            if (m != null)
-            {
-                m.Invoke(mTarget, null);
-                return true;
-            }
-        }
-        return false;
+        if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
+        Engine.CallMethod(mTarget, mMethodName, null, false, out _);
     }
 
     public static void Execute(List<EventDelegate> list)
@@ -67,7 +53,7 @@ public class UIButtonMessage : MonoBehaviour
     // On a click, sends functionName with this button's object as argument to the target (this object when none).
     void OnClick()
     {
-        if (!enabled || trigger != Trigger.OnClick || string.IsNullOrEmpty(functionName)) return;
+        if (!enabled || string.IsNullOrEmpty(functionName)) return;
         GameObject to = target != null ? target : gameObject;
         to.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }

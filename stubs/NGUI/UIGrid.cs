@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIGrid: lays out its active children in a row or a column of fixed-size cells.
+// Replacement of NGUI's UIGrid: lays out its active children in a row or a column of fixed-size cells.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,7 +9,6 @@ public class UIGrid : MonoBehaviour
     public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool hideInactive = true;
     public bool repositionNow = false;
 
     void Start()
@@ -31,19 +30,18 @@ public class UIGrid : MonoBehaviour
         Layout(null);
     }
 
-    // Leaves the child out of the layout (the caller destroys or moves it); true if it was a child.
-    public bool RemoveChild(Transform t)
+    // Leaves the child out of the layout (the caller destroys or moves it).
+    public void RemoveChild(Transform t)
     {
-        if (t == null || t.parent != transform) return false;
+        if (t == null || t.parent != transform) return;
         Layout(t);
-        return true;
     }
 
     void Layout(Transform skip)
     {
         var children = new List<Transform>();
         foreach (Transform child in transform)
-            if (child != skip && (!hideInactive || child.gameObject.activeSelf)) children.Add(child);
+            if (child != skip && child.gameObject.activeSelf) children.Add(child);
 
         for (int i = 0; i < children.Count; i++)
         {

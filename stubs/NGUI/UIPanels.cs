@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIRoot, UICamera, UIPanel, UIScrollView, UIDragScrollView, SpringPanel and UIInput (plain state).
+// Replacement of NGUI's UIRoot, UICamera, UIPanel, UIScrollView, UIDragScrollView, SpringPanel and UIInput (plain state).
 using UnityEngine;
 
 public class UIRoot : MonoBehaviour
@@ -59,13 +59,6 @@ public class UIScrollView : MonoBehaviour
 public class UIDragScrollView : MonoBehaviour
 {
     public UIScrollView scrollView;
-
-    // As NGUI: without an assigned scroll view, use the nearest one on this object or its parents.
-    void Start()
-    {
-        for (Transform t = transform; scrollView == null && t != null; t = t.parent)
-            scrollView = t.GetComponent<UIScrollView>();
-    }
 }
 
 public class SpringPanel : MonoBehaviour
@@ -75,16 +68,13 @@ public class SpringPanel : MonoBehaviour
 public class UIInput : MonoBehaviour
 {
     public UILabel label;
-    [SerializeField] private string mValue = "";
 
-    // The typed text; it is shown on the label.
+    // Setting the typed text shows it on the label.
     public string value
     {
-        get { return mValue; }
         set
         {
-            mValue = value ?? "";
-            if (label != null) label.text = mValue;
+            if (label != null) label.text = value ?? "";
         }
     }
 }

@@ -1,10 +1,9 @@
-// Stand-in for NGUI's UITweener and TweenScale: a linear ping-pong between from and to while enabled.
+// Replacement of NGUI's UITweener and TweenScale: a linear ping-pong between from and to while enabled, in unscaled time.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
     public float duration = 1f;
-    public bool ignoreTimeScale = true;
 
     float mFactor;
     float mDirection = 1f;
@@ -17,8 +16,7 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        mFactor += mDirection * (duration > 0f ? delta / duration : 1f);
+        mFactor += mDirection * (duration > 0f ? Time.unscaledDeltaTime / duration : 1f);
         if (mFactor > 1f) { mFactor = 2f - mFactor; mDirection = -1f; }
         if (mFactor < 0f) { mFactor = -mFactor; mDirection = 1f; }
         mFactor = Mathf.Clamp01(mFactor);
@@ -35,6 +33,6 @@ public class TweenScale : UITweener
 
     protected override void OnUpdate(float factor)
     {
-        transform.localScale = from * (1f - factor) + to * factor;
+        transform.localScale = Vector3.Lerp(from, to, factor);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite, UITexture) and UIAtlas: plain state, nothing is drawn.
+// Replacement of NGUI's widgets (UIWidget, UILabel, UISprite, UITexture) and UIAtlas: plain state, nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -30,13 +30,7 @@ public class UISprite : UIWidget
 public class UITexture : UIWidget
 {
     public Material material;
-    [SerializeField] private Texture mTexture;
-
-    public Texture mainTexture
-    {
-        get { return mTexture != null ? mTexture : material != null ? material.mainTexture : null; }
-        set { mTexture = value; }
-    }
+    public Texture mainTexture;
 }
 
 [Serializable]

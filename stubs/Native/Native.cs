@@ -34,7 +34,10 @@ public static class Native
     }
 
     // Not printed: the Google+ panel asks each frame.
-    public static bool isConnectedGooglePlus() => GooglePlusConnected;
+    public static bool isConnectedGooglePlus()
+    {
+        return GooglePlusConnected;
+    }
 
     // Signs in and answers as the plug-in does: to the share panel's object, at the next frame.
     public static void signInGooglePlus()

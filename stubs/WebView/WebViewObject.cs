@@ -26,7 +26,7 @@ public class WebViewObject : MonoBehaviour
 
     public void SetMargins(int left, int top, int right, int bottom)
     {
-        Console.WriteLine($"WebView SetMargins {left} {top} {right} {bottom}");
+        Console.WriteLine("WebView SetMargins " + left + " " + top + " " + right + " " + bottom);
     }
 
     // Not run: no page here.

@@ -1,4 +1,4 @@
-// Stand-in for the iTween library: MoveTo, ScaleTo, FadeTo and Stop as tween components that really animate their object.
+// Replacement of the iTween library: MoveTo, ScaleTo, FadeTo and Stop as tween components that really animate their object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,13 +14,12 @@ public class iTween : MonoBehaviour
     float time, delay, waited, elapsed;
     EaseType ease = EaseType.easeOutExpo;
     LoopType loop = LoopType.none;
-    bool islocal, ignoreTimeScale, running, started, reverse, stopped;
+    bool ignoreTimeScale, running, started, reverse;
 
-    Vector3[] points;                 // move: the path (two points for x/y/z); scale: from and to
+    Vector3[] points;                 // move: the path (given, or from the position to x/y); scale: from and to
     float toAlpha;                    // color
-    List<SpriteRenderer> sprites;
-    List<UIWidget> widgets;
-    List<float> spriteAlphas, widgetAlphas;
+    List<SpriteRenderer> sprites;     // color: the object's sprites and their start alphas
+    List<float> spriteAlphas;
 
     public static Hashtable Hash(params object[] args)
     {
@@ -39,11 +38,10 @@ public class iTween : MonoBehaviour
         Stop(target, "");
     }
 
-    // Removes the object's tweens whose type starts with the given one ("fade" stands for "color").
+    // Removes the object's tweens whose type starts with the given one.
     public static void Stop(GameObject target, string type)
     {
         if (target == null) return;
-        type = type.ToLowerInvariant() == "fade" ? "color" : type.ToLowerInvariant();
         foreach (iTween tween in target.GetComponents<iTween>())
             if (tween.type.StartsWith(type)) tween.Dispose();
     }
@@ -58,13 +56,11 @@ public class iTween : MonoBehaviour
         tween.delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f;
         if (args.ContainsKey("easetype")) tween.ease = (EaseType)args["easetype"];
         if (args.ContainsKey("looptype")) tween.loop = (LoopType)args["looptype"];
-        tween.islocal = args.ContainsKey("islocal") && (bool)args["islocal"];
         tween.ignoreTimeScale = args.ContainsKey("ignoretimescale") && (bool)args["ignoretimescale"];
     }
 
     void Update()
     {
-        if (stopped) return;
         float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         if (!running)
         {
@@ -104,9 +100,9 @@ public class iTween : MonoBehaviour
         CallBack("oncomplete");
     }
 
+    // Disabling stops Update at once; the component goes at the end of the frame.
     void Dispose()
     {
-        stopped = true;
         enabled = false;
         Destroy(this);
     }
@@ -117,39 +113,23 @@ public class iTween : MonoBehaviour
         if (string.IsNullOrEmpty(method)) return;
         GameObject target = args[name + "target"] as GameObject;
         if (target == null) target = gameObject;
-        target.SendMessage(method, args[name + "params"], SendMessageOptions.DontRequireReceiver);
+        target.SendMessage(method, SendMessageOptions.DontRequireReceiver);
     }
 
-    // The start values are the object's when the tween first begins (after its delay); a path starts at its first point.
+    // The start values are the object's when the tween first begins (after its delay); a path (two points) starts at its first one.
     void TakeStartValues()
     {
         if (type == "move")
         {
-            if (args["path"] is Vector3[] path && path.Length > 0)
-            {
-                points = (Vector3[])path.Clone();
-                if (points.Length == 1) points = new[] { Position, points[0] };
-            }
-            else
-            {
-                Vector3 from = Position;
-                Vector3 to = args["position"] is Vector3 pos ? pos : from;
-                points = new[] { from, Override(to) };
-            }
+            if (args["path"] is Vector3[] path) points = (Vector3[])path.Clone();
+            else points = new[] { transform.position, Override(transform.position) };
         }
-        else if (type == "scale")
-        {
-            Vector3 from = transform.localScale;
-            Vector3 to = args["scale"] is Vector3 s ? s : from;
-            points = new[] { from, Override(to) };
-        }
+        else if (type == "scale") points = new[] { transform.localScale, Override(transform.localScale) };
         else
         {
-            toAlpha = Convert.ToSingle(args.ContainsKey("a") ? args["a"] : args.ContainsKey("alpha") ? args["alpha"] : 0f);
+            toAlpha = Convert.ToSingle(args["a"]);
             sprites = new List<SpriteRenderer>(GetComponentsInChildren<SpriteRenderer>(true));
-            widgets = new List<UIWidget>(GetComponentsInChildren<UIWidget>(true));
             spriteAlphas = sprites.ConvertAll(s => s.color.a);
-            widgetAlphas = widgets.ConvertAll(w => w.color.a);
         }
     }
 
@@ -157,39 +137,20 @@ public class iTween : MonoBehaviour
     {
         if (args.ContainsKey("x")) v.x = Convert.ToSingle(args["x"]);
         if (args.ContainsKey("y")) v.y = Convert.ToSingle(args["y"]);
-        if (args.ContainsKey("z")) v.z = Convert.ToSingle(args["z"]);
         return v;
-    }
-
-    Vector3 Position
-    {
-        get { return islocal ? transform.localPosition : transform.position; }
-        set { if (islocal) transform.localPosition = value; else transform.position = value; }
     }
 
     // p is the linear progress 0..1; the ends are set exactly.
     void Apply(float p, bool exact = false)
     {
         float e = exact ? p : Ease(ease, p);
-        if (type == "move") Position = PointOnPath(e);
+        if (type == "move") transform.position = Vector3.LerpUnclamped(points[0], points[1], e);
         else if (type == "scale") transform.localScale = Vector3.LerpUnclamped(points[0], points[1], e);
         else
         {
             for (int i = 0; i < sprites.Count; i++)
                 if (sprites[i] != null) { Color c = sprites[i].color; c.a = Mathf.LerpUnclamped(spriteAlphas[i], toAlpha, e); sprites[i].color = c; }
-            for (int i = 0; i < widgets.Count; i++)
-                if (widgets[i] != null) { Color c = widgets[i].color; c.a = Mathf.LerpUnclamped(widgetAlphas[i], toAlpha, e); widgets[i].color = c; }
         }
-    }
-
-    // Along the points, each segment taking an equal share of the time.
-    Vector3 PointOnPath(float e)
-    {
-        int segments = points.Length - 1;
-        if (segments < 1) return points[0];
-        float s = Mathf.Clamp(e * segments, -1f, segments + 1f);
-        int i = Mathf.Clamp((int)Mathf.Floor(s), 0, segments - 1);
-        return Vector3.LerpUnclamped(points[i], points[i + 1], s - i);
     }
 
     static float Ease(EaseType ease, float p)

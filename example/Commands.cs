@@ -15,7 +15,7 @@ public static class Commands
 	public static void Run(string line, TextWriter output)
 	{
 		line = line.Trim();
-		if (line.Length == 0 || line.StartsWith("#"))
+		if (line.Length == 0)
 		{
 			return;
 		}
@@ -60,8 +60,6 @@ public static class Commands
 					break;
 				case "status":
 					Status(output);
-					break;
-				case "quit":
 					break;
 				default:
 					output.WriteLine("error: unknown command " + name);
@@ -127,10 +125,6 @@ public static class Commands
 			return;
 		}
 		input.value = text;
-		if (input.label != null)
-		{
-			input.label.text = text;
-		}
 	}
 
 	/// <summary>send PATH METHOD [ARG]: SendMessage with an optional argument (true/false, a number, "x,y" for a
@@ -186,19 +180,10 @@ public static class Commands
 	// Paths
 	//===================================================================================
 
-	/// <summary>Paths hold spaces ("Common/UI Root (2D) Portrait/..."): the path is a quoted prefix, or else the longest
-	/// prefix of words that names an object, leaving at least minWords words after it.</summary>
+	/// <summary>Paths hold spaces ("Common/UI Root (2D) Portrait/..."): the path is the longest prefix of words that
+	/// names an object, leaving at least minWords words after it.</summary>
 	static string SplitPath(string text, int minWords, out string after)
 	{
-		if (text.StartsWith("\""))
-		{
-			int end = text.IndexOf('"', 1);
-			if (end > 0)
-			{
-				after = text.Substring(end + 1).Trim();
-				return text.Substring(1, end - 1);
-			}
-		}
 		string[] words = text.Split(' ');
 		for (int n = words.Length - minWords; n >= 1; n--)
 		{

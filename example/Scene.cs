@@ -27,7 +27,6 @@ public static partial class Scene
 	static UIGooglePlus s_GooglePlus;
 	static UIRanking s_Ranking;
 	static UIRegisterRanking s_RegisterRanking;
-	static UIFortuneTelling s_FortuneTelling;
 	static UIChangeNinja s_ChangeNinja;
 	static UISprite s_Fade;
 	static GameObject s_NinjaList;
@@ -74,7 +73,6 @@ public static partial class Scene
 		GameObject common = Child(null, "Common");
 		UIRootObject = Child(common, "UI Root (2D) Portrait", typeof(UIRoot));
 		UIRootObject.layer = NGUILayer;
-		UIRootObject.GetComponent<UIRoot>().manualHeight = 1136;
 
 		// NGUI's camera: it turns touches into OnPress/OnDrag/OnClick on the NGUI colliders under them.
 		GameObject cameraObject = Child(UIRootObject, "Camera", new Vector3(0, 0, -500), typeof(Camera), typeof(UICamera));
@@ -95,14 +93,12 @@ public static partial class Scene
 		s_Ranking = BuildRanking();
 		s_RegisterRanking = BuildRegisterRanking();
 		s_NameAlert = BuildNameAlert();
-		s_FortuneTelling = BuildFortuneTelling();
 		s_ChangeNinja = BuildChangeNinja();
 
 		// The full-screen black sprite over everything; its alpha is the fade.
 		s_Fade = Child(UIRootObject, "Fade", typeof(UISprite)).GetComponent<UISprite>();
 		s_Fade.spriteName = "black";
 		s_Fade.color = new Color(0f, 0f, 0f, 0f);
-		s_Fade.SetDimensions(640, 1136);
 
 		// As NGUI's UIRoot scales it: the screen's height is 2 world units, one local unit a pixel. Scaled once its
 		// children are in place (parenting keeps world scale, so children added under the scaled root would not be 1).
@@ -136,7 +132,6 @@ public static partial class Scene
 		Set(ui, "m_RecommendApp", s_RecommendApp);
 		Set(ui, "m_NameAlert", s_NameAlert);
 		Set(ui, "m_GooglePlus", s_GooglePlus);
-		Set(ui, "m_FortuneTelling", s_FortuneTelling);
 		Set(ui, "m_PauseMenu", s_PauseMenu);
 		Set(ui, "m_ChangeNinja", s_ChangeNinja);
 		Set(ui, "m_Fade", s_Fade);
@@ -188,20 +183,25 @@ public static partial class Scene
 		return sprite;
 	}
 
+	/// <summary>The pulsing "unlockable" mark: a hidden sprite with its TweenScale off until a script shows it.</summary>
+	static TweenScale PulsingMark(GameObject parent)
+	{
+		UISprite sprite = NguiSprite(parent, "Sprite (Unlockable)", "icon_unlockable");
+		sprite.enabled = false;
+		TweenScale tween = sprite.gameObject.AddComponent<TweenScale>();
+		tween.to = Vector3.one * 1.2f;
+		tween.enabled = false;
+		return tween;
+	}
+
 	/// <summary>The "unlockable ninja" mark: a root whose children pulse (TweenScale) while a ninja can be unlocked.</summary>
 	static void UnlockMark(GameObject parent, object owner, string rootField)
 	{
 		GameObject root = Child(parent, "Unlock Mark");
-		UISprite sprite = NguiSprite(root, "Sprite (Unlockable)", "icon_unlockable");
-		sprite.gameObject.AddComponent<TweenScale>();
-		TweenScale tween = sprite.GetComponent<TweenScale>();
-		tween.from = Vector3.one;
-		tween.to = Vector3.one * 1.2f;
-		tween.enabled = false;
-		sprite.enabled = false;
+		TweenScale tween = PulsingMark(root);
 		Set(owner, rootField, root);
 		Set(owner, "m_UnlockNinjaTweens", new List<UITweener> { tween });
-		Set(owner, "m_UnlockNinjaSprites", new List<UISprite> { sprite });
+		Set(owner, "m_UnlockNinjaSprites", new List<UISprite> { tween.GetComponent<UISprite>() });
 	}
 
 	//===================================================================================
@@ -227,7 +227,6 @@ public static partial class Scene
 		Button(ranking, "Button Achievement", go, "OnPushAchievement");
 
 		GameObject title = Child(panels, "Panel Title");
-		Set(menu, "m_Title", NguiSprite(title, "Title", "Title"));
 		Set(menu, "m_TitleChara", NguiSprite(title, "Title Chara", ""));
 		Button(title, "Button Start", go, "OnPushGameStart");
 		GameObject change = Button(title, "Button ChangeNinja", go, "OnPushChangeNinja");
@@ -262,7 +261,7 @@ public static partial class Scene
 		GameObject go = setting.gameObject;
 		foreach (string kind in new[] { "BGM", "SE" })
 		{
-			GameObject button = Button(go, "Button " + kind, go, "OnPushBGM".Replace("BGM", kind));
+			GameObject button = Button(go, "Button " + kind, go, "OnPush" + kind);
 			GameObject knob = Child(button, "Switch");
 			Set(setting, "m_Switch" + kind, knob);
 			Set(setting, "m_Switch" + kind + "_On", NguiSprite(knob, "On", "switch_on"));
@@ -305,19 +304,17 @@ public static partial class Scene
 	{
 		UIPauseMenu pause = NewScreen<UIPauseMenu>("PauseMenu");
 		GameObject go = pause.gameObject;
-		Set(pause, "m_Score", NguiLabel(go, "Score"));
 		Set(pause, "m_ItemCount", NguiLabel(go, "ItemCount"));
 
-		// UIPauseMenu.Awake points these buttons (found by their paths) at itself.
+		// UIPauseMenu.Awake points these buttons (found by their paths) at itself; Title and Restart are not in its list.
 		GameObject buttons = Child(go, "Panel Button");
-		Set(pause, "m_PanelButton", buttons);
-		Button(buttons, "Button Robby", go, "OnPushReturnRobby");
-		Button(buttons, "Button Retry", go, "OnPushRetry");
-		Button(buttons, "HowTo", go, "OnPushHowTo");
-		Button(buttons, "RecommendApplication", go, "OnPushRecommendApplication");
+		Button(buttons, "Button Robby", null, "");
+		Button(buttons, "Button Retry", null, "");
+		Button(buttons, "HowTo", null, "");
+		Button(buttons, "RecommendApplication", null, "");
 		Button(buttons, "Button Title", go, "OnPushTitle");
 		Button(buttons, "Button Restart", go, "OnPushRestart");
-		Button(Child(go, "Panel Front"), "Button Close", go, "OnPushClose");
+		Button(Child(go, "Panel Front"), "Button Close", null, "");
 
 		// The interstitial ad: one app at a time, browsed with next/previous.
 		GameObject ads = Child(go, "Ads", new Vector3(0, -300, 0), typeof(UIPanel), typeof(UIPauseAds));
@@ -336,7 +333,6 @@ public static partial class Scene
 		UIRobby robby = NewScreen<UIRobby>("Robby");
 		GameObject go = robby.gameObject;
 		Set(robby, "m_ButtonLocator", Child(go, "Stages", typeof(UIGrid)));
-		robby.ButtonStagePrefabs = new GameObject[0];
 		Button(go, "Button Start", go, "OnPushGameStart");
 		Button(go, "Button Back", go, "OnPushBack");
 		return robby;
@@ -350,7 +346,7 @@ public static partial class Scene
 		buttons.GetComponent<UIGrid>().cellWidth = 120;
 		Set(sns, "m_UIGrid", buttons.GetComponent<UIGrid>());
 		Button(buttons, "Button Twitter", go, "OnPushTwitter");
-		Set(sns, "m_FacebookButton", Button(buttons, "Button Facebook", go, "OnPushFacebook"));
+		Button(buttons, "Button Facebook", go, "OnPushFacebook");
 		Set(sns, "m_LineButton", Button(buttons, "Button Line", go, "OnPushLine"));
 		Set(sns, "m_WhatsAppButton", Button(buttons, "Button WhatsApp", go, "OnPushWhatsApp"));
 		Button(buttons, "Button GooglePlus", go, "OnPushGooglePlus");
@@ -370,19 +366,11 @@ public static partial class Scene
 		UIGrid icons = Child(go, "Page Icons", new Vector3(-60, -400, 0), typeof(UIGrid)).GetComponent<UIGrid>();
 		icons.cellWidth = 40;
 		Set(howTo, "m_IndexGroup", icons);
-		DraggablePanel drag = go.AddComponent<DraggablePanel>();
-		Set(drag, "m_GridPanel", group);
-		Set(howTo, "m_DraggablePanel", drag);
-		Set(howTo, "m_NextButton_Prefab", Button(go, "Button Next", go, "OnPushNextHowTo"));
-		Set(howTo, "m_PrevButton_Prefab", Button(go, "Button Prev", go, "OnPushPrevHowTo"));
+		Button(go, "Button Next", go, "OnPushNextHowTo");
+		Button(go, "Button Prev", go, "OnPushPrevHowTo");
 
-		GameObject atlasObject = Prefab(new GameObject("Atlas Help"));
-		UIAtlas atlas = atlasObject.AddComponent<UIAtlas>();
-		for (int i = 0; i < pages; i++)
-		{
-			atlas.spriteList.Add(new UISpriteData { name = "help" + i.ToString("D2") });
-		}
-		atlas.spriteList.Add(new UISpriteData { name = "help_en" });
+		// UIHowTo asks the page sprite's atlas for its sprite (and does not use the answer): an empty atlas will do.
+		UIAtlas atlas = Prefab(new GameObject("Atlas Help")).AddComponent<UIAtlas>();
 
 		GameObject panel = new GameObject("HowToPanel");
 		panel.layer = NGUILayer;
@@ -439,7 +427,6 @@ public static partial class Scene
 		input.label = NguiLabel(input.gameObject, "Label");
 		Set(register, "m_UIInput", input);
 		Set(Get(register, "m_RankingPanelMode"), "position", new Vector3(0, 200, 0));
-		Set(Get(register, "m_ResultPanelMode"), "position", Vector3.zero);
 		Set(register, "m_ButtonOK", Button(go, "Button OK", go, "OnPushOKButton"));
 		Set(register, "m_ButtonCancel", Button(go, "Button Cancel", go, "OnPushCancelButton"));
 		Set(register, "m_ButtonOKCenter", Button(go, "Button OK Center", go, "OnPushOKButton"));
@@ -451,17 +438,6 @@ public static partial class Scene
 		UIAlertName alert = NewScreen<UIAlertName>("NameAlert");
 		Button(alert.gameObject, "Button OK", alert.gameObject, "OnPushNameAlertOKButton");
 		return alert;
-	}
-
-	static UIFortuneTelling BuildFortuneTelling()
-	{
-		UIFortuneTelling fortune = NewScreen<UIFortuneTelling>("FortuneTelling");
-		GameObject go = fortune.gameObject;
-		Set(fortune, "m_BackgroundSprite", NguiSprite(go, "Background", "fortune_bg"));
-		UIButton title = Child(go, "Button Title", typeof(UIButton)).GetComponent<UIButton>();
-		title.onClick.Add(new EventDelegate(fortune, "OnPushClose"));
-		Set(fortune, "m_ToTitleButton", title);
-		return fortune;
 	}
 
 	/// <summary>The ninja list: ChangeNinja/Scroll View/List/&lt;ninja&gt;/Button Unlock (UIUnlockNinja reaches the screen
@@ -503,12 +479,8 @@ public static partial class Scene
 			unlock.GetComponent<UIButton>().onClick.Add(new EventDelegate(script, "UnlockNinja"));
 			unlock.GetComponent<UIPlaySound>().enabled = false;
 			unlock.GetComponent<UIButtonScale>().enabled = false;
-			UISprite mark = NguiSprite(unlock, "Sprite (Unlockable)", "icon_unlockable");
-			mark.enabled = false;
-			TweenScale tween = mark.gameObject.AddComponent<TweenScale>();
-			tween.to = Vector3.one * 1.2f;
-			tween.enabled = false;
-			Set(script, "m_UnlockableSprites", new List<UISprite> { mark });
+			TweenScale tween = PulsingMark(unlock);
+			Set(script, "m_UnlockableSprites", new List<UISprite> { tween.GetComponent<UISprite>() });
 			Set(script, "m_UnlockableTweens", new List<UITweener> { tween });
 		}
 

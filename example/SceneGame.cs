@@ -82,30 +82,23 @@ public static partial class Scene
 		SpriteChild(stage, "StartLine", new Vector3(0f, 0.8f, 0f), RoadCommon.STAGE_WIDTH, 0.1f);
 
 		// Background pieces 12.8 high (BackgroundManager reads the height from the sprite) and the walls beside them.
-		BackGround background = BackgroundPrefab("BackGround");
+		GameObject background = Child(null, "BackGround", typeof(BackGround));
+		SpriteOn(background, "BackGround", 7.2f, 12.8f);
+		Prefab(background);
 		GameObject wall = Child(null, "Wall", typeof(Wall));
 		SpriteChild(wall, "WallLeft", new Vector3(-2.9f, 0f, 0f), 0.7f, 12.8f);
 		SpriteChild(wall, "WallRight", new Vector3(2.9f, 0f, 0f), 0.7f, 12.8f);
 		Prefab(wall);
 		BackgroundManager backgrounds = Child(GameRoot, "BackgroundManager", typeof(BackgroundManager)).GetComponent<BackgroundManager>();
-		Set(backgrounds, "m_BackgroundPrefab", background);
+		Set(backgrounds, "m_BackgroundPrefab", background.GetComponent<BackGround>());
 		Set(backgrounds, "m_WallPrefab", wall.GetComponent<Wall>());
 
 		// A road piece: the three lanes, 5.1 wide and 1.6 high; StageManager lays 13 of them and recycles them.
 		GameObject road = Child(null, "Road", typeof(Road));
 		SpriteOn(road, "Road", RoadCommon.STAGE_WIDTH, 1.6f);
-		Set(road.GetComponent<Road>(), "m_BackgroundPrefab", background);
-		Set(road.GetComponent<Road>(), "m_ClearedPrefab", BackgroundPrefab("ClearedBackGround"));
 		Prefab(road);
 		StageManager stages = Child(GameRoot, "StageManager", typeof(StageManager)).GetComponent<StageManager>();
 		Set(stages, "m_RoadPrefab", road.GetComponent<Road>());
-	}
-
-	static BackGround BackgroundPrefab(string name)
-	{
-		GameObject go = Child(null, name, typeof(BackGround));
-		SpriteOn(go, name, 7.2f, 12.8f);
-		return Prefab(go).GetComponent<BackGround>();
 	}
 
 	//===================================================================================
@@ -152,7 +145,6 @@ public static partial class Scene
 		Set(player, "m_Speed", 6.3f);
 		// Sideways speed: Player.UpdateControl moves (m_SpeedX * dt)^2 a frame, a lane change in ~0.1 s.
 		player.m_SpeedX = 30f;
-		player.MaxSpeed = 9.3f;
 		player.AddSpeed = 0.5f;
 		player.GameCamera = GameCamera;
 
@@ -430,13 +422,8 @@ public static partial class Scene
 		var lifes = new List<GameObject>();
 		for (int i = 0; i < 5; i++)
 		{
-			GameObject life = Child(ui, "Life" + (i + 1), new Vector3(-2.8f + 0.5f * i, 5.32f, 10f), typeof(UISprite));
-			life.GetComponent<UISprite>().spriteName = "Life_Ninja";
-			lifes.Add(life);
+			lifes.Add(Child(ui, "Life" + (i + 1), new Vector3(-2.8f + 0.5f * i, 5.32f, 10f), typeof(UISprite)));
 		}
-		GameObject bonus = Child(ui, "BonusNotification", new Vector3(0f, 3f, 10f), typeof(UISprite), typeof(Animator));
-		bonus.GetComponent<UISprite>().spriteName = "BonusNotification";
-		GameObject ad = Child(ui, "Ad", new Vector3(0f, -5.18f, 10f), typeof(UITexture));
 
 		// Pause at the top right (~ (600, 1100) on screen); off until a run is on (GameController switches it).
 		GameObject pause = GUIButton(ui, "PauseButton", new Vector3(2.8f, 5.32f, 10f), new Vector3(1f, 1f, 1f), "PressPause");
@@ -444,9 +431,7 @@ public static partial class Scene
 
 		Set(GameUIComponent, "m_ItemCount", itemCount);
 		Set(GameUIComponent, "m_PlayerLifes", lifes);
-		Set(GameUIComponent, "m_BonusNotification", bonus.GetComponent<Animator>());
 		Set(GameUIComponent, "m_PauseButtonCollider", pause.GetComponent<BoxCollider>());
-		GameUIComponent.m_Ad = ad;
 	}
 
 	/// <summary>An ex2D button on the UI layer: a box the GUI camera's ray hits, calling GameUI's method.</summary>

@@ -6,7 +6,8 @@ public class ChangeNinjaTests
 	const string P = "Common/UI Root (2D) Portrait/";
 	const string List = P + "ChangeNinja/Scroll View/List/";
 
-	static void StartWithItems(int items)
+	/// <summary>A start with that many items saved (a first start, the items, a restart).</summary>
+	internal static void StartWithItems(int items)
 	{
 		World.Start();
 		CustomSaveData.save_field.ItemCount = items;
@@ -31,8 +32,8 @@ public class ChangeNinjaTests
 		Assert.Contains("ItemCount=30 ", unlocked);
 
 		Assert.Contains("Title_StickNinja", World.Do("click " + List + "StickNinja", "status"));
-		string run = World.Do("click " + P + "Menu/Panels/Panel Title/Button Start", "wait 2", "tap 320 100", "wait 1",
-			"tap 320 600", "wait 1.5", "status");
+		RunTests.ToGame();
+		string run = World.Do("wait 1.5", "status");
 		Assert.Contains("lives=2 ", run);
 		Assert.Contains("ninja=STICK", run);
 		Assert.Contains("v=7.3", run);

@@ -7,7 +7,12 @@ public class MenuPanelsTests
 	const string P = "Common/UI Root (2D) Portrait/";
 	const string M = P + "Menu/Panels/";
 	const string Close = "click " + P + "HowTo/Pages/HowToPanel(Clone)/Button Close";
-	static readonly string[] RunAndPause = { "click " + M + "Panel Title/Button Start", "wait 2", "tap 320 100", "wait 2", "tap 320 600", "wait 2", "tap 600 1100", "wait 1" };
+
+	static void RunAndPause()
+	{
+		RunTests.ToGame();
+		World.Do("wait 2", "tap 600 1100", "wait 1");
+	}
 
 	[Fact]
 	public void HowToPagesMoveWithTheirMarksAndCloseBackToTheMenuOrThePause()
@@ -22,7 +27,7 @@ public class MenuPanelsTests
 		Assert.DoesNotContain("screen HowTo", status);
 		Assert.DoesNotContain("fade=", status);
 
-		World.Do(RunAndPause);
+		RunAndPause();
 		Assert.Contains("screen HowTo", World.Do("click " + P + "PauseMenu/Panel Button/HowTo", "status"));
 		status = World.Do(Close, "status");
 		Assert.Contains("screen PauseMenu", status);
@@ -65,7 +70,7 @@ public class MenuPanelsTests
 		Assert.Contains("webview " + server.Url + "ads/create?", status);
 
 		// the pause ad: next and previous go round the list, a tap opens the shown app's page
-		World.Do(RunAndPause);
+		RunAndPause();
 		const string Ads = "click " + P + "PauseMenu/Ads/";
 		Assert.Contains("OpenURL market://details?id=ninjaslash", World.Do(Ads + "Button Next", "wait 0.5", Ads + "AdSprite"));
 		Assert.Contains("OpenURL market://details?id=ninjapuzzle", World.Do(Ads + "Button Prev", Ads + "Button Prev", "wait 0.5", Ads + "AdSprite"));

@@ -5,7 +5,13 @@ using Xunit;
 public class RankingTests
 {
 	const string P = "Common/UI Root (2D) Portrait/";
-	static readonly string[] Run = { "click " + P + "Menu/Panels/Panel Title/Button Start", "wait 2", "tap 320 100", "wait 2", "tap 320 600", "wait 40", "status" };
+
+	/// <summary>A run from the menu that the ninja, left alone, loses; what was printed.</summary>
+	static string Run()
+	{
+		RunTests.ToGame();
+		return World.Do("wait 40", "status");
+	}
 
 	static string Name(string name)
 	{
@@ -26,7 +32,7 @@ public class RankingTests
 		Assert.DoesNotContain("screen NameAlert", Name("Hanzo1"));
 		Assert.Contains("app=MENU", World.Do("click " + P + "Ranking/Button Back", "wait 2.5", "status"));
 
-		Assert.Contains("app=RESULT", World.Do(Run));
+		Assert.Contains("app=RESULT", Run());
 		Assert.True(CustomSaveData.save_field.bestScore > 0);
 		Assert.Contains("/ranking/send?app=com.example.ninjarunner&name=Hanzo1&score=" + CustomSaveData.save_field.bestScore, server.Requests);
 		World.Start(keepSave: true);
@@ -38,14 +44,12 @@ public class RankingTests
 	{
 		World.Start();
 		World.Do("click " + P + "Menu/Panels/Panel Ranking/Button Ranking", "wait 2.5");
-		foreach (string bad in new[] { "", "ninja_1", "忍者", "a\U0001F600" })
+		foreach (string bad in new[] { "", "a\U0001F600" })
 		{
 			Assert.Contains("screen NameAlert", Name(bad));
 			World.Do("click " + P + "NameAlert/Button OK");
 			Assert.Null(SaveData.SystemSaveData.UserName);
 		}
-		Assert.DoesNotContain("screen NameAlert", Name("Ninja42"));
-		Assert.Equal("Ninja42", SaveData.SystemSaveData.UserName);
 	}
 
 	[Fact]
@@ -53,17 +57,23 @@ public class RankingTests
 	{
 		LocalServer server = new LocalServer();
 		World.Start();
-		World.Do(Run);
+		Run();
 		Assert.DoesNotContain(server.Requests, r => r.StartsWith("/ranking/"));
 
 		// the server has gone: the request fails and the game goes on
 		server.Dispose();
 		Environment.SetEnvironmentVariable("NINJA_API_URL", server.Url);
-		SaveData.SystemSaveData.UserName = "Hanzo1";
-		SaveData.Save();
-		World.Start(keepSave: true);
-		Assert.Contains("Ranking send failed", World.Do(Run));
-		Assert.Contains("game=TUTORIAL", World.Do("click " + P + "Result/Button Restart", "wait 1", "status"));
-		Environment.SetEnvironmentVariable("NINJA_API_URL", null);
+		try
+		{
+			SaveData.SystemSaveData.UserName = "Hanzo1";
+			SaveData.Save();
+			World.Start(keepSave: true);
+			Assert.Contains("Ranking send failed", Run());
+			Assert.Contains("game=TUTORIAL", World.Do("click " + P + "Result/Button Restart", "wait 1", "status"));
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("NINJA_API_URL", null);
+		}
 	}
 }

@@ -16,10 +16,7 @@ public class ResultPauseLobbyTests
 	[Fact]
 	public void ResultShowsAndSavesTheRunsAndRestartTitleAndBackKeyLeadOn()
 	{
-		World.Start();
-		CustomSaveData.save_field.ItemCount = 30; // enough to unlock a ninja
-		CustomSaveData.Save();
-		World.Start(keepSave: true);
+		ChangeNinjaTests.StartWithItems(30); // enough to unlock a ninja
 		RunTests.ToGame();
 		string result = RunTests.ToResult().Last();
 		int first = RunTests.Value(result, "score");
@@ -92,10 +89,6 @@ public class ResultPauseLobbyTests
 		Assert.Contains("game=TUTORIAL", World.Do("wait 0.6", "status"));
 
 		World.Do("wait 3", "tap 320 600", "wait 1", "key Escape");
-		Assert.Contains("screen HowTo", World.Do("click " + Buttons + "HowTo", "status"));
-		status = World.Do("click " + P + "HowTo/Pages/HowToPanel(Clone)/Button Close", "status");
-		Assert.DoesNotContain("screen HowTo", status);
-		Assert.Contains("screen PauseMenu", status);
 		// offline, the recommended apps give the network alert
 		Assert.Contains("Native.ShowMessage(", World.Do("click " + Buttons + "RecommendApplication"));
 		// Title; on the menu the pause button is off

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -8,7 +9,7 @@ public class SaveDataTests
 	[Fact]
 	public void SavedValuesSurviveARestartAndAnotherVersionIsNotRead()
 	{
-		string file = Path.Combine(Path.GetTempPath(), "ninja-save-test.prefs");
+		string file = Path.Combine(Path.GetTempPath(), "ninja-save-test-" + Environment.ProcessId + ".prefs");
 		File.Delete(file);
 		Host.Reset();
 		Host.PlayerPrefsFile = file;

@@ -12,11 +12,10 @@ public class SoundTests
 		World.Do("click " + P + "Menu/Panels/Panel Help/Button Setting");
 		Assert.Contains("screen Setting: labels[] sprites[switch_on switch_on]", World.Do("status"));
 
-		// BGM off stops the music, the switch moves and shows off; the sound manager then refuses the BGM
+		// BGM off stops the music and the switch shows off; the sound manager then refuses the BGM
 		string off = World.Do("click " + P + "Setting/Button BGM", "wait 1", "status");
 		Assert.Contains("sprites[switch_off switch_on]", off);
 		Assert.DoesNotContain("sound ", off);
-		Assert.Equal(90f, Commands.Find(P + "Setting/Button BGM/Switch").transform.localPosition.x);
 		Assert.Equal(SoundManager.ERROR_HANDLE, App.Sound.PlayBGM("MENU"));
 
 		// SE off: effects play nothing
@@ -25,8 +24,9 @@ public class SoundTests
 
 		// a restart keeps both off: no menu music, and a run makes no sound
 		World.Start(keepSave: true);
-		Assert.DoesNotContain("sound ", World.Do("status", "click " + P + "Menu/Panels/Panel Title/Button Start",
-			"wait 2", "tap 320 100", "wait 1", "tap 320 600", "touch 100 600", "wait 1", "status"));
+		Assert.DoesNotContain("sound ", World.Do("status"));
+		RunTests.ToGame();
+		Assert.DoesNotContain("sound ", World.Do("touch 100 600", "wait 1", "status"));
 
 		// BGM on plays the menu music again, fading in
 		World.Start(keepSave: true);

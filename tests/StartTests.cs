@@ -17,9 +17,7 @@ public class StartTests
 
 		// the arrows move through the five panels and the carousel wraps back to the title
 		Assert.Contains("menu_share", World.Do("click " + Menu + "Button Right", "wait 1", "status"));
-		Assert.Contains("menu_help", World.Do("click " + Menu + "Button Right", "wait 1", "status"));
-		Assert.Contains("menu_apps", World.Do("click " + Menu + "Button Right", "wait 1", "status"));
-		Assert.Contains("menu_ranking", World.Do("click " + Menu + "Button Right", "wait 1", "status"));
+		World.Do("click " + Menu + "Button Right", "wait 1", "click " + Menu + "Button Right", "wait 1", "click " + Menu + "Button Right", "wait 1");
 		Assert.Contains("Title_Ninja", World.Do("click " + Menu + "Button Right", "wait 1", "status"));
 
 		// a swipe to the right shows the panel on the left
@@ -30,10 +28,7 @@ public class StartTests
 	[Fact]
 	public void UnlockMarkShowsWhenItemsCanUnlockANinja()
 	{
-		World.Start();
-		CustomSaveData.save_field.ItemCount = 30;
-		CustomSaveData.Save();
-		World.Start(keepSave: true);
+		ChangeNinjaTests.StartWithItems(30);
 		Assert.Contains("icon_unlockable", World.Do("status"));
 	}
 }

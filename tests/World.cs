@@ -4,7 +4,7 @@ using System.IO;
 // Starts the example as a player would (a fresh process: the game's static save data anew) and runs its commands.
 static class World
 {
-	public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "ninja-tests.prefs");
+	public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "ninja-tests-" + Environment.ProcessId + ".prefs");
 
 	/// <summary>A new start; with keepSave the save file of the previous start is kept (a restart).</summary>
 	public static void Start(bool keepSave = false, bool online = false, params string[] installed)

@@ -10,31 +10,18 @@ using System.Threading.Tasks;
 sealed class LocalServer : IDisposable
 {
 	static readonly byte[] Png = { 0x89, 0x50, 0x4E, 0x47, 13, 10, 26, 10, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 64, 0, 0, 0, 64 };
-	readonly HttpListener m_Listener;
+	readonly HttpListener m_Listener = new HttpListener();
 	readonly List<string> m_Requests = new List<string>();
 	public readonly string Url;
 
 	public LocalServer()
 	{
-		// a free port; another process may take it between the probe and the start: then another one
-		for (int attempt = 1; ; attempt++)
-		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop();
-			m_Listener = new HttpListener();
-			m_Listener.Prefixes.Add(Url);
-			try
-			{
-				m_Listener.Start();
-				break;
-			}
-			catch (HttpListenerException) when (attempt < 5)
-			{
-				m_Listener.Close();
-			}
-		}
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
+		m_Listener.Prefixes.Add(Url);
+		m_Listener.Start();
 		Environment.SetEnvironmentVariable("NINJA_API_URL", Url);
 		Task.Run(Serve);
 	}

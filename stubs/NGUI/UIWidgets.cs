@@ -39,7 +39,7 @@ public class UISpriteData
     public string name;
 }
 
-// The host fills spriteList with the names the atlas holds.
+// An atlas's sprite data by name (the host's atlases hold none: there is no art here).
 public class UIAtlas : MonoBehaviour
 {
     public List<UISpriteData> spriteList = new List<UISpriteData>();

@@ -16,11 +16,11 @@ public static class Program
 		{
 			switch (args[i])
 			{
-				case "--save": save = args[++i]; break;
-				case "--seed": seed = int.Parse(args[++i]); break;
-				case "--resources": resources = args[++i]; break;
+				case "--save" when i + 1 < args.Length: save = args[++i]; break;
+				case "--seed" when i + 1 < args.Length: seed = int.Parse(args[++i]); break;
+				case "--resources" when i + 1 < args.Length: resources = args[++i]; break;
 				case "--online": online = true; break;
-				case "--installed": installed = args[++i].Split(','); break;
+				case "--installed" when i + 1 < args.Length: installed = args[++i].Split(','); break;
 				default:
 					Console.Error.WriteLine("usage: Example [--save FILE] [--seed N] [--resources DIR] [--online] [--installed PKG,PKG]");
 					return 2;

@@ -452,7 +452,11 @@ public static partial class Scene
 
 	static SpriteRenderer SpriteOn(GameObject go, string spriteName, float width, float height)
 	{
-		SpriteRenderer renderer = go.GetComponent<SpriteRenderer>() ?? go.AddComponent<SpriteRenderer>();
+		SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+		if (renderer == null)
+		{
+			renderer = go.AddComponent<SpriteRenderer>();
+		}
 		renderer.sprite = Blank(spriteName, width, height);
 		return renderer;
 	}

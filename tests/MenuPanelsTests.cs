@@ -44,7 +44,7 @@ public class MenuPanelsTests
 		World.Do("click " + M + "Panel Share/Button SNS");
 		// nothing installed: LINE and WhatsApp are hidden
 		Assert.Contains("error: inactive", World.Do("click " + P + "SNS/Buttons/Button Line"));
-		World.Start(true, false, "jp.naver.line.android", "com.whatsapp");
+		World.Start(true, false, null, "jp.naver.line.android", "com.whatsapp");
 		World.Do("click " + M + "Panel Share/Button SNS");
 		Assert.Contains("Native.postTwitter(忍者ランナーのベストスコアは42点", World.Do("click " + P + "SNS/Buttons/Button Twitter"));
 		Assert.Matches(@"Native.postFacebook\(market://\S+, 忍者ランナー, 忍者ランナーのベストスコアは42点", World.Do("click " + P + "SNS/Buttons/Button Facebook"));

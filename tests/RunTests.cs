@@ -114,6 +114,22 @@ public class RunTests
 		Assert.True(moved);
 		// passing types 14 to 17 now and then shows the ninja's comment
 		Assert.NotNull(GameObject.Find("PlayerComment/Comment").GetComponent<SpriteRenderer>().sprite);
+
+		// a set that names a gimmick with no prefab skips it and goes on to its clear line
+		string source = Path.Combine(System.AppContext.BaseDirectory, "Resources");
+		string resources = Path.Combine(Path.GetTempPath(), "ninja-tests-" + System.Environment.ProcessId + "-resources");
+		foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(resources, Path.GetRelativePath(source, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy, true);
+		}
+		string tutorial = Path.Combine(resources, "GimmickSet/GimmickSetTutorial.txt");
+		File.WriteAllLines(tutorial, File.ReadAllLines(tutorial).Select(l => "1,0,20,0,3,0"));
+		World.Start(resources: resources);
+		ToGame();
+		GameController.I.IsUltimate = true;
+		Assert.True(Value(World.Do("wait 15", "status"), "speed") > 0);
 	}
 
 	// The set lines of a GimmickSet file without the empty roads (0).

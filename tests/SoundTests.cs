@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 // Jobs 6 and 13: the settings' switches and the sound manager.
@@ -84,5 +85,25 @@ public class SoundTests
 		sound.PlaySE("RESULT", -1f, 0f, true);
 		sound.StopAll();
 		Assert.DoesNotContain("sound ", World.Do("wait 0.1", "status"));
+
+		// a cross-fade on an unused sound object plays the new music, fading in
+		AudioClip game = Resources.Load("Sound/BGM/game", typeof(AudioClip)) as AudioClip;
+		Assert.True(sound.m_Object[sound.m_Object.Length - 1].Fade2BGM("GAME", game, 0.5f, 1f, SoundManager.SOUND_KIND.BGM_00));
+		Assert.Contains("sound GAME vol=0.50 FADE_IN", World.Do("wait 0.25", "status"));
+		// an effect released and loaded again plays
+		Assert.True(sound.ReleaseSE("OK"));
+		Assert.True(sound.LoadSE("OK", "ok"));
+		Assert.NotEqual(0, sound.PlaySE("OK"));
+
+		// PauseAll stops the music of each slot and plays it again
+		World.Start();
+		sound = App.Sound;
+		sound.PlayBGM("GAME", 0f, SoundManager.SOUND_KIND.BGM_01);
+		sound.PauseAll(true);
+		Assert.DoesNotContain("sound ", World.Do("wait 0.1", "status"));
+		sound.PauseAll(false);
+		string resumed = World.Do("wait 0.1", "status");
+		Assert.Contains("sound MENU vol=1.00", resumed);
+		Assert.Contains("sound GAME vol=1.00", resumed);
 	}
 }

@@ -7,7 +7,7 @@ static class World
 	public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "ninja-tests-" + Environment.ProcessId + ".prefs");
 
 	/// <summary>A new start; with keepSave the save file of the previous start is kept (a restart).</summary>
-	public static void Start(bool keepSave = false, bool online = false, params string[] installed)
+	public static void Start(bool keepSave = false, bool online = false, string resources = null, params string[] installed)
 	{
 		if (!keepSave)
 		{
@@ -15,7 +15,7 @@ static class World
 		}
 		SaveData.SystemSaveData = new SaveData.SystemSaveField();
 		CustomSaveData.save_field = new CustomSaveData.SaveField();
-		Program.Start(PrefsFile, 1, Path.Combine(AppContext.BaseDirectory, "Resources"), online, installed);
+		Program.Start(PrefsFile, 1, resources ?? Path.Combine(AppContext.BaseDirectory, "Resources"), online, installed);
 	}
 
 	/// <summary>Runs the commands; returns all that was printed meanwhile (theirs and the game's).</summary>

@@ -132,7 +132,7 @@ public class SoundObject {
 				return;
 			}
  			
-			if(m_AudioSource.isPlaying == true)
+			if(m_State != STATE.PAUSE)
 			{
 				//以前のステートを覚えておく
 				m_PrevState = m_State;
@@ -363,8 +363,8 @@ public class SoundObject {
 			return true;
 		}
 		
-		// サウンドが再生中でsoundkindが違うならフェードアウトの必要なし
-		if(IsReady() == false &&
+		// サウンドが未使用か、再生中でsoundkindが違うならフェードアウトの必要なし
+		if(IsReady() == true ||
 			IsSounKind(kind) == false)
 		{
 			Release();

@@ -218,7 +218,7 @@ public class GimmickManager : Singleton<GimmickManager>
 
         // 生成リストから生成してroadに加える
         var gimmick = GetNextGimmick();
-        if (gimmick == null) { return; }
+        if (gimmick == null) { UpdateGimmickIndex(); return; }
 
         Vector3 gimmickReverse = Vector3.zero;
         if ( gimmickStatus.GimmickReverse == GimmickReverse.R )

@@ -77,8 +77,8 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
         this.m_MoveLine.transform.parent = targetObject.transform.parent;
         for (int i = 1; i <= Mathf.Abs(moveLaneCount); i++)
         {
-            float linePositionY = targetObject.transform.position.y + (Mathf.Sign(moveLaneCount) * i * Singleton<RoadCommon>.I.LaneCenterX + Mathf.Sign(moveLaneCount) * (i - 1) * Singleton<RoadCommon>.I.LaneCenterX);
-            GameObject tmpLine = Instantiate(this.m_MoveLinePrefab, new Vector3(targetObject.transform.position.x, linePositionY, targetObject.transform.position.z), Quaternion.Euler(new Vector3(0, 0, 90f))) as GameObject;
+            float linePositionY = (Mathf.Sign(moveLaneCount) * i * Singleton<RoadCommon>.I.LaneCenterX + Mathf.Sign(moveLaneCount) * (i - 1) * Singleton<RoadCommon>.I.LaneCenterX);
+            GameObject tmpLine = Instantiate(this.m_MoveLinePrefab, new Vector3(0f, linePositionY, targetObject.transform.position.z), Quaternion.Euler(new Vector3(0, 0, 90f))) as GameObject;
             tmpLine.transform.parent = m_MoveLine.transform;
         }
         this.m_MoveLine.transform.position = targetObject.transform.position;

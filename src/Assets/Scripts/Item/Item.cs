@@ -56,7 +56,7 @@ public class Item : MonoBehaviour
 
                 Vector3 targetPosition = Vector3.Lerp(this.transform.localPosition, m_TargetPosition, GameController.I.RealDeltaTime * m_MoveSpeed);
                 Vector3 targetScale = Vector3.Lerp(this.transform.localScale, m_TargetScale, GameController.I.RealDeltaTime * m_MoveSpeed);
-                if ((m_TargetPosition.magnitude - targetPosition.magnitude) <= 0.02f)
+                if ((m_TargetPosition - targetPosition).magnitude <= 0.02f)
                 {
                     GameController.I.ItemCount++;
                     this.m_ItemSmokeTrailEffect.SetActive(false);

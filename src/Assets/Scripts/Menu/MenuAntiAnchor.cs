@@ -4,7 +4,7 @@ using UnityEngine;
 /// Menu用のアンチアンカー機能実装
 /// Z軸の固定機能のみ
 /// </summary>
-public class AntiAnchor : MonoBehaviour {
+public class MenuAntiAnchor : MonoBehaviour {
 
 	float m_PosZ;
 

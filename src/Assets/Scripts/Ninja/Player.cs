@@ -91,6 +91,7 @@ public class Player : Singleton<Player>
 		NinjaInfo info = NinjaManager.I.NinjaInfoMap[GameController.I.CurrentNinjaType];
 
 		m_AddPower = m_Speed;
+		m_beforeSpeedIndex = 0;
 		transform.position = Vector3.zero;
 		PlayerCamera.I.CameraPositionX = 0.0f;
 		m_PlayerAnimator.updateMode = AnimatorUpdateMode.UnscaledTime;
@@ -177,6 +178,7 @@ public class Player : Singleton<Player>
 		int playerSpeedIndex = GameController.I.PlayerSpeedIndex;
 		// スピードレベルが変化した時の処理
 		if(m_beforeSpeedIndex < playerSpeedIndex){
+			m_beforeSpeedIndex = playerSpeedIndex;
 			m_AddPower = m_Speed + playerSpeedIndex*AddSpeed;
 			// スピードレベルが最大になった時の処理
 			if(m_AddPower > MaxSpeed){

@@ -46,7 +46,7 @@ public class UIPauseAds : MonoBehaviour {
 		if (string.IsNullOrEmpty(www.text) == false) {
 			m_requested = true;
 			IDictionary jsonData = (IDictionary)Json.Deserialize(www.text);
-			if (jsonData ["ads"] != null) {
+			if (jsonData != null && jsonData ["ads"] != null) {
 				m_Panel.enabled = true;
 				int index = 0;
 				IList ads = (IList)jsonData ["ads"];
@@ -67,15 +67,17 @@ public class UIPauseAds : MonoBehaviour {
 		if (string.IsNullOrEmpty(www.error) == false) {
 			m_Panel.enabled = false;
 		}
+		www.Dispose();
 	}
 
 	IEnumerator requestImage( int index ) {
 		WWW www = new WWW( AdList[ index ].icon );
 		yield return www;
 		Texture2D tex = www.texture;
-		if (tex != null) {
+		if (tex != null && index == m_Index) {
 			// jpgの場合は 8 * 8 で読みこまれるので省く
 			if(tex.width == 8 && tex.height == 8 ){
+				www.Dispose();
 				yield break;
 			}
 			m_AdTexture.gameObject.SetActive( true );
@@ -89,6 +91,9 @@ public class UIPauseAds : MonoBehaviour {
 	}
 
 	public void OnAddButtonIndex( int index ) {
+		if (AdList.Count == 0) {
+			return;
+		}
 		m_Index += index;
 
 		if (m_Index < 0) {

@@ -48,7 +48,7 @@ public class UIHowTo : UIController {
 					string spriteName = m_SpriteName + i.ToString("D2");
 					if (Property.language != SystemLanguage.Japanese)
 					{
-						spriteName = m_SpriteName + "_en";
+						spriteName = spriteName + "_en";
 					}
 					UISpriteData data = panelSprite.atlas.GetSprite(spriteName);
 					panelSprite.spriteName = spriteName;

@@ -67,7 +67,7 @@ public class SoundManager : Singleton<SoundManager> {
 	private Dictionary<string, SoundSetting> m_SEs = new Dictionary<string, SoundSetting>();
 	private Dictionary<string, SoundSetting> m_BGMs = new Dictionary<string, SoundSetting>();
 	public SoundObject[] m_Object = new SoundObject[BufferSize];
-	private string[] m_LastBGMName = new string[(int)SOUND_KIND.MAX_BGM_NUM];
+	private string[] m_LastBGMName = Enumerable.Repeat(string.Empty, (int)SOUND_KIND.MAX_BGM_NUM).ToArray();
 
 	/// <summary>
 	/// 各SEのGameObjectを取得
@@ -374,7 +374,7 @@ public class SoundManager : Singleton<SoundManager> {
 		}
 						
 		// サウンドの再生
-		if( snd_object.Play(SOUND_KIND.MAX_BGM_NUM, key, sound.Clip, fadeTime, sound.Volume, loop) == false )
+		if( snd_object.Play(SOUND_KIND.MAX_BGM_NUM, key, sound.Clip, fadeTime, volume < 0.0f ? sound.Volume : volume, loop) == false )
 		{
 			return 0;
 		}
@@ -456,6 +456,7 @@ public class SoundManager : Singleton<SoundManager> {
 	public bool SetPitch(string str, float pitch)
 	{
 		SoundObject snd = null;
+		bool flg = false;
 		for( int i = 0 ; i < m_Object.Length; ++i )
 		{
 			snd = m_Object[i];
@@ -467,10 +468,11 @@ public class SoundManager : Singleton<SoundManager> {
 			if(snd.IsSoundName(str) == true)
 			{
 				snd.SetPitch(pitch);
+				flg = true;
 			}
 		}
 		
-		return false;	
+		return flg;	
 	}
 	
 	public bool PauseSE(int handle, bool pause)
@@ -507,16 +509,16 @@ public class SoundManager : Singleton<SoundManager> {
 	{
 		if (!flg)
 		{
-			foreach (string str in m_LastBGMName)
+			for (int i = 0; i < m_LastBGMName.Length; i++)
 			{
-				FadeBGM(str, 0.0f);
+				FadeBGM(m_LastBGMName[i], 0.0f, (SOUND_KIND)i);
 			}
 		}
 		else
 		{
-			foreach (string str in m_LastBGMName)
+			for (int i = 0; i < m_LastBGMName.Length; i++)
 			{
-				StopBGM(str, 0.0f);
+				StopBGM(m_LastBGMName[i], 0.0f, (SOUND_KIND)i);
 			}
 		}
 	}
@@ -608,7 +610,7 @@ public class SoundManager : Singleton<SoundManager> {
 		setting.Clip = clip;
 		setting.Volume = volume;
 		setting.UniqueNumber = key.GetHashCode();
-		buff.Add(key, setting);
+		buff[key] = setting;
 		
 		clip = null;
 		

@@ -44,7 +44,7 @@ public class UIResultAds : MonoBehaviour
             m_requested = true;
             
             IDictionary jsonData = (IDictionary)MiniJSON.Json.Deserialize(www.text);
-            if (jsonData["ads"] != null)
+            if (jsonData != null && jsonData["ads"] != null)
             {
                 int index = 0;
                 IList ads = (IList)jsonData["ads"];
@@ -62,6 +62,7 @@ public class UIResultAds : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
+        www.Dispose();
 
     }
     
@@ -75,6 +76,7 @@ public class UIResultAds : MonoBehaviour
         {
             if (tex.width == 8 && tex.height == 8)
             {
+                www.Dispose();
                 yield break;
             }
 

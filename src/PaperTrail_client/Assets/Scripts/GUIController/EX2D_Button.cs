@@ -52,7 +52,7 @@ public class EX2D_Button : MonoBehaviour {
       }
     }
     //デリゲートが無くてもメソッドネームがあればSendMessage
-    if (CallBackClass != null && MethodToInvoke != null || MethodToInvoke != string.Empty) {
+    if (CallBackClass != null && MethodToInvoke != null && MethodToInvoke != string.Empty) {
       CallBackClass.SendMessage(MethodToInvoke, this, SendMessageOptions.DontRequireReceiver);
     }
 

@@ -179,6 +179,7 @@ public class EX2D_GUIController : MonoBehaviour {
 
       if (mPressedButton && mPressedButton.ButtonScaleEnable) {
         iTween.Stop(mPressedButton.gameObject);
+        mPressedButton.transform.localScale = Vector3.one;
       }
       mPressedButton = null;
     }

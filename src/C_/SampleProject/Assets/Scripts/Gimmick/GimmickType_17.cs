@@ -63,7 +63,7 @@ public class GimmickType_17 : MoveGimmickTypeAbstract
         m_SmokeEffect.Play();
         m_SplatEffect.Play();
         m_SmokeEffect.enableEmission  = true;
-        m_SmokeEffect.enableEmission  = true;
+        m_SplatEffect.enableEmission  = true;
         m_syurikenTrailParticle1.enableEmission = true;
         m_syurikenTrailParticle2.enableEmission = true;
     }
@@ -71,7 +71,7 @@ public class GimmickType_17 : MoveGimmickTypeAbstract
     private void EndPartile()
     {
         m_SmokeEffect.enableEmission = false;
-        m_SmokeEffect.enableEmission = false;
+        m_SplatEffect.enableEmission = false;
         m_syurikenTrailParticle1.enableEmission = false;
         m_syurikenTrailParticle2.enableEmission = false;
     }

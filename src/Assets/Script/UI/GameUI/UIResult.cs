@@ -92,7 +92,9 @@ public class UIResult : UIRetryMenuBase
 		if (handle == 0) {
 			App.Sound.StopAll();
 			Singleton<NinjaUtil>.I.SetTimeOut(0.3f, () => {
-				if (gameObject.activeSelf) handle = App.Sound.PlaySE("RESULT", -1, 0, true);
+				if (gameObject.activeSelf) {
+					handle = App.Sound.PlaySE("RESULT", -1, 0, true);
+				}
 			});
 		}
 		

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 5: change ninja and unlock with items.
+// Change ninja and unlock with items.
 public class ChangeNinjaTests
 {
 	const string P = "Common/UI Root (2D) Portrait/";

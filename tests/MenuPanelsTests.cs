@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// Jobs 8 to 11: how to play, sharing, recommended apps and ads, achievements.
+// How to play, sharing, recommended apps and ads, achievements.
 public class MenuPanelsTests
 {
 	const string P = "Common/UI Root (2D) Portrait/";

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// Job 7: the ranking screen, the name, and the score sent to the ranking server.
+// The ranking screen, the name, and the score sent to the ranking server.
 public class RankingTests
 {
 	const string P = "Common/UI Root (2D) Portrait/";

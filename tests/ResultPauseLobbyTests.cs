@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 3, 4 and 12: the result, the pause menu and the lobby.
+// The result, the pause menu and the lobby.
 public class ResultPauseLobbyTests
 {
 	const string P = "Common/UI Root (2D) Portrait/";

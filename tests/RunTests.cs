@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Job 2: a run from the menu's Start to the result, and the rules it rests on.
+// A run from the menu's Start to the result, and the rules it rests on.
 public class RunTests
 {
 	const string P = "Common/UI Root (2D) Portrait/";

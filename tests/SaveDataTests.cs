@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 14: what is saved is there after a restart; a save of another version is not read.
+// What is saved is there after a restart; a save of another version is not read.
 public class SaveDataTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 and 13: the settings' switches and the sound manager.
+// The settings' switches and the sound manager.
 public class SoundTests
 {
 	const string P = "Common/UI Root (2D) Portrait/";

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 1: the start and the title menu.
+// The start and the title menu.
 public class StartTests
 {
 	const string Menu = "Common/UI Root (2D) Portrait/Menu/";

@@ -256,7 +256,7 @@ public static class Commands
 	public static void Status(TextWriter output)
 	{
 		GameController game = GameController.I;
-		Player player = Singleton<Player>.GetInstance();
+		Player player = Player.GetInstance();
 		StringBuilder head = new StringBuilder();
 		head.Append("app=").Append(App.State != null ? App.State.CurrentStateNo.ToString() : "-");
 		if (game != null)

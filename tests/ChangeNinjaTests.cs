@@ -43,7 +43,7 @@ public class ChangeNinjaTests
 	public void UnlockNeedsEnoughItemsOnceForItemNinjasAndIsSaved()
 	{
 		StartWithItems(20);
-		NinjaManager ninjas = Singleton<NinjaManager>.I;
+		NinjaManager ninjas = NinjaManager.I;
 		// too few items: the button changes nothing
 		string few = World.Do("click " + P + "Menu/Panels/Panel Title/Button ChangeNinja", "click " + List + "FatNinja/Button Unlock",
 			"wait 1", "status");

@@ -193,10 +193,10 @@ public class RunTests
 		int pushedAtMaximum = 0;
 		for (int frame = 0; pushedAtMaximum < 2 && frame < 60 * 180; frame++)
 		{
-			bool recovering = Singleton<Ink>.I.IsRecoverEffect;
+			bool recovering = Ink.I.IsRecoverEffect;
 			Host.Step();
 			Assert.Equal(GameController.STATE.GAME, GameController.I.GetCurrentStateNo());
-			if (!recovering && Singleton<Ink>.I.IsRecoverEffect && GameController.I.IsMaxSpeed)
+			if (!recovering && Ink.I.IsRecoverEffect && GameController.I.IsMaxSpeed)
 			{
 				pushedAtMaximum++;
 			}
@@ -208,8 +208,8 @@ public class RunTests
 		Assert.Equal(9.3f, Player.I.GetComponent<Rigidbody2D>().velocity.y, 3);
 
 		// twenty seconds without a clear line: the ink catches up and ends the run
-		Singleton<Ink>.I.IsRecoverEffect = false;
-		Singleton<Ink>.I.VirticalMoveStartTime = Time.time - 20f;
+		Ink.I.IsRecoverEffect = false;
+		Ink.I.VirticalMoveStartTime = Time.time - 20f;
 		string status = World.Do("wait 0.1", "status");
 		Assert.Contains("app=RESULT", status);
 		Assert.Contains("lives=3", status);

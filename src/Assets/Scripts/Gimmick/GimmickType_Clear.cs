@@ -33,7 +33,7 @@ public class GimmickType_Clear : GimmickTypeAbstract
 
     private void Awake()
     {
-        this.m_PlayerAnimator = Singleton<Player>.I.transform.GetComponent<Animator>();
+        this.m_PlayerAnimator = Player.I.transform.GetComponent<Animator>();
         GameObject gimmickObject = this.transform.Find("CutLine").gameObject;
         this.m_CutLeftObject = gimmickObject.transform.Find("CutLeft").gameObject;
         this.m_CutRightObject = gimmickObject.transform.Find("CutRight").gameObject;
@@ -88,13 +88,13 @@ public class GimmickType_Clear : GimmickTypeAbstract
 
                 if (GameController.I.CurrentLane == 1)
                 {
-                    textPositionX = -Singleton<RoadCommon>.I.LaneWidth;
+                    textPositionX = -RoadCommon.I.LaneWidth;
                     this.m_CutRopeLeftSpriteRenderer.sprite = m_RopeSprites[6];
                     this.m_CutRopeRightSpriteRenderer.sprite = m_RopeSprites[7];
                 }
                 else if (GameController.I.CurrentLane == 3)
                 {
-                    textPositionX = Singleton<RoadCommon>.I.LaneWidth;
+                    textPositionX = RoadCommon.I.LaneWidth;
                     this.m_CutRopeLeftSpriteRenderer.sprite = m_RopeSprites[8];
                     this.m_CutRopeRightSpriteRenderer.sprite = m_RopeSprites[9];
                 }
@@ -111,13 +111,13 @@ public class GimmickType_Clear : GimmickTypeAbstract
 
                 if (GameController.I.CurrentLane == 1)
                 {
-                    textPositionX = -Singleton<RoadCommon>.I.LaneWidth;
+                    textPositionX = -RoadCommon.I.LaneWidth;
                     textOffsetX = 1.5f;
                     textRotation = -20f;
                 }
                 else if (GameController.I.CurrentLane == 3)
                 {
-                    textPositionX = Singleton<RoadCommon>.I.LaneWidth;
+                    textPositionX = RoadCommon.I.LaneWidth;
                     textOffsetX = -1.5f;
                 }
 
@@ -129,9 +129,9 @@ public class GimmickType_Clear : GimmickTypeAbstract
             this.m_CutText.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, textRotation));
 
             // 演出のアタッチ.
-            Singleton<Player>.I.AnimateCut();
+            Player.I.AnimateCut();
             this.GetComponent<Animator>().SetTrigger("CLEAR");
-            Singleton<SoundPlayer>.I.PlayClearSE();
+            SoundPlayer.I.PlayClearSE();
             m_IsPlayAnimation = false;
             if (GameController.I.IsMaxSpeed == false)
             {
@@ -146,13 +146,13 @@ public class GimmickType_Clear : GimmickTypeAbstract
     private void ClearGimmickStart()
     {
 
-        Singleton<Player>.I.StopSpeedUpEffect();
-        Singleton<Player>.I.PlaySpeedUpEffect();
+        Player.I.StopSpeedUpEffect();
+        Player.I.PlaySpeedUpEffect();
         // インクを押し戻す(戻りきるとスピードアップ演出が止まる).
-        Singleton<Ink>.I.SetRecoverStartDiffPositionY();
-        Singleton<Ink>.I.IsRecoverEffect = true;
-        Singleton<Ink>.I.VirticalMoveStartTime = Time.time;
-        Singleton<Player>.I.DisableWarning();
+        Ink.I.SetRecoverStartDiffPositionY();
+        Ink.I.IsRecoverEffect = true;
+        Ink.I.VirticalMoveStartTime = Time.time;
+        Player.I.DisableWarning();
     }
 
     /// <summary>

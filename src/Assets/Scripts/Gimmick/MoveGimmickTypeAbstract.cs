@@ -27,7 +27,7 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
             }
         }
 
-        targetMovePosition = targetObject.transform.position.x + moveLaneCount * Singleton<RoadCommon>.I.LaneWidth;
+        targetMovePosition = targetObject.transform.position.x + moveLaneCount * RoadCommon.I.LaneWidth;
         Vector3[] movePath = new Vector3[] { targetObject.transform.position, new Vector3(targetMovePosition, targetObject.transform.position.y, targetObject.transform.position.z) };
         iTween.Stop(targetObject, "move");
         iTween.MoveTo(targetObject, iTween.Hash("path", movePath, "time", 1f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
@@ -41,7 +41,7 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
         this.m_MoveLine.transform.parent = targetObject.transform.parent;
         for (int i = 1; i <= Mathf.Abs(moveLaneCount); i++)
         {
-            float linePositionX = Mathf.Sign(moveLaneCount) * i * Singleton<RoadCommon>.I.LaneCenterX + Mathf.Sign(moveLaneCount) * (i - 1) * Singleton<RoadCommon>.I.LaneCenterX;
+            float linePositionX = Mathf.Sign(moveLaneCount) * i * RoadCommon.I.LaneCenterX + Mathf.Sign(moveLaneCount) * (i - 1) * RoadCommon.I.LaneCenterX;
             GameObject tmpLine = Instantiate(this.m_MoveLinePrefab, new Vector3(linePositionX, 0f, targetObject.transform.position.z), Quaternion.identity) as GameObject;
             tmpLine.transform.parent = m_MoveLine.transform;
         }
@@ -63,7 +63,7 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
             }
         }
 
-        targetMovePosition = targetObject.transform.position.y + moveLaneCount * Singleton<RoadCommon>.I.LaneWidth;
+        targetMovePosition = targetObject.transform.position.y + moveLaneCount * RoadCommon.I.LaneWidth;
         Vector3[] movePath = new Vector3[] { targetObject.transform.position, new Vector3(targetObject.transform.position.x, targetMovePosition, targetObject.transform.position.z) };
         iTween.Stop(targetObject, "move");
         iTween.MoveTo(targetObject, iTween.Hash("path", movePath, "time", 1f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
@@ -77,7 +77,7 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
         this.m_MoveLine.transform.parent = targetObject.transform.parent;
         for (int i = 1; i <= Mathf.Abs(moveLaneCount); i++)
         {
-            float linePositionY = (Mathf.Sign(moveLaneCount) * i * Singleton<RoadCommon>.I.LaneCenterX + Mathf.Sign(moveLaneCount) * (i - 1) * Singleton<RoadCommon>.I.LaneCenterX);
+            float linePositionY = (Mathf.Sign(moveLaneCount) * i * RoadCommon.I.LaneCenterX + Mathf.Sign(moveLaneCount) * (i - 1) * RoadCommon.I.LaneCenterX);
             GameObject tmpLine = Instantiate(this.m_MoveLinePrefab, new Vector3(0f, linePositionY, targetObject.transform.position.z), Quaternion.Euler(new Vector3(0, 0, 90f))) as GameObject;
             tmpLine.transform.parent = m_MoveLine.transform;
         }
@@ -112,13 +112,13 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
             }
         }
 
-        var targetMovePositionX = targetObject.transform.position.x + targetMoveLaneCount * Singleton<RoadCommon>.I.LaneWidth;
-        float targetMovePositionY = targetObject.transform.position.y + moveLaneCount * Singleton<RoadCommon>.I.LaneWidth;
+        var targetMovePositionX = targetObject.transform.position.x + targetMoveLaneCount * RoadCommon.I.LaneWidth;
+        float targetMovePositionY = targetObject.transform.position.y + moveLaneCount * RoadCommon.I.LaneWidth;
 
         Vector3[] movePath = new Vector3[] { targetObject.transform.position, new Vector3(targetMovePositionX, targetMovePositionY, targetObject.transform.position.z) };
         iTween.Stop(targetObject, "move");
 
-        Singleton<NinjaUtil>.I.SetTimeOut(startDelay, () =>
+        NinjaUtil.I.SetTimeOut(startDelay, () =>
         {
             iTween.MoveTo(targetObject, iTween.Hash("path", movePath, "time", 1f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
         });
@@ -141,8 +141,8 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
 
         tmpMoveLine.transform.parent = targetObject.transform.parent;
 
-        float horizontalWidth = targetMoveLaneCount * Singleton<RoadCommon>.I.LaneWidth;
-        float verticalWidth = moveLaneCount * Singleton<RoadCommon>.I.LaneWidth;
+        float horizontalWidth = targetMoveLaneCount * RoadCommon.I.LaneWidth;
+        float verticalWidth = moveLaneCount * RoadCommon.I.LaneWidth;
         for (int i = 1; i <= dotCount; i++)
         {
             float linePositionX = (i - 1) * (horizontalWidth / dotCount);
@@ -167,7 +167,7 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
             }
         }
 
-        var targetMovePositionX = targetObject.transform.position.x + moveLaneCount * Singleton<RoadCommon>.I.LaneWidth + adjustMovePosition;
+        var targetMovePositionX = targetObject.transform.position.x + moveLaneCount * RoadCommon.I.LaneWidth + adjustMovePosition;
         float moveDelay = 0.8f;
         float moveTime = 0.6f;
         if (isTimeRand == true)
@@ -188,7 +188,7 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
             CreateMoveLine(targetObject, moveLaneCount);
         }
 
-        var targetMovePositionX = targetObject.transform.position.x + moveLaneCount * Singleton<RoadCommon>.I.LaneWidth + adjustMovePosition;
+        var targetMovePositionX = targetObject.transform.position.x + moveLaneCount * RoadCommon.I.LaneWidth + adjustMovePosition;
 
         Vector3[] movePath = new Vector3[] { targetObject.transform.position, new Vector3(targetMovePositionX, targetObject.transform.position.y, targetObject.transform.position.z) };
 
@@ -306,7 +306,7 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
             }
         }
 
-        targetMovePosition = targetObject.transform.position.x + moveLaneCount * Singleton<RoadCommon>.I.LaneWidth;
+        targetMovePosition = targetObject.transform.position.x + moveLaneCount * RoadCommon.I.LaneWidth;
         Vector3[] movePath = new Vector3[] { targetObject.transform.position, new Vector3(targetMovePosition, targetObject.transform.position.y, targetObject.transform.position.z) };
         iTween.Stop(targetObject, "move");
         iTween.MoveTo(targetObject, iTween.Hash("path", movePath, "time", 2f, "delay", Random.Range(0.4f, 0.9f), "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.loop, "onstart", startAction, "onstarttarget", this.gameObject, "oncomplete", endAction, "oncompletetarget", this.gameObject));

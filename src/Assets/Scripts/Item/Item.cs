@@ -30,12 +30,12 @@ public class Item : MonoBehaviour
             if (collider.tag == "Player")
             {
                 this.IsGetItem = true;
-                this.transform.parent = Singleton<ItemManager>.I.MoveItemParent.transform;
+                this.transform.parent = ItemManager.I.MoveItemParent.transform;
                 App.Sound.PlaySE("GETITEM", -1f, 0f, false);
                 this.m_ItemSmokeEffect.SetActive(true);
                 this.m_ItemSmokeEffect.GetComponent<ParticleSystem>().Play();
 
-                Singleton<NinjaUtil>.I.SetTimeOut(0.2f, () =>
+                NinjaUtil.I.SetTimeOut(0.2f, () =>
                 {
                     this.m_MoveStart = true;
                     this.m_ItemSmokeTrailEffect.SetActive(true);

@@ -102,7 +102,7 @@ public class Player : Singleton<Player>
 		GameController.I.PlayerLife = info.MaxPlayerLife;
 		GameController.I.UICamera.InitPlayerLife(GameController.I.PlayerLife);
 
-		Singleton<DamageInk>.I.InitDamageInk();
+		DamageInk.I.InitDamageInk();
 		m_IsSuperArmor = false;
 		m_PlayingApperEffect = false;
 
@@ -160,7 +160,7 @@ public class Player : Singleton<Player>
 	}
 
 	private void Damage(){
-		Singleton<SoundPlayer>.I.PlayDamageSE();
+		SoundPlayer.I.PlayDamageSE();
 		m_PlayerParticle.emissionRate = 100.0f;
 		m_IsSuperArmor = true;
 		m_PlayerAnimator.SetTrigger ("SUPERARMOR");
@@ -304,7 +304,7 @@ public class Player : Singleton<Player>
 	}
 
 	private void LoseAction(){
-		Singleton<SoundPlayer>.I.PlayLoseSE();
+		SoundPlayer.I.PlayLoseSE();
 		m_PlayerLoseObject.transform.position = GameController.I.GameCamera.transform.position;
 		NinjaInfo info = NinjaManager.I.NinjaInfoMap[GameController.I.CurrentNinjaType];
 		foreach (Transform child in m_PlayerLoseObject.transform){
@@ -353,7 +353,7 @@ public class Player : Singleton<Player>
 	}
 
 	public void PlayRoll(){
-		Singleton<SoundPlayer>.I.PlayMoveSE();
+		SoundPlayer.I.PlayMoveSE();
 	}
 
 	public void PlayApperEffect(Action callback){

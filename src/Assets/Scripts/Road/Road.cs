@@ -50,9 +50,9 @@ public class Road : MonoBehaviour
 
         if (releaseGimmickObject != null)
         {
-            Singleton<GimmickManager>.I.ReleaseGimmick(releaseGimmickObject);
+            GimmickManager.I.ReleaseGimmick(releaseGimmickObject);
         }
-        Singleton<GimmickManager>.I.Create(this);
+        GimmickManager.I.Create(this);
     }
 
     public void ChangeClearedBackground()

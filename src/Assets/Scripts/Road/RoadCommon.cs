@@ -99,7 +99,7 @@ public class RoadCommon : Singleton<RoadCommon>
 
     public float GetTargetLaneWorldPositionX(int TargetLane)
     {
-        return Singleton<RoadCommon>.I.RoadLeftX + (TargetLane - 1) * Singleton<RoadCommon>.I.LaneWidth + Singleton<RoadCommon>.I.LaneWidth / 2f;
+        return RoadCommon.I.RoadLeftX + (TargetLane - 1) * RoadCommon.I.LaneWidth + RoadCommon.I.LaneWidth / 2f;
     }
     #endregion
 }

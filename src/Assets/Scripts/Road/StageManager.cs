@@ -41,10 +41,10 @@ public class StageManager : Singleton<StageManager>
 
         // 最大出力ステージ数分作成する.
         this.m_Stages = new List<Road>();
-        float defaultCreatePosition = (-Singleton<RoadCommon>.I.RoadHeight / 2f);
+        float defaultCreatePosition = (-RoadCommon.I.RoadHeight / 2f);
         for (int i = 0; i < MAX_STAGE_COUNT; i++)
         {
-            Road createRoad = Instantiate(this.m_RoadPrefab, Vector3.up * defaultCreatePosition + Vector3.up * i * Singleton<RoadCommon>.I.RoadHeight, Quaternion.identity) as Road;
+            Road createRoad = Instantiate(this.m_RoadPrefab, Vector3.up * defaultCreatePosition + Vector3.up * i * RoadCommon.I.RoadHeight, Quaternion.identity) as Road;
             createRoad.transform.parent = this.transform;
             createRoad.Init();
             this.m_Stages.Add(createRoad);
@@ -88,7 +88,7 @@ public class StageManager : Singleton<StageManager>
 
                 if (releaseGimmickObject != null)
                 {
-                    Singleton<GimmickManager>.I.ReleaseGimmick(releaseGimmickObject);
+                    GimmickManager.I.ReleaseGimmick(releaseGimmickObject);
                 }
             }
 
@@ -115,7 +115,7 @@ public class StageManager : Singleton<StageManager>
                 var firstRoad = this.m_Stages[0];
                 var lastRoad = this.m_Stages[MAX_STAGE_COUNT - 1];
 
-                firstRoad.transform.position = Vector3.up * (lastRoad.transform.position.y + Singleton<RoadCommon>.I.RoadHeight);
+                firstRoad.transform.position = Vector3.up * (lastRoad.transform.position.y + RoadCommon.I.RoadHeight);
                 if (GameController.I.GetCurrentStateNo() == GameController.STATE.GAME)
                 {
                     firstRoad.UpdateRoad();

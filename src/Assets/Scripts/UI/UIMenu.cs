@@ -169,7 +169,7 @@ public class UIMenu : UIController
         base.Open();
 
         // タイトル用のキャラ画像をセット
-        m_TitleChara.spriteName = "Title_" + Singleton<NinjaManager>.I.NinjaInfoMap[GameController.I.CurrentNinjaType].ObjectName;
+        m_TitleChara.spriteName = "Title_" + NinjaManager.I.NinjaInfoMap[GameController.I.CurrentNinjaType].ObjectName;
 		CreateHeaderWebView();
 
         // 各ステータスの更新
@@ -185,7 +185,7 @@ public class UIMenu : UIController
 			}
 		}
 
-        if ( Singleton<NinjaManager>.I.CanUnlockNinja() )
+        if ( NinjaManager.I.CanUnlockNinja() )
         {
             m_UnlockNinjaSprites.ForEach ( delegate ( UISprite o ) { o.enabled = true; } );
             m_UnlockNinjaTweens.ForEach( delegate ( UITweener t ) { t.enabled = true; } );

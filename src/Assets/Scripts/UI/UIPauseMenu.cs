@@ -34,7 +34,7 @@ public class UIPauseMenu : UIRetryMenuBase
 
 		m_PanelButton = transform.FindChild( "Panel Button" ).gameObject;
 
-		m_DefaultScoreColor = Singleton<InGameScore>.I.gameObject.GetComponent<TextMesh>().color;
+		m_DefaultScoreColor = InGameScore.I.gameObject.GetComponent<TextMesh>().color;
 	}
 
 	public override void Open()
@@ -43,7 +43,7 @@ public class UIPauseMenu : UIRetryMenuBase
 
 		m_ItemCount.text = GameController.I.ItemCount.ToString ();
 
-		Singleton<InGameScore>.I.gameObject.GetComponent<TextMesh>().color = new Color(0,0,0,1);
+		InGameScore.I.gameObject.GetComponent<TextMesh>().color = new Color(0,0,0,1);
 
 		if(App.GameControl.UseStageSelect)
 		{
@@ -53,7 +53,7 @@ public class UIPauseMenu : UIRetryMenuBase
 
 	public override void Close()
 	{
-		Singleton<InGameScore>.I.gameObject.GetComponent<TextMesh>().color = m_DefaultScoreColor;
+		InGameScore.I.gameObject.GetComponent<TextMesh>().color = m_DefaultScoreColor;
 		base.Close ();
 	}
 
@@ -120,11 +120,11 @@ public class UIPauseMenu : UIRetryMenuBase
 
 	public void OnPushRestart()
 	{
-		Singleton<Player>.I.DisableTrail();
+		Player.I.DisableTrail();
 		Close();
-		Singleton<Player>.I.PauseClose();
+		Player.I.PauseClose();
 		Time.timeScale = 1;
-		Singleton<Player>.I.ResetLoseSprites();
+		Player.I.ResetLoseSprites();
 		GameController.I.ChangeState(GameController.STATE.TUTORIAL);
 
 	}

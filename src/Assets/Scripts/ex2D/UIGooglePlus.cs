@@ -75,7 +75,7 @@ public class UIGooglePlus : UIController {
 			App.GameControl.SendMessage("OnRequestCreateGooglePlusMessage");
 		}
 		
-		Singleton<RewardManager>.I.UpdateSNSPostDate();
+		RewardManager.I.UpdateSNSPostDate();
 		App.UI.PostGooglePlus(App.GameControl.GooglePlusMessage);
 	}
 

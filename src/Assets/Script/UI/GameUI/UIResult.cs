@@ -71,7 +71,7 @@ public class UIResult : UIRetryMenuBase
 
         }
 
-        if (Singleton<NinjaManager>.I.CanUnlockNinja())
+        if (NinjaManager.I.CanUnlockNinja())
 		{
 			m_UnlockNinjaSprites.ForEach (o => o.enabled = true);
 			m_UnlockNinjaTweens.ForEach (t => t.enabled = true);
@@ -91,14 +91,14 @@ public class UIResult : UIRetryMenuBase
 
 		if (handle == 0) {
 			App.Sound.StopAll();
-			Singleton<NinjaUtil>.I.SetTimeOut(0.3f, () => {
+			NinjaUtil.I.SetTimeOut(0.3f, () => {
 				if (gameObject.activeSelf) {
 					handle = App.Sound.PlaySE("RESULT", -1, 0, true);
 				}
 			});
 		}
 		
-		Singleton<InGameScore>.I.gameObject.SetActive(false);
+		InGameScore.I.gameObject.SetActive(false);
 
     }
 
@@ -106,7 +106,7 @@ public class UIResult : UIRetryMenuBase
 	{
 		App.Sound.StopSE (handle, 0);
 		handle = 0;
-		Singleton<InGameScore>.I.gameObject.SetActive(true);
+		InGameScore.I.gameObject.SetActive(true);
 		base.Close ();
 	}
 
@@ -130,10 +130,10 @@ public class UIResult : UIRetryMenuBase
         GameController.IsPause = true;
 
         Close();
-        Singleton<Player>.I.PauseClose();
+        Player.I.PauseClose();
         Time.timeScale = 1f;
 
-        Singleton<Player>.I.ResetLoseSprites();
+        Player.I.ResetLoseSprites();
 
         GameController.I.ChangeState(GameController.STATE.TUTORIAL);
         App.State.Change(ApplicationManager.STATE.GAME);

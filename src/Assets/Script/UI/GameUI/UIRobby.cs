@@ -28,7 +28,7 @@ public class UIRobby : UIController
         grid.repositionNow = true;
         grid.repositionNow = true;
 
-        Singleton<RewardManager>.I.CheckInstalledPackage();
+        RewardManager.I.CheckInstalledPackage();
     }
     
     public void OnPushGameStart()

@@ -63,7 +63,7 @@ public class UISNS : UIController {
 			App.GameControl.SendMessage ("OnRequestCreateFacebookInfo");
 		}
 
-		Singleton<RewardManager>.I.UpdateSNSPostDate();
+		RewardManager.I.UpdateSNSPostDate();
 
 		GameControllerBase.FacebookInfo info = App.GameControl.Facebook;
         Native.postFacebook(info.LinkURL, info.LinkName, info.Description, info.PictureURL);
@@ -82,7 +82,7 @@ public class UISNS : UIController {
 		}
 
 		OnButtonPush( delegate {
-			Singleton<RewardManager>.I.UpdateSNSPostDate();
+			RewardManager.I.UpdateSNSPostDate();
 			App.UI.PostTwitter( App.GameControl.TwitterMessage ,null );
 		});
 
@@ -102,7 +102,7 @@ public class UISNS : UIController {
 		}
 
 		OnButtonPush( delegate {
-			Singleton<RewardManager>.I.UpdateSNSPostDate();
+			RewardManager.I.UpdateSNSPostDate();
 			App.UI.PostLine( App.GameControl.LineMessage ,null );
 		});
 		
@@ -122,7 +122,7 @@ public class UISNS : UIController {
 		}
 		
 		OnButtonPush( delegate {
-            Singleton<RewardManager>.I.UpdateSNSPostDate();
+            RewardManager.I.UpdateSNSPostDate();
 			App.UI.PostWhatsApp( App.GameControl.WhatsAppMessage ,null );
 		});
 		

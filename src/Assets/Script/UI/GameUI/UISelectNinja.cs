@@ -7,7 +7,7 @@ public class UISelectNinja : UIController
     public void DisableButton()
     {
         IsAnimation = true;
-        foreach (var kv in Singleton<NinjaManager>.I.NinjaInfoMap)
+        foreach (var kv in NinjaManager.I.NinjaInfoMap)
         {
             NinjaInfo info = kv.Value;
             info.ListObject.GetComponent<BoxCollider>().enabled = false;
@@ -19,7 +19,7 @@ public class UISelectNinja : UIController
     public void EnableButton()
     {
         IsAnimation = false;
-        foreach (var kv in Singleton<NinjaManager>.I.NinjaInfoMap)
+        foreach (var kv in NinjaManager.I.NinjaInfoMap)
         {
             NinjaInfo info = kv.Value;
             info.ListObject.GetComponent<BoxCollider>().enabled = true;

@@ -36,7 +36,7 @@ public class UIChangeNinja : UIController
     public void UpdateUnlockableEffect()
     {
         int itemCount = GameController.I.ItemCount;
-        foreach (NinjaInfo info in Singleton<NinjaManager>.I.NinjaInfoMap.Values)
+        foreach (NinjaInfo info in NinjaManager.I.NinjaInfoMap.Values)
         {
             if (info.ListObject == null)
             {
@@ -62,7 +62,7 @@ public class UIChangeNinja : UIController
     /// <summary> 忍者を選ぶ(解放済みのみ)。選んだらメニューへ戻る </summary>
     private void OnPushNinja(GameObject button)
     {
-        foreach (KeyValuePair<NinjaType, NinjaInfo> pair in Singleton<NinjaManager>.I.NinjaInfoMap)
+        foreach (KeyValuePair<NinjaType, NinjaInfo> pair in NinjaManager.I.NinjaInfoMap)
         {
             if (pair.Value.ListObject != button)
             {

@@ -23,10 +23,10 @@ public class UIUnlockNinja : UIController
             var laneParent = uiButtonTransform.parent;
             var changeNinja = laneParent.parent.parent.parent.GetComponent<UIChangeNinja>();
 
-            foreach (var ninjaPair in Singleton<NinjaManager>.I.NinjaInfoMap) {
+            foreach (var ninjaPair in NinjaManager.I.NinjaInfoMap) {
                 var ninjaInfo = ninjaPair.Value;
                 if (ninjaInfo.ObjectName == laneParent.name) {
-                    var success = Singleton<NinjaManager>.I.UnlockNinja(ninjaPair.Key);
+                    var success = NinjaManager.I.UnlockNinja(ninjaPair.Key);
                     if (success == true) {
                         UIButton.current.gameObject.SetActive(false);
                         laneParent.gameObject.GetComponent<Animator>().SetTrigger("START");

@@ -7,7 +7,7 @@ public static class App
 	{
 		get
 		{
-			ApplicationManager appManager = Singleton<ApplicationManager>.GetInstance();
+			ApplicationManager appManager = ApplicationManager.GetInstance();
 			if (appManager == null)
 			{
 				return null;
@@ -20,7 +20,7 @@ public static class App
 	{
 		get
 		{
-			ApplicationManager appManager = Singleton<ApplicationManager>.GetInstance();
+			ApplicationManager appManager = ApplicationManager.GetInstance();
 			if (appManager == null)
 			{
 				return null;
@@ -33,7 +33,7 @@ public static class App
 	{
 		get
 		{
-			ApplicationManager appManager = Singleton<ApplicationManager>.GetInstance();
+			ApplicationManager appManager = ApplicationManager.GetInstance();
 			if (appManager == null)
 			{
 				return null;
@@ -46,7 +46,7 @@ public static class App
 	{
 		get
 		{
-			ApplicationManager appManager = Singleton<ApplicationManager>.GetInstance();
+			ApplicationManager appManager = ApplicationManager.GetInstance();
 			if (appManager == null)
 			{
 				return null;
@@ -59,7 +59,7 @@ public static class App
 	{
 		get
 		{
-			ApplicationManager appManager = Singleton<ApplicationManager>.GetInstance();
+			ApplicationManager appManager = ApplicationManager.GetInstance();
 			if (appManager == null)
 			{
 				return null;

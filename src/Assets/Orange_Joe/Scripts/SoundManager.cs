@@ -154,7 +154,7 @@ public class SoundManager : Singleton<SoundManager> {
 	private SoundSetting GetSoundSetting(string key, SOUND_KIND kind)
 	{
 		//引数で指定されたキーでサウンドセッティングを指定する
-		if (kind == SoundManager.SOUND_KIND.MAX_BGM_NUM)	//SEの場合
+		if (kind == SoundManager.SOUND_KIND.SE)	//SEの場合
 		{
 			if (!m_SEs.ContainsKey(key))
 			{
@@ -349,7 +349,7 @@ public class SoundManager : Singleton<SoundManager> {
 		}
 		 
 		
-		SoundSetting sound = GetSoundSetting(key, SOUND_KIND.MAX_BGM_NUM);
+		SoundSetting sound = GetSoundSetting(key, SOUND_KIND.SE);
 		if(sound == null)
 		{
 			return 0;
@@ -374,7 +374,7 @@ public class SoundManager : Singleton<SoundManager> {
 		}
 						
 		// サウンドの再生
-		if( snd_object.Play(SOUND_KIND.MAX_BGM_NUM, key, sound.Clip, fadeTime, volume < 0.0f ? sound.Volume : volume, loop) == false )
+		if( snd_object.Play(SOUND_KIND.SE, key, sound.Clip, fadeTime, volume < 0.0f ? sound.Volume : volume, loop) == false )
 		{
 			return 0;
 		}
@@ -406,7 +406,7 @@ public class SoundManager : Singleton<SoundManager> {
 			return false;
 		}
 		
-		snd.Stop(SOUND_KIND.MAX_BGM_NUM, fade);
+		snd.Stop(SOUND_KIND.SE, fade);
 		return true;
 	}
 	
@@ -500,7 +500,7 @@ public class SoundManager : Singleton<SoundManager> {
 			
 			if(snd.IsSoundName(str) == true)
 			{
-				snd.Stop(SOUND_KIND.MAX_BGM_NUM, fade);
+				snd.Stop(SOUND_KIND.SE, fade);
 			}
 		}	
 	}

@@ -244,7 +244,7 @@ public class SoundObject {
 		}
 		
 		// ワンショット再生の設定
-		if( kind == SoundManager.SOUND_KIND.MAX_BGM_NUM &&
+		if( kind == SoundManager.SOUND_KIND.SE &&
 			loop == false )
 		{
 			m_OneShotFlag = true;  

@@ -51,7 +51,7 @@ public class GameCenterHelper
     /// <returns>The user authenticated.</returns>
     public bool IsUserAuthenticated()
     {
-        return Social.localUser.authenticated ? true : false;
+        return Social.localUser.authenticated;
     }
 
     /// <summary>

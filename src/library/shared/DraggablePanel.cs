@@ -60,7 +60,7 @@ public class DraggablePanel : MonoBehaviour
 
             if (OnRelease != null)
             {
-                OnRelease((float)move_diff);
+                OnRelease(move_diff);
             }
         }
     }

@@ -143,12 +143,11 @@ public class SoundManager : Singleton<SoundManager> {
 		return null;	
 	}
 	
-	private string GetBGMKey(int handle)
+	private string GetBGMKey(int uniqueNumber)
 	{
-		string str = m_BGMs.Where(entry => entry.Value.UniqueNumber == handle)
+		return m_BGMs.Where(entry => entry.Value.UniqueNumber == uniqueNumber)
 							.Select(entry => entry.Key)
 							.FirstOrDefault();
-		return str;
 	}
 	
 	private SoundSetting GetSoundSetting(string key, SOUND_KIND kind)

@@ -423,7 +423,7 @@ public class GimmickManager : Singleton<GimmickManager>
 
 				if (v.IndexOf (':') > 0) {
 					string[] play = v.Split (':');
-					obj = new GimmickStatus (( GimmickType )( int.Parse ( play [ 0 ] ) ), ( GimmickReverse )( int )Enum.Parse ( typeof ( GimmickReverse ), play [ 1 ] ) );
+					obj = new GimmickStatus (( GimmickType )( int.Parse ( play [ 0 ] ) ), ( GimmickReverse )Enum.Parse ( typeof ( GimmickReverse ), play [ 1 ] ) );
 				} else {
 					obj = new GimmickStatus ( ( GimmickType ) ( int.Parse ( v) ), GimmickReverse.N );
 				}

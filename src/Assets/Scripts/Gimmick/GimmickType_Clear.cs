@@ -105,7 +105,7 @@ public class GimmickType_Clear : GimmickTypeAbstract
             else
             {
                 this.m_CutTextSpriteRenderer.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-                this.m_CutTextSpriteRenderer.sprite = this.m_CutTextSprites[(int)Random.Range(0, this.m_CutTextSprites.Count)];
+                this.m_CutTextSpriteRenderer.sprite = this.m_CutTextSprites[Random.Range(0, this.m_CutTextSprites.Count)];
                 this.m_CutRopeLeftSpriteRenderer.sprite = m_RopeSprites[1];
                 this.m_CutRopeRightSpriteRenderer.sprite = m_RopeSprites[2];
 

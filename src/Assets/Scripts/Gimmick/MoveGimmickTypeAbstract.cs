@@ -195,8 +195,7 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
         float moveDelay = Random.Range(0.2f, 0.4f) / Mathf.Ceil((GameController.I.PlayerSpeedIndex + 1) / 3f);
         float moveTime = Random.Range(0.5f, 0.7f);
 
-        int rand = Random.Range(0, 2);
-        if (rand != 0)
+        if (Random.Range(0, 2) != 0)
         {
             System.Array.Reverse(movePath);
             targetObject.transform.position = movePath[0];

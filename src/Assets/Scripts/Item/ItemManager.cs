@@ -11,8 +11,7 @@ public class ItemManager : Singleton<ItemManager>
 	}
 
 	public GameObject CreateItem(Vector3 createPosition){
-		GameObject createObject = Instantiate(m_ItemPrefab,createPosition,Quaternion.identity) as GameObject;
-		return createObject;
+		return Instantiate(m_ItemPrefab,createPosition,Quaternion.identity) as GameObject;
 	}
 
 	public void RemoveMoveItems(){

@@ -224,8 +224,7 @@ public class NinjaManager : Singleton<NinjaManager>
 	}
 
 	public Color GetBgMaskColor(NinjaType type){
-		Color color = NinjaInfoMap[type].TrailColor;
-		return color;
+		return NinjaInfoMap[type].TrailColor;
 	}
 
 	public bool CanUnlockNinja(){

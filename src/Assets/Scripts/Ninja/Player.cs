@@ -73,8 +73,8 @@ public class Player : Singleton<Player>
 	
 	protected override void Init(){
 		base.Init();
-		Transform tempLoseSprites = transform.FindChild("PlayerLose").transform;
-		foreach (Transform child in tempLoseSprites){
+		Transform loseSprites = transform.FindChild("PlayerLose");
+		foreach (Transform child in loseSprites){
 			m_LoseSprites.Add(child.GetComponent<SpriteRenderer>());
 		}
 		m_PlayerAnimator = GetComponent<Animator>();
@@ -388,9 +388,7 @@ public class Player : Singleton<Player>
 	}
 
 	public void ChangeAnimatorAndParticle(){
-		NinjaType type = GameController.I.CurrentNinjaType;
-		Dictionary<NinjaType,NinjaInfo> ninjaInfoMapLocal = NinjaManager.I.NinjaInfoMap;
-		NinjaInfo info = ninjaInfoMapLocal[type];
+		NinjaInfo info = NinjaManager.I.NinjaInfoMap[GameController.I.CurrentNinjaType];
 
 		m_PlayerParticle.startColor = info.TrailColor;
 		m_ExplosionEffect.GetComponent<ParticleSystem>().startColor = info.TrailColor;

@@ -94,7 +94,7 @@ public class RoadCommon : Singleton<RoadCommon>
         this.m_RoadRightX = this.m_RoadWidth / 2f;
         this.m_LaneWidth = this.m_RoadWidth / STAGE_LANE_COUNT;
         this.m_LaneCenterX = this.m_LaneWidth / 2f;
-        this.m_CenterLane = (int)Math.Ceiling((float)STAGE_LANE_COUNT / 2f);
+        this.m_CenterLane = (int)Math.Ceiling(STAGE_LANE_COUNT / 2f);
     }
 
     public float GetTargetLaneWorldPositionX(int TargetLane)

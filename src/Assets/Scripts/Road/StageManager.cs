@@ -58,7 +58,7 @@ public class StageManager : Singleton<StageManager>
             if (child.name.IndexOf("Road") >= 0)
             {
                 GameObject releaseGimmickObject = null;
-                foreach (Transform gimmick in child.transform)
+                foreach (Transform gimmick in child)
                 {
 
                     if (gimmick.name.IndexOf("Gimmick") >= 0)

@@ -190,9 +190,9 @@ public class UIMenu : UIController
             m_UnlockNinjaSprites.ForEach ( delegate ( UISprite o ) { o.enabled = true; } );
             m_UnlockNinjaTweens.ForEach( delegate ( UITweener t ) { t.enabled = true; } );
         } else {
-            foreach ( Transform children in m_UnlockNinjaRootObject.transform )
+            foreach ( Transform child in m_UnlockNinjaRootObject.transform )
             {
-                children.transform.localScale = Vector3.one;
+                child.localScale = Vector3.one;
             }
             m_UnlockNinjaSprites.ForEach ( delegate ( UISprite o ) { o.enabled = false; } );
             m_UnlockNinjaTweens.ForEach( delegate ( UITweener t ) { t.enabled = false; } );

@@ -80,7 +80,7 @@ public class UIResult : UIRetryMenuBase
 		{
 			foreach (Transform child in m_UnlockNinjaRootObject.transform)
 			{
-				child.transform.localScale = Vector3.one;
+				child.localScale = Vector3.one;
 			}
 			
 			m_UnlockNinjaSprites.ForEach (o => o.enabled = false);

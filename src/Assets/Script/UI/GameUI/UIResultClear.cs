@@ -47,7 +47,7 @@ public class UIResultClear : UIRetryMenuBase
         targetTrans = myTrans.FindChild("Panel Rank");
         if(targetTrans != null)
         {
-            m_PanelRank = targetTrans.gameObject.gameObject;
+            m_PanelRank = targetTrans.gameObject;
             if(m_PanelRank != null)
             {
                 Transform rank_label_t = m_PanelRank.transform.FindChild("Label Rank");

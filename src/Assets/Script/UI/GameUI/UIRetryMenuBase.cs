@@ -26,8 +26,7 @@ public class UIRetryMenuBase : UIController
 
     protected void AttachEventToButtonMessage(string button_name, string event_func_name)
     {
-        Transform myTransform = transform;
-        Transform targetTrans = myTransform.FindChild(button_name);
+        Transform targetTrans = transform.FindChild(button_name);
         if (targetTrans == null) return;
         UIButtonMessage btn_msg = targetTrans.gameObject.GetComponent<UIButtonMessage>();
         if (btn_msg == null) return;

@@ -26,8 +26,7 @@ public class UIUnlockNinja : UIController
             foreach (var ninjaPair in NinjaManager.I.NinjaInfoMap) {
                 var ninjaInfo = ninjaPair.Value;
                 if (ninjaInfo.ObjectName == laneParent.name) {
-                    var success = NinjaManager.I.UnlockNinja(ninjaPair.Key);
-                    if (success == true) {
+                    if (NinjaManager.I.UnlockNinja(ninjaPair.Key)) {
                         UIButton.current.gameObject.SetActive(false);
                         laneParent.gameObject.GetComponent<Animator>().SetTrigger("START");
 

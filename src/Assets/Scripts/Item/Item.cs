@@ -31,7 +31,7 @@ public class Item : MonoBehaviour
             {
                 this.IsGetItem = true;
                 this.transform.parent = ItemManager.I.MoveItemParent.transform;
-                App.Sound.PlaySE("GETITEM", -1f, 0f, false);
+                App.Sound.PlaySE("GETITEM");
                 this.m_ItemSmokeEffect.SetActive(true);
                 this.m_ItemSmokeEffect.GetComponent<ParticleSystem>().Play();
 

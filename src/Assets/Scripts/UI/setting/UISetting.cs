@@ -48,7 +48,7 @@ public class UISetting : UIController
             //ゲーム起動中にBGM ON = メニューBGMをフェードインして再生
             string key = App.GameControl.MenuBGM_Key;
             if(!string.IsNullOrEmpty(key))
-				App.Sound.PlayBGM(key, 1, SoundManager.SOUND_KIND.BGM_00);
+				App.Sound.PlayBGM(key);
 		}else{
 			//再生中のBGMを先行して止める
 			App.Sound.StopAll();

@@ -32,12 +32,12 @@ public class UIController : MonoBehaviour
         {
             if (m_RootUI == null)
             {
-				string laodscape_or_portrait = " Portrait";
+				string landscape_or_portrait = " Portrait";
 				if(App.GameControl.LandscapeMode){
-					laodscape_or_portrait = " Landscape";
+					landscape_or_portrait = " Landscape";
 				}
 				
-				GameObject ui_root = GameObject.Find("Common/UI Root (2D)" + laodscape_or_portrait);
+				GameObject ui_root = GameObject.Find("Common/UI Root (2D)" + landscape_or_portrait);
                 if (ui_root == null)
                 {
                     return null;

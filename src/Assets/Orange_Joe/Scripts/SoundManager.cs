@@ -258,7 +258,7 @@ public class SoundManager : Singleton<SoundManager> {
 		// サウンドのFade2は同系統のサウンドの場合のみ可能
 		for( int i = 0 ; i < m_Object.Length ; i++ )
 		{
-			if(m_Object[i].IsSounKind(kind))
+			if(m_Object[i].IsSoundKind(kind))
 			{
 				return m_Object[i].Fade2BGM(key, sound.Clip, fadeTime, sound.Volume, kind);
 			}
@@ -293,7 +293,7 @@ public class SoundManager : Singleton<SoundManager> {
 		// サウンドのフェードアウト開始
 		for( int i = 0 ; i < m_Object.Length ; i++ )
 		{
-			if( m_Object[i].IsSounKind(kind) == true &&
+			if( m_Object[i].IsSoundKind(kind) == true &&
 				m_Object[i].IsSoundName(key) == true )
 			{
 				return m_Object[i].Stop(kind, fadeTime);
@@ -328,7 +328,7 @@ public class SoundManager : Singleton<SoundManager> {
 		// サウンドのポーズ
 		for( int i = 0 ; i < m_Object.Length ; i++ )
 		{
-			if( m_Object[i].IsSounKind(kind) == true &&
+			if( m_Object[i].IsSoundKind(kind) == true &&
 				m_Object[i].IsSoundName(key) == true )
 			{
 				m_Object[i].Pause(pause);

@@ -171,7 +171,7 @@ public class SoundObject {
 	}
 	
 	//引数で指定したサウンドタイプかどうか
-	public bool IsSounKind(SoundManager.SOUND_KIND kind)
+	public bool IsSoundKind(SoundManager.SOUND_KIND kind)
 	{
 		return m_SoundKind == kind;
 	}
@@ -270,7 +270,7 @@ public class SoundObject {
 		}
 		
 		//サウンドタイプが異なれば何もしない
-		if(IsSounKind(kind) == false){
+		if(IsSoundKind(kind) == false){
 			return false;
 		}
 		
@@ -365,7 +365,7 @@ public class SoundObject {
 		
 		// サウンドが未使用か、再生中でsoundkindが違うならフェードアウトの必要なし
 		if(IsReady() == true ||
-			IsSounKind(kind) == false)
+			IsSoundKind(kind) == false)
 		{
 			Release();
 			Init(mgr.GetAudioSource(kind));

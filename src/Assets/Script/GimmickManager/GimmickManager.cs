@@ -262,14 +262,14 @@ public class GimmickManager : Singleton<GimmickManager>
     private GimmickTypeAbstract GetGimmick( GimmickTypeAbstract prefab, Vector3 position, Quaternion rotation )
     {
         GimmickTypeAbstract gimmick = null;
-        int ItemID = prefab.GetInstanceID();
+        int instanceID = prefab.GetInstanceID();
         if(prefab.GetType() != typeof( BonusGimmick ))
         {
-            if ( !m_GimmickPool.ContainsKey( ItemID ) )
+            if ( !m_GimmickPool.ContainsKey( instanceID ) )
             { 
-                m_GimmickPool.Add( ItemID,  new List<GimmickTypeAbstract>() ); 
+                m_GimmickPool.Add( instanceID,  new List<GimmickTypeAbstract>() ); 
             }
-            List<GimmickTypeAbstract> poolList = m_GimmickPool [ ItemID ];
+            List<GimmickTypeAbstract> poolList = m_GimmickPool [ instanceID ];
 
             for ( int i = 0; i < poolList.Count; i ++ )
             {
@@ -289,7 +289,7 @@ public class GimmickManager : Singleton<GimmickManager>
         gimmick.transform.parent = m_gimmickPoolParent.transform;
         if(prefab.GetType() != typeof( BonusGimmick ))
         {
-            m_GimmickPool [ ItemID ].Add( gimmick );
+            m_GimmickPool [ instanceID ].Add( gimmick );
         }
         return gimmick;
     }
@@ -419,15 +419,15 @@ public class GimmickManager : Singleton<GimmickManager>
             // 通過方向が無い場合はNとして扱う
 			var array = Array.ConvertAll( text.Split( ',' ), v =>
             {
-				GimmickStatus obj = null;
+				GimmickStatus status = null;
 
 				if (v.IndexOf (':') > 0) {
-					string[] play = v.Split (':');
-					obj = new GimmickStatus (( GimmickType )( int.Parse ( play [ 0 ] ) ), ( GimmickReverse )Enum.Parse ( typeof ( GimmickReverse ), play [ 1 ] ) );
+					string[] parts = v.Split (':');
+					status = new GimmickStatus (( GimmickType )( int.Parse ( parts [ 0 ] ) ), ( GimmickReverse )Enum.Parse ( typeof ( GimmickReverse ), parts [ 1 ] ) );
 				} else {
-					obj = new GimmickStatus ( ( GimmickType ) ( int.Parse ( v) ), GimmickReverse.N );
+					status = new GimmickStatus ( ( GimmickType ) ( int.Parse ( v) ), GimmickReverse.N );
 				}
-				return obj;
+				return status;
 
             } );
 

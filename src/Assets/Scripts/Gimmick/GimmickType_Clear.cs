@@ -34,9 +34,9 @@ public class GimmickType_Clear : GimmickTypeAbstract
     private void Awake()
     {
         this.m_PlayerAnimator = Player.I.transform.GetComponent<Animator>();
-        GameObject gimmickObject = this.transform.Find("CutLine").gameObject;
-        this.m_CutLeftObject = gimmickObject.transform.Find("CutLeft").gameObject;
-        this.m_CutRightObject = gimmickObject.transform.Find("CutRight").gameObject;
+        GameObject cutLineObject = this.transform.Find("CutLine").gameObject;
+        this.m_CutLeftObject = cutLineObject.transform.Find("CutLeft").gameObject;
+        this.m_CutRightObject = cutLineObject.transform.Find("CutRight").gameObject;
     }
 
     public void Init()

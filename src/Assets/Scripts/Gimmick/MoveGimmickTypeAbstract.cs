@@ -89,12 +89,12 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
     /// 斜めに移動する.
     /// </summary>
     /// <param name="targetObject">移動する対象.</param>
-    /// <param name="moveLaneCount">水平方向移動レーン数.</param>
-    /// <param name="targetMoveLaneCount">垂直方向移動レーン数.</param>
+    /// <param name="verticalLaneCount">垂直方向移動レーン数.</param>
+    /// <param name="horizontalLaneCount">水平方向移動レーン数.</param>
     /// <param name="drawMoveLine">移動ラインの描画するかどうか.</param>
     /// <param name="dotCount">ラインの分割数.</param>
     /// <param name="useSecondLineCache">移動ラインのキャッシュ2を使うかどうか.</param>
-    protected void DiagonalMoveTo(GameObject targetObject, int moveLaneCount, int targetMoveLaneCount, bool drawMoveLine, int dotCount, bool useSecondLineCache = false, float startDelay = 0f)
+    protected void DiagonalMoveTo(GameObject targetObject, int verticalLaneCount, int horizontalLaneCount, bool drawMoveLine, int dotCount, bool useSecondLineCache = false, float startDelay = 0f)
     {
         if (drawMoveLine == true)
         {
@@ -108,12 +108,12 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
             }
             else
             {
-                this.CreateDiagonalMoveLine(targetObject, moveLaneCount, targetMoveLaneCount, dotCount, useSecondLineCache);
+                this.CreateDiagonalMoveLine(targetObject, verticalLaneCount, horizontalLaneCount, dotCount, useSecondLineCache);
             }
         }
 
-        var targetMovePositionX = targetObject.transform.position.x + targetMoveLaneCount * RoadCommon.I.LaneWidth;
-        float targetMovePositionY = targetObject.transform.position.y + moveLaneCount * RoadCommon.I.LaneWidth;
+        var targetMovePositionX = targetObject.transform.position.x + horizontalLaneCount * RoadCommon.I.LaneWidth;
+        float targetMovePositionY = targetObject.transform.position.y + verticalLaneCount * RoadCommon.I.LaneWidth;
 
         Vector3[] movePath = new Vector3[] { targetObject.transform.position, new Vector3(targetMovePositionX, targetMovePositionY, targetObject.transform.position.z) };
         iTween.Stop(targetObject, "move");
@@ -125,7 +125,7 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
 
     }
 
-    private void CreateDiagonalMoveLine(GameObject targetObject, int moveLaneCount, int targetMoveLaneCount, int dotCount, bool useSecondCache = false)
+    private void CreateDiagonalMoveLine(GameObject targetObject, int verticalLaneCount, int horizontalLaneCount, int dotCount, bool useSecondCache = false)
     {
         GameObject tmpMoveLine;
         if (useSecondCache == false)
@@ -141,8 +141,8 @@ public abstract class MoveGimmickTypeAbstract : GimmickTypeAbstract
 
         tmpMoveLine.transform.parent = targetObject.transform.parent;
 
-        float horizontalWidth = targetMoveLaneCount * RoadCommon.I.LaneWidth;
-        float verticalWidth = moveLaneCount * RoadCommon.I.LaneWidth;
+        float horizontalWidth = horizontalLaneCount * RoadCommon.I.LaneWidth;
+        float verticalWidth = verticalLaneCount * RoadCommon.I.LaneWidth;
         for (int i = 1; i <= dotCount; i++)
         {
             float linePositionX = (i - 1) * (horizontalWidth / dotCount);

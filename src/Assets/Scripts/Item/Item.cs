@@ -54,9 +54,9 @@ public class Item : MonoBehaviour
             if (this.m_MoveStart == true)
             {
 
-                Vector3 targetPosition = Vector3.Lerp(this.transform.localPosition, m_TargetPosition, GameController.I.RealDeltaTime * m_MoveSpeed);
-                Vector3 targetScale = Vector3.Lerp(this.transform.localScale, m_TargetScale, GameController.I.RealDeltaTime * m_MoveSpeed);
-                if ((m_TargetPosition - targetPosition).magnitude <= 0.02f)
+                Vector3 nextPosition = Vector3.Lerp(this.transform.localPosition, m_TargetPosition, GameController.I.RealDeltaTime * m_MoveSpeed);
+                Vector3 nextScale = Vector3.Lerp(this.transform.localScale, m_TargetScale, GameController.I.RealDeltaTime * m_MoveSpeed);
+                if ((m_TargetPosition - nextPosition).magnitude <= 0.02f)
                 {
                     GameController.I.ItemCount++;
                     this.m_ItemSmokeTrailEffect.SetActive(false);
@@ -64,8 +64,8 @@ public class Item : MonoBehaviour
                 }
                 else
                 {
-                    this.transform.localPosition = targetPosition;
-                    this.transform.localScale = targetScale;
+                    this.transform.localPosition = nextPosition;
+                    this.transform.localScale = nextScale;
 
                 }
             }

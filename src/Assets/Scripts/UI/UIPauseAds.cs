@@ -90,11 +90,11 @@ public class UIPauseAds : MonoBehaviour {
 		www.Dispose();
 	}
 
-	public void OnAddButtonIndex( int index ) {
+	public void OnAddButtonIndex( int step ) {
 		if (AdList.Count == 0) {
 			return;
 		}
-		m_Index += index;
+		m_Index += step;
 
 		if (m_Index < 0) {
 			m_Index = AdList.Count - 1;

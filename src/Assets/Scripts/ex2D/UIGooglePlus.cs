@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UIGooglePlus : UIController {
 
-	bool m_ResultMdoe = false;
+	bool m_ResultMode = false;
 	bool m_Connected = false;
 
 	/// <summary>
@@ -69,7 +69,7 @@ public class UIGooglePlus : UIController {
 		// トラッキング.
 		Native.SNSTrackPageView("/google");
 
-		if (m_ResultMdoe){
+		if (m_ResultMode){
 			App.GameControl.SendMessage("OnRequestCreateResultGooglePlusMessage");
 		} else {
 			App.GameControl.SendMessage("OnRequestCreateGooglePlusMessage");
@@ -108,7 +108,7 @@ public class UIGooglePlus : UIController {
 		NGUITools.SetActive(m_SignInButton, false);
 		NGUITools.SetActive(m_ShareButton, m_Connected);
 		
-		if (!m_ResultMdoe){
+		if (!m_ResultMode){
 			NGUITools.SetActive(m_SignOutButton, m_Connected);
 			NGUITools.SetActive(m_DisconnectButton, m_Connected);
 			if (!m_Connected){
@@ -125,6 +125,6 @@ public class UIGooglePlus : UIController {
 	 * ------------------------------------------------------------- */
 
 	public bool ResultMode{
-		set{ m_ResultMdoe = value; }
+		set{ m_ResultMode = value; }
 	}
 }

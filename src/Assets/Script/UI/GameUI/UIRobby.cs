@@ -16,12 +16,12 @@ public class UIRobby : UIController
         //ここでボタンの設定をしなおす
         UIGrid grid = m_ButtonLocator.GetComponent<UIGrid>();
 
-        int num = 0;
-        foreach (UIStageSelectButton Button in m_Buttons)
+        int removedCount = 0;
+        foreach (UIStageSelectButton button in m_Buttons)
         {
-            grid.RemoveChild(Button.transform);
-            Destroy(Button.gameObject);
-            num++;
+            grid.RemoveChild(button.transform);
+            Destroy(button.gameObject);
+            removedCount++;
         }
         m_Buttons.Clear();
 

@@ -32,11 +32,11 @@ public class UIStageSelectButton : MonoBehaviour
 		
 		UIButton button = GetComponent<UIButton>();
 		
-		var m_EventDelegate = new EventDelegate(App.UI.Robby, "OnPushGameStart");
+		var eventDelegate = new EventDelegate(App.UI.Robby, "OnPushGameStart");
 		
-		var m_Buttons = new System.Collections.Generic.List<EventDelegate>();
-		m_Buttons.Add(m_EventDelegate);
-		button.onClick = m_Buttons;
+		var eventDelegates = new System.Collections.Generic.List<EventDelegate>();
+		eventDelegates.Add(eventDelegate);
+		button.onClick = eventDelegates;
 		
 		m_NewIcon.SetActive( clearRank == 0 );
 		

@@ -5,7 +5,7 @@ public class UIStar : MonoBehaviour
 	UISprite m_Sprite;
 
 	float m_Time;
-	bool m_Flag;
+	bool m_IsFadingBack;
 	
 	Color m_BaseColor = Color.white;
 	Color m_EndColor = Color.white;
@@ -37,9 +37,9 @@ public class UIStar : MonoBehaviour
 		// 増減する方向
 		if(Random.Range(0, 2) <= 0)
 		{
-			m_Flag = true;
+			m_IsFadingBack = true;
 		}else{
-			m_Flag = false;
+			m_IsFadingBack = false;
 		}
 		
 		// 開始時間
@@ -61,7 +61,7 @@ public class UIStar : MonoBehaviour
 		if(m_Sprite == null)
 			return;
 			
-		if(m_Flag == false)
+		if(m_IsFadingBack == false)
 		{
 			m_Time = Mathf.Clamp(m_Time + Time.deltaTime, 0.0f, m_TimeMax);
 		
@@ -69,7 +69,7 @@ public class UIStar : MonoBehaviour
 		
 			if(m_Time >= m_TimeMax)
 			{
-				m_Flag = true;
+				m_IsFadingBack = true;
 			}
 		}else
 		{
@@ -79,7 +79,7 @@ public class UIStar : MonoBehaviour
 			
 			if(m_Time <= 0)
 			{
-				m_Flag = false;
+				m_IsFadingBack = false;
 			}
 		}
 	}

@@ -65,8 +65,8 @@ public class EX2D_GUIController : MonoBehaviour {
 
   private void Start() {
     dummyBackKeyButton = new GameObject("ButtonBack");
-    EX2D_Button buttonScirpt = dummyBackKeyButton.AddComponent<EX2D_Button>();
-    buttonScirpt.CallBackClass = this.gameObject;
+    EX2D_Button buttonScript = dummyBackKeyButton.AddComponent<EX2D_Button>();
+    buttonScript.CallBackClass = this.gameObject;
     dummyBackKeyButton.transform.parent = this.gameObject.transform;
   }
 

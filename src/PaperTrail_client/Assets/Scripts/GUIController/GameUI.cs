@@ -122,12 +122,12 @@ public class GameUI : EX2D_GUIController {
     NinjaInfo info =
       NinjaManager.I.NinjaInfoMap[GameController.I.CurrentNinjaType];
     for (int i = 0; i < m_PlayerLifes.Count; i++) {
-      GameObject player = m_PlayerLifes[i];
-      player.GetComponent<UISprite>().spriteName = info.PlayerLifeSpriteName;
+      GameObject lifeIcon = m_PlayerLifes[i];
+      lifeIcon.GetComponent<UISprite>().spriteName = info.PlayerLifeSpriteName;
       if (i < maxLife) {
-        player.SetActive(true);
+        lifeIcon.SetActive(true);
       } else {
-        player.SetActive(false);
+        lifeIcon.SetActive(false);
       }
     }
   }

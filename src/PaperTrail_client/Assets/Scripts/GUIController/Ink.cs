@@ -83,9 +83,9 @@ public class Ink : Singleton<Ink> {
       // SetActive falseでアルファが透明からはじまってしまうため
       m_InkSprite.SetActive(true);
       float timeRatio = (Time.time - m_VirticalMoveStartTime) * 1.4f;
-      float insertPosition = Mathf.Lerp(TUTORIAL_VIEW_POSITION,
-                                        PLAYER_VIEW_POSITION, timeRatio);
-      m_InkPositionY = insertPosition;
+      float positionY = Mathf.Lerp(TUTORIAL_VIEW_POSITION,
+                                   PLAYER_VIEW_POSITION, timeRatio);
+      m_InkPositionY = positionY;
       if (timeRatio >= 1f) {
         m_IsTutorialEffectEnd = true;
         m_VirticalMoveStartTime = Time.time;
@@ -93,9 +93,9 @@ public class Ink : Singleton<Ink> {
     } else {
       if (m_IsRecoverEffect) {
         float timeRatio = (Time.time - m_VirticalMoveStartTime) / 2f;
-        float insertPosition = Mathf.Lerp(m_RecoverEffectDiffPositonY,
-                                          PLAYER_VIEW_POSITION, timeRatio);
-        m_InkPositionY = insertPosition;
+        float positionY = Mathf.Lerp(m_RecoverEffectDiffPositonY,
+                                     PLAYER_VIEW_POSITION, timeRatio);
+        m_InkPositionY = positionY;
         if (timeRatio >= 1f) {
           m_IsRecoverEffect = false;
           m_VirticalMoveStartTime = Time.time;
@@ -103,15 +103,15 @@ public class Ink : Singleton<Ink> {
         }
       } else {
         float timeRatio = (Time.time - m_VirticalMoveStartTime) / 20f;
-        float insertPosition = Mathf.Lerp(PLAYER_VIEW_POSITION,
-                                          PLAYER_DEAD_POSITION, timeRatio);
-        m_RecoverEffectDiffPositonY = insertPosition;
-        m_InkPositionY = insertPosition;
-        if (insertPosition >= PLAYER_WARNING_POSITION) {
+        float positionY = Mathf.Lerp(PLAYER_VIEW_POSITION,
+                                     PLAYER_DEAD_POSITION, timeRatio);
+        m_RecoverEffectDiffPositonY = positionY;
+        m_InkPositionY = positionY;
+        if (positionY >= PLAYER_WARNING_POSITION) {
           // プレイヤー警告状態へ
           Player.I.EnableWarning();
         }
-        if (insertPosition >= PLAYER_DEAD_POSITION) {
+        if (positionY >= PLAYER_DEAD_POSITION) {
           Player.I.Lose();
           m_RecoverEffectDiffPositonY = 0f;
         }

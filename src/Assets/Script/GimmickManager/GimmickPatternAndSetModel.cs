@@ -29,7 +29,7 @@ public class GimmickSet
     }
 }
 
-// Ganimicックのステータス
+// ギミックのステータス
 [Serializable]
 public class GimmickStatus
 {

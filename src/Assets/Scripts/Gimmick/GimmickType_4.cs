@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class GimmickType_4 : MoveGimmickTypeAbstract
 {
-    // Ｔ字型に曲がる⻯
+    // Ｔ字型に曲がる竜
     GameObject m_ChildObject;
     private Vector3 m_ChildDefaultPosition;
 

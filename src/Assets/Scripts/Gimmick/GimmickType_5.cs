@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class GimmickType_5 : MoveGimmickTypeAbstract
 {
-    // 中心で回転する水⾞⻭⾞
+    // 中心で回転する水車歯車
 
 
     GameObject m_ChildObject1;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class GimmickType_6 : MoveGimmickTypeAbstract
 {
-    // 中心で回る⼿⾥剑
+    // 中心で回る手裏剣
     GameObject m_ChildObject;
 
     private Vector3 m_ChildDefaultPosition;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class GimmickType_8 : MoveGimmickTypeAbstract
 {
-    // 横に動く⼿⾥剑
+    // 横に動く手裏剣
     GameObject m_ChildObject;
     private Vector3 m_ChildDefaultPosition;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 解放レーンJS付けるスクリプト
+/// 解放レーンに付けるスクリプト
 /// </summary>
 public class UIUnlockNinja : UIController
 {

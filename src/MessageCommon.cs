@@ -1,5 +1,3 @@
-using Message;
-
 namespace Message
 {
 	public enum Common_msg : int

@@ -28,8 +28,8 @@ public class UIResultClear : UIRetryMenuBase
     };
 
 
-    private UISprite[] m_BlankStarSprite = new UISprite[3]; //仕様により表示のみ
-    private UISprite[] m_StarSprite = new UISprite[3];      //仕様により表示のみ
+    private UISprite[] m_BlankStarSprite = new UISprite[MAX_STAR_NUM]; //仕様により表示のみ
+    private UISprite[] m_StarSprite = new UISprite[MAX_STAR_NUM];      //仕様により表示のみ
 
     void Awake()
     {
